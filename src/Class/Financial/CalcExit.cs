@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CalcExit : NGUIButton{
+
+    protected override void DoWork()
+    {
+        base.DoWork();
+        Calculator calc = transform.root.GetComponentInChildren<Calculator>();
+        calc.Exit();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CalculatorButton : NGUIButton {
+
+    public int number;
+
+    protected override void DoWork()
+    {
+        Calculator calc = transform.root.GetComponentInChildren<Calculator>();
+
+        calc.Addnumber(number);
+    }
+}

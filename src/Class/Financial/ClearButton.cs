@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ClearButton : NGUIButton {
+
+    protected override void DoWork()
+    {
+        Calculator calc = transform.root.GetComponentInChildren<Calculator>();
+        calc.ClearCalcNum();
+    }
+}

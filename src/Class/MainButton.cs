@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class Credits : MainButton
+{
+    protected override void Start()
+    {
+        base.Start();
+        
+        UISprite sprites = gameObject.GetComponentInChildren<UISprite>();
+        sprites.color = Color.white;
+
+        UILabel lel = gameObject.GetComponentInChildren<UILabel>();
+        lel.color = Color.white;
+    }
+
+   protected override void DoWork()
+   {
+       main.PopUpCredits();
+   }
+
+}
+
+public class MainButton : NGUIButton {
+
+    protected mainInterface main;
+    public bool isNew = true;
+
+    protected virtual void Start () {
+        GameObject go = GameObject.FindGameObjectWithTag("MainInterface");
+        this.main = go.GetComponentInChildren<mainInterface>();
+
+
+        if (!SaveAndLoadManager.DoSavedGamesExist())
+        {
+            main.SetHasSaved(false);
+
+            if (!isNew)
+            {
+                UISprite sprites = gameObject.GetComponentInChildren<UISprite>();
+                sprites.color = Color.grey;
+
+                UILabel lel = gameObject.GetComponentInChildren<UILabel>();
+                lel.color = Color.grey;
+                Destroy(gameObject.GetComponent<UIButton>());
+            }
+        }
+    }
+	
+
+    protected override void DoWork()
+    {
+        main.PlayGame(isNew);
+    }
+}

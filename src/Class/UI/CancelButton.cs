@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CancelButton : NGUIButton {
+
+    protected override void DoWork()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class tilePlacement : MonoBehaviour {
+	
+	public tileTypes TypeOfTileToBuild = tileTypes.grass;
+}
