@@ -444,7 +444,7 @@ public class mainInterface : MonoBehaviour
 
 			foreach(Bedroom b in bInterface.bedroomsOwned)
 			{
-				if(b.CurrentRoomState == tileStates.rented)
+				if(b.CurrentRoomState == RoomState.Occupied)
 				{
 					roomsRented += 1;
 				}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using BuildingSpace;
 using System.Collections.Generic;
 
 public class EvictButton : InfoButton
@@ -61,7 +60,7 @@ public class EvictConfirm : ExitButton
 		foreach (TenantToggle toggle in toggleChildren) {
 			if (toggle.IsSelected ()) {
 				managerInterface.Instance ().AddTenantToBeRemoved (toggle.GetTenant ());
-				if (toggle.GetTenant ().GetGender == tenant.Gender.Male) {
+				if (toggle.GetTenant ().GetGender == Gender.Male) {
 					// Keeps track of how many tenants are in your buildings.
 					roster.Instance ().MaleResidents --;
 				} else {

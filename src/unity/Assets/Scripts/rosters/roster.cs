@@ -186,7 +186,7 @@ public class roster : MonoBehaviour {
 					managerRef.AddTenantToBeRemoved(t);
 					Transform parent = this.transform;
 					managerRef.CreateNGUI(ref parent, tenantLeave, Vector3.back * 50.0f);
-					if(t.GetGender == Gender.M){
+					if(t.GetGender == Gender.Male){
 						--MaleResidents;
 					} else{
 						--FemaleResidents;
@@ -307,7 +307,7 @@ public class roster : MonoBehaviour {
 	public void AddResident(tenant t)
 	{
 		tenants.Add (t);
-		if(t.GetGender == Gender.M){
+		if(t.GetGender == Gender.Male){
 			++maleResidents;
 		} else{
 			++femaleResidents;

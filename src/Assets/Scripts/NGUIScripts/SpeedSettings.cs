@@ -1,0 +1,11 @@
+/// <summary>
+/// The game speeds, slowest first.
+/// </summary>
+public enum SpeedSettings
+{
+	Turtle,
+	Slow,
+	Normal,
+	Fast,
+	Blazing
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The kinds of tile.
+/// </summary>
+public enum tileTypes
+{
+	straight,
+	circular,
+	outdoor,
+	grass,
+	boundary
+}
