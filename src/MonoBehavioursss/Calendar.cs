@@ -281,7 +281,7 @@ public class Calendar : MonoBehaviour
 		tmp.InitializeMonthEvents();
 		mCurrentYear[MonthEntity.GetIndexForMonth(tmp)] = tmp;
 
-		main.DecDays();
+		main.ChangePartyText();
 		GUIMonthStorage = new MonthEntity(mCurrentMonth);
 		salaryInc = manage.salary / (30*secondsPerDay);
 
@@ -479,7 +479,7 @@ public class Calendar : MonoBehaviour
 	void ChangeDay()
 	{
 		dayCount++;
-		main.DecDays();
+		main.ChangePartyText();
 		mCurrentDay = MonthEntity.GetNextDay(mCurrentDay);
 		mInterfaceScript.IncHighlight();
 	}

@@ -215,15 +215,29 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 
 		public Material(Shader shader) { }
+		internal Material Copy() { var m = (Material)MemberwiseClone(); m.destroyed = false; return m; }
 		public bool HasProperty(string property) { return true; }
 		public void SetTextureOffset(string property, Vector2 offset) { mainTextureOffset = offset; }
 		public void SetTextureScale(string property, Vector2 scale) { mainTextureScale = scale; }
 	}
 
+	/// <summary>As in Unity, reading material gives this renderer its own copy of a shared one.</summary>
 	public class Renderer : Component
 	{
-		public Material material;
+		public Material sharedMaterial;
+		[NonSerialized] bool own;
 		public bool enabled = true;
+
+		public Material material
+		{
+			get
+			{
+				if (!own && sharedMaterial != null) sharedMaterial = sharedMaterial.Copy();
+				own = true;
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; own = true; }
+		}
 	}
 
 	public class BoxCollider : Component
