@@ -24,15 +24,19 @@ public class Player
 	}
 
 	/// <summary>The game's static fields start over, as in a new process of the player.</summary>
+	static Dictionary<System.Reflection.FieldInfo, object> statics;
+
 	static void NewProcess()
 	{
-		foreach (Type t in typeof(mainInterface).Assembly.GetTypes())
+		if (statics == null)
 		{
-			if (t.IsGenericTypeDefinition) continue;
-			foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+			statics = new Dictionary<System.Reflection.FieldInfo, object>();
+			foreach (Type t in typeof(mainInterface).Assembly.GetTypes())
+				if (!t.IsGenericTypeDefinition && !t.Name.StartsWith("<"))
+					foreach (var f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) statics[f] = f.GetValue(null);
 		}
+		foreach (var s in statics) s.Key.SetValue(null, s.Value);
 		AudioListener.volume = 1f;
 		Host.Errors.Clear();
 		Host.Log.Clear();

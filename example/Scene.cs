@@ -243,6 +243,7 @@ public static class Scene
 		ui.AddComponent<Scaling>();
 
 		GameObject menu = Obj("Main Menu");
+		menu.SetActive(false);
 		menu.AddComponent<CanvasGroup>();
 		MenuButton<MainButtonNew>(menu, "New Game").DoWorkHook(b => b.DoWork());
 		MainButtonNew cont = MenuButton<MainButtonNew>(menu, "Continue");

@@ -92,6 +92,10 @@ namespace UnityEngine
 
 		public static void Register(string path, Object asset) { loaded[path] = asset; }
 
+		internal static string PathOf(Object asset) { return loaded.Where(p => ReferenceEquals(p.Value, asset)).Select(p => p.Key).FirstOrDefault(); }
+
+		internal static T FindLoaded<T>(string name) where T : Object { return loaded.Values.OfType<T>().FirstOrDefault(o => o.name == name); }
+
 		static Dictionary<string, string> Files()
 		{
 			if (files != null) return files;

@@ -19,6 +19,8 @@ namespace UnityEngine
 		internal static Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();
 		internal static bool building, assetMode;
 		internal static string pendingLevel;
+		static Action afterLoad, afterStarts;
+		static bool afterStartsArmed;
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		/// <summary>What Debug wrote, in order.</summary>
@@ -53,6 +55,16 @@ namespace UnityEngine
 			return allObjects.Where(g => !g.destroyed && g.IsInScene).ToList();
 		}
 
+		internal static bool IsLevelObject(GameObject g) { return g.fromLevel; }
+
+		/// <summary>Loads a level at the end of the frame, then runs afterLoad; afterStarts runs once its objects have had Start.</summary>
+		internal static void LoadLevelThen(string name, Action afterLoad, Action afterStarts)
+		{
+			pendingLevel = name;
+			Host.afterLoad = afterLoad;
+			Host.afterStarts = afterStarts;
+		}
+
 		public static GameObject SourcePrefab(GameObject clone)
 		{
 			GameObject p;
@@ -80,6 +92,13 @@ namespace UnityEngine
 			Time.time += dt;
 			Input.current = touches;
 			RunStarts();
+			if (afterStartsArmed)
+			{
+				afterStartsArmed = false;
+				Action a = afterStarts;
+				afterStarts = null;
+				a();
+			}
 			foreach (string msg in new[] { "FixedUpdate", "Update" })
 				foreach (Component c in allComponents.ToList())
 					if (c is Behaviour b && b.started && b.isOn && !b.IsDead && b.go.activeInHierarchy && b.go.IsInScene) Call(b, msg);
@@ -122,6 +141,13 @@ namespace UnityEngine
 				string l = pendingLevel;
 				pendingLevel = null;
 				Load(l);
+				if (afterLoad != null)
+				{
+					Action a = afterLoad;
+					afterLoad = null;
+					a();
+					afterStartsArmed = afterStarts != null;
+				}
 			}
 		}
 

@@ -118,6 +118,7 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		internal bool activeSelf = true;
+		internal bool fromLevel = Host.building;
 		Transform _transform;
 
 		public string tag = "Untagged";
@@ -182,6 +183,8 @@ namespace UnityEngine
 			if (!Host.building && IsInScene && activeInHierarchy) Host.WakeComponent(c);
 			return c;
 		}
+
+		internal List<Component> AllComponents() { return components.Where(c => !c.destroyed).ToList(); }
 
 		internal Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 

@@ -1,6 +1,16 @@
-// Stand-in for UnitySerializer (whydoidoit's level serializer, not here): its attributes and the LevelSerializer calls the game makes.
+// Stand-in for UnitySerializer (its LevelSerializer and attributes), written from the game's calls. SerializeLevel writes, for every
+// scene object, the serialized fields of its components: public and [SerializeThis] fields, all fields of [SerializeAll] classes,
+// never [DoNotSerialize], [NonSerialized] or static ones; components of [DoNotSerialize] classes are skipped. Plain objects are
+// written field by field by the same rules, scene objects by path, assets by name, and for each object instantiated at the scene's
+// root from a prefab, that prefab. LoadSavedLevel reloads the level at the end of the frame, instantiates those objects again,
+// writes the saved values once the new objects have had Awake and Start, then sends OnDeserialized.
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using UnityEngine;
 
 [AttributeUsage(AttributeTargets.Class)]
 public sealed class SerializeAll : Attribute { }
@@ -11,18 +21,226 @@ public sealed class SerializeThis : Attribute { }
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field | AttributeTargets.Property)]
 public sealed class DoNotSerialize : Attribute { }
 
-public static partial class LevelSerializer
+public static class LevelSerializer
 {
 	static List<string> prefabPaths = new List<string>();
+	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 	public static bool IsDeserializing { get; private set; }
-
-	public static string SerializeLevel() { throw new NotSupportedException("saving is not written yet"); }
-
-	public static void LoadSavedLevel(string data) { throw new NotSupportedException("loading is not written yet"); }
 
 	public static void AddPrefabPath(string path)
 	{
 		if (!prefabPaths.Contains(path)) prefabPaths.Add(path);
+	}
+
+	// ---- saving ----
+
+	public static string SerializeLevel()
+	{
+		var keys = Keys();
+		var ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
+		var clones = new JsonArray();
+		var comps = new JsonArray();
+		foreach (GameObject g in Host.SceneObjects())
+		{
+			GameObject prefab = Host.SourcePrefab(g);
+			if (prefab != null && g.transform.parent == null && !Host.IsLevelObject(g))
+				clones.Add(new JsonObject
+				{
+					["prefab"] = Resources.PathOf(prefab) ?? prefab.name,
+					["key"] = keys[g],
+					["position"] = Write(g.transform.position, typeof(Vector3), keys, ids),
+					["rotation"] = Write(g.transform.rotation, typeof(Quaternion), keys, ids),
+				});
+			foreach (Component c in g.AllComponents())
+			{
+				if ((c.GetType().Namespace ?? "").StartsWith("UnityEngine") || c.GetType().IsDefined(typeof(DoNotSerialize), true)) continue;
+				var fields = new JsonObject();
+				foreach (FieldInfo f in SavedFields(c.GetType(), typeof(MonoBehaviour)))
+					fields[f.Name] = Write(f.GetValue(c), f.FieldType, keys, ids);
+				comps.Add(new JsonObject { ["object"] = keys[g], ["type"] = c.GetType().FullName, ["index"] = IndexOf(c), ["fields"] = fields });
+			}
+		}
+		return new JsonObject { ["level"] = Application.loadedLevelName, ["clones"] = clones, ["components"] = comps }.ToJsonString();
+	}
+
+	/// <summary>The fields UnitySerializer keeps, declared by the type and its bases up to (not including) the given one.</summary>
+	static IEnumerable<FieldInfo> SavedFields(Type type, Type stop)
+	{
+		for (Type t = type; t != null && t != stop && t != typeof(object) && t != typeof(Component); t = t.BaseType)
+		{
+			bool all = t.IsDefined(typeof(SerializeAll), false) || type.IsDefined(typeof(SerializeAll), false);
+			foreach (FieldInfo f in t.GetFields(Fields))
+			{
+				if (f.IsDefined(typeof(DoNotSerialize), false) || f.IsNotSerialized || f.IsLiteral) continue;
+				if (f.IsPublic || all || f.IsDefined(typeof(SerializeThis), false)) yield return f;
+			}
+		}
+	}
+
+	static int IndexOf(Component c)
+	{
+		return c.gameObject.AllComponents().Where(x => x.GetType() == c.GetType()).ToList().IndexOf(c);
+	}
+
+	/// <summary>A path of "name[k]" steps, k counting same-named siblings, for every scene object.</summary>
+	static Dictionary<GameObject, string> Keys()
+	{
+		var keys = new Dictionary<GameObject, string>();
+		var count = new Dictionary<string, int>();
+		foreach (GameObject g in Host.SceneObjects())
+		{
+			string parent = g.transform.parent == null ? "" : keys[g.transform.parent.gameObject] + "/";
+			string k = parent + g.name;
+			int n;
+			count.TryGetValue(k, out n);
+			count[k] = n + 1;
+			keys[g] = k + "[" + n + "]";
+		}
+		return keys;
+	}
+
+	static JsonNode Write(object v, Type declared, Dictionary<GameObject, string> keys, Dictionary<object, int> ids)
+	{
+		if (v == null) return null;
+		Type t = v.GetType();
+		if (t.IsEnum) return JsonValue.Create(Convert.ToInt64(v));
+		if (v is string s) return JsonValue.Create(s);
+		if (v is bool b) return JsonValue.Create(b);
+		if (t.IsPrimitive || v is decimal)
+		{
+			double d = Convert.ToDouble(v);
+			return double.IsFinite(d) ? JsonValue.Create(d) : JsonValue.Create(d.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		}
+		if (v is UnityEngine.Object o)
+		{
+			if (!o) return null;
+			GameObject g = o as GameObject ?? (o as Component)?.gameObject;
+			if (g != null && keys.ContainsKey(g))
+				return new JsonObject { ["$ref"] = keys[g], ["$c"] = o is Component ? t.FullName : null, ["$i"] = o is Component c ? IndexOf(c) : 0 };
+			return new JsonObject { ["$asset"] = o.name, ["$t"] = t.FullName };
+		}
+		if (v is Delegate || v is IEnumerator || v is YieldInstruction || v is System.Xml.XmlNode) return null;
+		if (v is IList list && (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))))
+		{
+			Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+			var a = new JsonArray();
+			foreach (object x in list) a.Add(Write(x, e, keys, ids));
+			return a;
+		}
+		if (v is IEnumerable) return null;
+		var obj = new JsonObject();
+		if (!t.IsValueType)
+		{
+			int id;
+			if (ids.TryGetValue(v, out id)) return new JsonObject { ["$oid"] = id };
+			ids[v] = id = ids.Count;
+			obj["$id"] = id;
+		}
+		if (t != declared) obj["$type"] = t.FullName;
+		IEnumerable<FieldInfo> fields = t.IsValueType ? AllFields(t) : SavedFields(t, null);
+		foreach (FieldInfo f in fields) obj[f.Name] = Write(f.GetValue(v), f.FieldType, keys, ids);
+		return obj;
+	}
+
+	static IEnumerable<FieldInfo> AllFields(Type t) { return t.GetFields(Fields); }
+
+	// ---- loading ----
+
+	public static void LoadSavedLevel(string data)
+	{
+		JsonObject doc = JsonNode.Parse(data).AsObject();
+		IsDeserializing = true;
+		Host.LoadLevelThen((string)doc["level"], () =>
+		{
+			foreach (JsonNode c in doc["clones"].AsArray())
+			{
+				var prefab = Resources.Load((string)c["prefab"]) as GameObject ?? Resources.FindLoaded<GameObject>(Tail((string)c["prefab"]));
+				if (prefab == null) continue;
+				var ids0 = new Dictionary<int, object>();
+				UnityEngine.Object.Instantiate(prefab, (Vector3)Read(c["position"], typeof(Vector3), null, ids0), (Quaternion)Read(c["rotation"], typeof(Quaternion), null, ids0));
+			}
+		}, () => Restore(doc));
+	}
+
+	static string Tail(string path) { return path.Substring(path.LastIndexOf('/') + 1); }
+
+	static void Restore(JsonObject doc)
+	{
+		Dictionary<string, GameObject> objects = Keys().ToDictionary(p => p.Value, p => p.Key);
+		var ids = new Dictionary<int, object>();
+		var touched = new List<Component>();
+		foreach (JsonNode entry in doc["components"].AsArray())
+		{
+			GameObject g;
+			if (!objects.TryGetValue((string)entry["object"], out g)) continue;
+			Component c = g.AllComponents().Where(x => x.GetType().FullName == (string)entry["type"]).ElementAtOrDefault((int)entry["index"]);
+			if (c == null) continue;
+			foreach (var pair in entry["fields"].AsObject())
+			{
+				FieldInfo f = SavedFields(c.GetType(), typeof(MonoBehaviour)).FirstOrDefault(x => x.Name == pair.Key);
+				if (f != null) f.SetValue(c, Read(pair.Value, f.FieldType, objects, ids));
+			}
+		}
+		IsDeserializing = false;
+		Host.Broadcast("OnDeserialized");
+	}
+
+	static object Read(JsonNode n, Type declared, Dictionary<string, GameObject> objects, Dictionary<int, object> ids)
+	{
+		if (n == null) return declared.IsValueType ? Activator.CreateInstance(declared) : null;
+		if (declared.IsEnum) return Enum.ToObject(declared, (long)n.GetValue<double>());
+		if (declared == typeof(string)) return (string)n;
+		if (declared == typeof(bool)) return (bool)n;
+		if (declared.IsPrimitive || declared == typeof(decimal))
+		{
+			double d = n.GetValueKind() == System.Text.Json.JsonValueKind.String ? double.Parse((string)n, System.Globalization.CultureInfo.InvariantCulture) : n.GetValue<double>();
+			return Convert.ChangeType(d, declared);
+		}
+		if (n is JsonArray a)
+		{
+			Type e = declared.IsArray ? declared.GetElementType() : declared.GetGenericArguments()[0];
+			if (declared.IsArray)
+			{
+				Array arr = Array.CreateInstance(e, a.Count);
+				for (int i = 0; i < a.Count; i++) arr.SetValue(Read(a[i], e, objects, ids), i);
+				return arr;
+			}
+			var list = (IList)Activator.CreateInstance(declared);
+			foreach (JsonNode x in a) list.Add(Read(x, e, objects, ids));
+			return list;
+		}
+		JsonObject o = n.AsObject();
+		if (o.ContainsKey("$ref"))
+		{
+			GameObject g;
+			if (objects == null || !objects.TryGetValue((string)o["$ref"], out g)) return null;
+			if (o["$c"] == null) return declared.IsInstanceOfType(g) ? g : null;
+			Component c = g.AllComponents().Where(x => x.GetType().FullName == (string)o["$c"]).ElementAtOrDefault((int)o["$i"]);
+			return c != null && declared.IsInstanceOfType(c) ? c : null;
+		}
+		if (o.ContainsKey("$asset"))
+		{
+			UnityEngine.Object asset = Resources.FindLoaded<UnityEngine.Object>((string)o["$asset"]);
+			return asset != null && declared.IsInstanceOfType(asset) ? asset : null;
+		}
+		if (o.ContainsKey("$oid"))
+		{
+			object seen;
+			return ids.TryGetValue((int)o["$oid"], out seen) ? seen : null;
+		}
+		Type t = o.ContainsKey("$type") ? FindType((string)o["$type"]) ?? declared : declared;
+		object v = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+			? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+		if (o.ContainsKey("$id")) ids[(int)o["$id"]] = v;
+		IEnumerable<FieldInfo> fields = t.IsValueType ? AllFields(t) : SavedFields(t, null);
+		foreach (FieldInfo f in fields)
+			if (o.ContainsKey(f.Name)) f.SetValue(v, Read(o[f.Name], f.FieldType, objects, ids));
+		return v;
+	}
+
+	static Type FindType(string name)
+	{
+		return AppDomain.CurrentDomain.GetAssemblies().Select(asm => asm.GetType(name)).FirstOrDefault(x => x != null);
 	}
 }
