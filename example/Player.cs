@@ -141,7 +141,7 @@ public class Player
 		{
 			UILabel l = g.GetComponent<UILabel>();
 			UnityEngine.UI.Text t = g.GetComponent<UnityEngine.UI.Text>();
-			if (l) sb.AppendLine("label  " + Path(g) + ": " + l.text);
+			if (l && l.text != "") sb.AppendLine("label  " + Path(g) + ": " + l.text);
 			if (t) sb.AppendLine("label  " + Path(g) + ": " + t.text);
 			if (g.GetComponent<UnityEngine.UI.Button>() || g.GetComponent<NGUIButton>() || g.GetComponent<UICheckbox>())
 			{
@@ -152,7 +152,12 @@ public class Player
 				sb.AppendLine("button " + Path(g) + (c ? (c.isChecked ? " [x]" : " [ ]") : "") + (grey ? " (grey)" : ""));
 			}
 			else if (g.GetComponent<UISprite>())
-				sb.AppendLine("sprite " + Path(g) + " " + g.GetComponent<UISprite>().spriteName);
+			{
+				// a sprite placed on a label (the calendar's icons and highlight) says which
+				UILabel on = g.transform.parent == null ? null : g.transform.parent.GetComponentsInChildren<UILabel>()
+					.FirstOrDefault(x => !x.transform.parent.GetComponent<UISprite>() && x.transform.localPosition == g.transform.localPosition && x.text != "");
+				sb.AppendLine("sprite " + Path(g) + " " + g.GetComponent<UISprite>().spriteName + (on ? " on " + on.text : ""));
+			}
 			if (g.GetComponent<Renderer>() && cam)
 			{
 				Vector3 s = cam.WorldToScreenPoint(g.transform.position);

@@ -128,6 +128,21 @@ public static class Scene
 			return g;
 		});
 		prefabs["newGameSettings"] = Prefab(NewGameSettings);
+		prefabs["trashPrefab"] = Prefab(() =>
+		{
+			GameObject g = Obj("Trash", null, "Trash");
+			g.AddComponent<Renderer>().sharedMaterial = Mat("trash");
+			return g;
+		});
+		prefabs["savingScreen"] = Prefab(() => Popup("Saving", "Saving..."));
+		prefabs["settingsPopup"] = Prefab(Settings);
+		prefabs["calendarPopup"] = Prefab(() =>
+		{
+			GameObject g = Obj("CalendarIcon");
+			g.AddComponent<UISprite>();
+			g.AddComponent<ChangeSprite>();
+			return g;
+		});
 	}
 
 	static GameObject Tile(string name, bool rooms)
@@ -194,7 +209,57 @@ public static class Scene
 		GameObject date = Obj("Date", slide.transform);
 		date.AddComponent<UILabel>();
 		slide.label = date.AddComponent<CalendarDisplay>();
+
+		GameObject highlight = Obj("Sprite(highlight)", cal.transform);
+		highlight.AddComponent<UISprite>().spriteName = "highlight";
+		highlight.SetActive(false);
+		// The sheet's labels in the hierarchy order calendarInterface.SetCal maps: the month name, then the day cells row by row.
+		GameObject sheet = Obj("Sheet", cal.transform);
+		int[] order = { 0, 1, 2, 3, 4, 5, 6, 38, 39, 41, 42, 37, 40, 36 };
+		var cells = new List<int>(order);
+		for (int i = 7; i <= 35; i++) cells.Add(i);
+		foreach (int cell in cells)
+		{
+			if (cell == 0) { Label(sheet.transform, "Month", "", true).transform.localPosition = new Vector3(0, 200, 0); continue; }
+			int row = (cell - 1) / 7, col = (cell - 1) % 7;
+			Label(sheet.transform, "Day" + (row + 1) + "-" + (col + 1), "").transform.localPosition = new Vector3(-180 + col * 60, 140 - row * 50, 0);
+		}
+		Button<CalendarButtons>(cal.transform, "PreviousMonth", "<");
+		Button<CalendarButtons>(cal.transform, "NextMonth", ">").IncrementButton = true;
 		return cal;
+	}
+
+	static GameObject Settings()
+	{
+		GameObject g = Popup("Settings", "Paused");
+		GameObject sound = Obj("Sound", g.transform);
+		ToggleSound on = CheckButton<ToggleSound>(sound.transform, "SoundOn");
+		on.isOnButton = true;
+		ToggleSound off = CheckButton<ToggleSound>(sound.transform, "SoundOff");
+		on.other = off;
+		off.other = on;
+		GameObject speed = Obj("Speed", g.transform);
+		Label(speed.transform, "SpeedName", "");
+		Button<SpeedAdjustment>(speed.transform, "Slower", "-");
+		Button<SpeedAdjustment>(speed.transform, "Faster", "+").isIncreaseSpeed = true;
+		Obj("Version", g.transform).AddComponent<VersionNum>();
+		Button<PauseButton>(g.transform, "Resume");
+		PauseButton back = Button<PauseButton>(g.transform, "Back to Menu");
+		back.backToMenu = true;
+		back.doSaveGame = true;
+		return g;
+	}
+
+	/// <summary>A checkbox button: NGUI's UICheckbox first, so that it flips before the script's own click.</summary>
+	static T CheckButton<T>(Transform parent, string name) where T : Component
+	{
+		GameObject g = Obj(name, parent);
+		g.AddComponent<UISprite>();
+		g.AddComponent<BoxCollider>();
+		g.AddComponent<UICheckbox>();
+		T script = g.AddComponent<T>();
+		Label(g.transform, "Label", name, false);
+		return script;
 	}
 
 	static GameObject NewGameSettings()
@@ -309,11 +374,13 @@ public static class Scene
 
 		GameObject calendar = Obj("Calendar Interface", cam);
 		calendar.AddComponent<Calendar>().secondsPerDay = 6;
-		calendar.AddComponent<calendarInterface>();
+		calendar.AddComponent<calendarInterface>().calendarPopup = P("calendarPopup").gameObject;
 
 		buildingInterface building = Obj("Building Interface", cam).AddComponent<buildingInterface>();
 		building.tileSize = TileSize;
-		Obj("Trash Manager", cam).AddComponent<TrashManager>();
+		TrashManager trash = Obj("Trash Manager", cam).AddComponent<TrashManager>();
+		trash.trashPrefab = P("trashPrefab").gameObject;
+		trash.trashSound = new AudioClip { name = "trash" };
 		Obj("Node Interface", cam).AddComponent<nodeInterface>();
 		Obj("View Interface", cam).AddComponent<viewInterface>();
 
@@ -329,5 +396,7 @@ public static class Scene
 		main.newGameWarning = P("newGameWarning");
 		main.creditPopup = P("creditPopup");
 		main.newGameSettings = P("newGameSettings");
+		main.savingScreen = P("savingScreen");
+		main.settingsPopup = P("settingsPopup");
 	}
 }

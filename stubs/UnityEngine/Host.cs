@@ -244,7 +244,7 @@ namespace UnityEngine
 		{
 			string s = ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace;
 			Errors.Add(s);
-			Debug.LogError(s);
+			Debug.LogError(string.Join("\n", s.Split('\n').Take(3)));
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -290,6 +290,7 @@ namespace UnityEngine
 		// references into the copied hierarchy point at the copies; the stand-ins' own components copy all their fields.
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
+			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original is Component oc ? oc.go : (GameObject)original;
 			var map = new Dictionary<object, object>();
 			bool was = assetMode;
