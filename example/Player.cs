@@ -56,10 +56,13 @@ public class Player
 		for (float t = 0; t < seconds && !Quit; t += FrameTime) Frame();
 	}
 
-	/// <summary>The active object whose name, or end of path, is the given one (the newest if several).</summary>
+	/// <summary>The active object whose name, or end of path, is the given one: the newest if several, or the Nth with "PATH#N".</summary>
 	public GameObject Find(string path)
 	{
-		return Host.SceneObjects().LastOrDefault(g => g.activeInHierarchy && (Path(g) == path || Path(g).EndsWith("/" + path)));
+		int n = 0, hash = path.LastIndexOf('#');
+		if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n)) path = path.Substring(0, hash);
+		var all = Host.SceneObjects().Where(g => g.activeInHierarchy && (Path(g) == path || Path(g).EndsWith("/" + path))).ToList();
+		return n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
 	}
 
 	/// <summary>Clicks an object: NGUI gets OnPress(true), OnPress(false) and OnClick, a uGUI button runs its click.</summary>
@@ -155,7 +158,7 @@ public class Player
 			{
 				// a sprite placed on a label (the calendar's icons and highlight) says which
 				UILabel on = g.transform.parent == null ? null : g.transform.parent.GetComponentsInChildren<UILabel>()
-					.FirstOrDefault(x => !x.transform.parent.GetComponent<UISprite>() && x.transform.localPosition == g.transform.localPosition && x.text != "");
+					.FirstOrDefault(x => !x.transform.parent.GetComponent<UISprite>() && x.transform.localPosition == g.transform.localPosition && x.text != "" && g.transform.localPosition != Vector3.zero);
 				sb.AppendLine("sprite " + Path(g) + " " + g.GetComponent<UISprite>().spriteName + (on ? " on " + on.text : ""));
 			}
 			if (g.GetComponent<Renderer>() && cam)

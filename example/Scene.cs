@@ -3,6 +3,7 @@
 // code indexes, in that order. Objects made first wake first (tileDatabase before mainInterface, EventDB before Calendar).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Scene
@@ -132,6 +133,40 @@ public static class Scene
 		{
 			GameObject g = Obj("Trash", null, "Trash");
 			g.AddComponent<Renderer>().sharedMaterial = Mat("trash");
+			return g;
+		});
+		prefabs["partyPayment"] = Prefab(PartyPayment);
+		prefabs["partyPopup"] = Prefab(() => EventPopup("PartyPopup", "party"));
+		prefabs["socialPopup"] = Prefab(() => EventPopup("SocialPopup", "social event"));
+		foreach (string n in PartyNames.Concat(SocialNames))
+			prefabs[n] = Prefab(() => { GameObject g = Obj(n); g.AddComponent<PartyNGUI>(); Label(g.transform, "Title", n + " is on!", false); return g; });
+		prefabs["tenant"] = Prefab(() =>
+		{
+			GameObject g = Obj("Tenant");
+			g.AddComponent<Renderer>().sharedMaterial = Mat("tenant");
+			g.AddComponent<SpriteController>();
+			return g;
+		});
+		prefabs["TenentPref"] = Prefab(() => TenantCard("TenantCard"));
+		prefabs["TenentSlider"] = Prefab(() => { GameObject g = Obj("TenantSlider"); g.AddComponent<UIGrid>(); g.AddComponent<UIDraggablePanel>(); return g; });
+		prefabs["postPartyPopup"] = Prefab(PostPartyPopup);
+		prefabs["fireCode"] = Prefab(() =>
+		{
+			GameObject g = Popup("FireCode", "Nobody can move in: the fire code allows no more residents.");
+			Button<ExitButton>(g.transform, "OK");
+			return g;
+		});
+		prefabs["RecSec"] = Prefab(() => HelpPopup("SecurityDeposit", "Security deposits received", "Deposit", "Residents"));
+		prefabs["overdraftPopup"] = Prefab(() =>
+		{
+			GameObject g = Popup("Overdraft", "Overdraft! A fee of $30 was charged.");
+			Button<OverdraftExit>(g.transform, "OK");
+			return g;
+		});
+		prefabs["creditOver"] = Prefab(() =>
+		{
+			GameObject g = Popup("CreditOver", "That is over your credit limit.");
+			Button<OverdraftExit>(g.transform, "OK");
 			return g;
 		});
 		prefabs["savingScreen"] = Prefab(() => Popup("Saving", "Saving..."));
@@ -286,6 +321,148 @@ public static class Scene
 		return g;
 	}
 
+	static readonly string[] PartyNames = { "Birthday", "Black Light", "Block", "Cinco de Mayo", "Costume", "Foam", "Halloween", "Pool",
+		"Black Tie", "Toga", "White-Tee", "School Year-End", "Semester Kick Off", "End of Semester", "Hawaiian Luau", "Super Bowl",
+		"Stop Light", "Pajama", "Christmas" };
+	static readonly string[] SocialNames = { "Movie Night", "Game Night", "Pancake Breakfast", "Canned Food Drive", "Walk-a-Thon",
+		"Open House", "Football Tailgate", "Karaoke Night", "Spaghetti Dinner", "Battle Of The Bands", "Bake Sale", "Yard Sale",
+		"Murder Mystery Dinner", "Pumpkin Decorating", "Thanksgiving Dinner", "Roller Skating", "Homecoming Float Building",
+		"Ice Cream Social", "Open Mic Night", "Mock Rock" };
+
+	static UIAtlas Atlas(string name)
+	{
+		if (!prefabs.ContainsKey(name)) prefabs[name] = Prefab(() => { GameObject g = Obj(name); g.AddComponent<UIAtlas>(); return g; });
+		return P(name).GetComponent<UIAtlas>();
+	}
+
+	/// <summary>The party or social event popup: two options side by side, the toggles and buttons two levels below.</summary>
+	static GameObject EventPopup(string name, string what)
+	{
+		GameObject g = Popup(name, "Throw a " + what + "?");
+		PrePartyPopup pre = g.AddComponent<PrePartyPopup>();
+		pre.happyAtlas = Atlas("HappyAtlas");
+		pre.sadAtlas = Atlas("SadAtlas");
+		var picks = new List<GameObject>();
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject o = Obj("Option" + i, g.transform);
+			GameObject pic = Obj("Picture", o.transform);
+			pic.AddComponent<UISprite>();
+			pic.AddComponent<ChangeSprite>();
+			Label(o.transform, "Cost", "");
+			Label(o.transform, "Happiness", "");
+			picks.Add(Obj("Pick", o.transform));
+			picks.Add(Obj("Picked", o.transform));
+			foreach (GameObject x in picks.GetRange(picks.Count - 2, 2)) x.AddComponent<UISprite>().spriteName = x.name;
+		}
+		pre.event1Select = picks[0];
+		pre.event1Deselect = picks[1];
+		pre.event2Select = picks[2];
+		pre.event2Deselect = picks[3];
+		pre.normalLabel = new[] { Label(g.transform, "Choose", "Pick one, then Continue", false) };
+		pre.confirmLabel = Label(g.transform, "Confirm", "Pay by debit or credit", false);
+		pre.denyLabels = new[] { Label(g.transform, "Deny", "No " + what + " this week? Your residents will be sad.", false) };
+		Transform buttons = Obj("Buttons", g.transform).transform;
+		Button<ToggleParties>(buttons, "Toggle1", "Pick option 1").isEvent1 = true;
+		Button<ToggleParties>(buttons, "Toggle2", "Pick option 2");
+		Button<Continue>(buttons, "Continue");
+		Button<Back>(buttons, "Back");
+		PartyButton debit = Button<PartyButton>(buttons, "Debit");
+		debit.isDebit = true;
+		debit.infoPrefab = P("partyPayment").gameObject;
+		Button<PartyButton>(buttons, "Credit").infoPrefab = P("partyPayment").gameObject;
+		Button<ExitParty>(buttons, "Exit", "Not this week");
+		return g;
+	}
+
+	static GameObject PartyPayment()
+	{
+		GameObject g = Popup("PartyPayment", "Payment");
+		Label(g.transform, "Available", "");
+		Label(g.transform, "Account", "");
+		Label(g.transform, "Account2", "");
+		Label(g.transform, "Cost", "");
+		Label(g.transform, "Remainder", "");
+		Button<PartyPaymentButon>(g.transform, "Pay").gameObject.AddComponent<UIButtonSound>().audioClip = new AudioClip { name = "pay" };
+		return g;
+	}
+
+	/// <summary>A tenant card: a front and a back side, select and deselect buttons, the spark.</summary>
+	static GameObject TenantCard(string name)
+	{
+		GameObject g = Obj(name);
+		g.AddComponent<UISprite>();
+		g.AddComponent<BoxCollider>();
+		TenantToggle card = g.AddComponent<TenantToggle>();
+		card.happyAtlas = Atlas("HappyAtlas");
+		card.okAtlas = Atlas("OkAtlas");
+		card.sadAtlas = Atlas("SadAtlas");
+		card.madAtlas = Atlas("MadAtlas");
+		GameObject front = Obj("Front", g.transform);
+		card.frontSide = front;
+		Label(front.transform, "Name", "");
+		Label(front.transform, "Social", "");
+		foreach (string mood in new[] { "Happy", "Mad", "Ok", "Sad" })
+		{
+			GameObject box = Obj(mood, front.transform);
+			box.AddComponent<UISprite>().spriteName = mood;
+			box.AddComponent<UICheckbox>();
+		}
+		GameObject pic = Obj("Picture", front.transform);
+		pic.AddComponent<UISprite>();
+		pic.AddComponent<ChangeSprite>();
+		GameObject[] stars = new GameObject[3];
+		for (int i = 0; i < 3; i++) (stars[i] = Obj("Star" + (i + 1), front.transform)).AddComponent<UISprite>().spriteName = "star";
+		card.oneStar = stars[0];
+		card.twoStar = stars[1];
+		card.threeStar = stars[2];
+		GameObject back = Obj("Back", g.transform);
+		card.backSide = back;
+		foreach (string l in new[] { "Name", "Description", "CreditScore", "Employed", "RentReliability", "RentsPaid" }) Label(back.transform, l, "");
+		card.backStars = new GameObject[3];
+		for (int i = 0; i < 3; i++) (card.backStars[i] = Obj("RoomStar" + (i + 1), back.transform)).AddComponent<UISprite>().spriteName = "star";
+		card.dreamRoom = Obj("DreamRoom", back.transform).AddComponent<UISprite>();
+		card.selectBttn = Button<ToggleSelect>(g.transform, "Select").gameObject;
+		card.deselectBttn = Button<ToggleSelect>(g.transform, "Deselect").gameObject;
+		GameObject spark = Obj("SparkIcon", g.transform);
+		spark.AddComponent<UISprite>();
+		card.sparksIcon = spark.AddComponent<ChangeSprite>();
+		card.sparkTalk = Label(g.transform, "SparkText", "").GetComponent<ChangeLabel>();
+		return g;
+	}
+
+	static GameObject PostPartyPopup()
+	{
+		GameObject g = Popup("PostParty", "They want to move in");
+		PostParty post = g.AddComponent<PostParty>();
+		Label(g.transform, "SocialTotal", "");
+		Label(g.transform, "FreeOneStar", "");
+		Label(g.transform, "FreeTwoStar", "");
+		Label(g.transform, "FreeThreeStar", "");
+		post.normalText = Label(g.transform, "Normal", "Pick who moves in", false);
+		post.confirmText = Label(g.transform, "ConfirmText", "Move them in?", false);
+		post.denyText = Label(g.transform, "DenyText", "Nobody moves in", false);
+		post.background = Obj("Background", g.transform);
+		post.moveIn = Button<PostPartyButton>(g.transform, "Move In").gameObject;
+		post.moveIn.GetComponent<PostPartyButton>().isYes = true;
+		post.skip = Button<PostPartyButton>(g.transform, "Skip").gameObject;
+		post.skip.GetComponent<PostPartyButton>().isSkip = true;
+		post.yes = Button<PostPartyButton>(g.transform, "Yes").gameObject;
+		post.yes.GetComponent<PostPartyButton>().isYes = true;
+		post.no = Button<PostPartyButton>(g.transform, "No").gameObject;
+		post.moveInSound = new AudioClip { name = "moveIn" };
+		return g;
+	}
+
+	/// <summary>A popup closed by a HelpExit that lets the clock run on.</summary>
+	static GameObject HelpPopup(string name, string text, params string[] labels)
+	{
+		GameObject g = Popup(name, text);
+		foreach (string l in labels) Label(g.transform, l, "");
+		Button<HelpExit>(g.transform, "OK").unpauseTime = true;
+		return g;
+	}
+
 	// ---- the level ----
 
 	public static void Build()
@@ -356,20 +533,31 @@ public static class Scene
 		audio.clips = new AudioClip[13];
 		for (int i = 0; i < audio.clips.Length; i++) audio.clips[i] = new AudioClip { name = "clip" + i };
 		HelpPopupDatabase help = camObj.AddComponent<HelpPopupDatabase>();
-		help.helpList = new List<HelpPopups>();
+		help.helpList = new List<HelpPopups> { new HelpPopups { key = "RecSec", popUp = P("RecSec") } };
 		Tutorial tutorial = camObj.AddComponent<Tutorial>();
 		tutorial.tutorialPopups = new List<GameObject>();
 		camObj.AddComponent<SaveAndLoadManager>();
 
 		Transform cam = camObj.transform;
 		GameObject manager = Obj("Manager Interface", cam);
-		manager.AddComponent<managerInterface>();
-		manager.AddComponent<roster>();
+		managerInterface manage = manager.AddComponent<managerInterface>();
+		manage.TenentSlider = P("TenentSlider");
+		manage.TenentPref = P("TenentPref");
+		manage.overdraftPopup = P("overdraftPopup");
+		manage.creditOver = P("creditOver");
+		roster rost = manager.AddComponent<roster>();
+		rost._tenantPrefab = P("tenant").gameObject;
 		manager.AddComponent<CreateSpark>();
 		manager.AddComponent<AudioSource>();
 
 		GameObject events = Obj("Event Interface", cam);
-		events.AddComponent<EventInterface>();
+		EventInterface eventInterface = events.AddComponent<EventInterface>();
+		eventInterface.partyPopup = P("partyPopup");
+		eventInterface.socialPopup = P("socialPopup");
+		eventInterface.postPartyPopup = P("postPartyPopup");
+		eventInterface.fireCode = P("fireCode");
+		eventInterface.partyPrefabs = PartyNames.Select(n => P(n)).ToArray();
+		eventInterface.socPrefabs = SocialNames.Select(n => P(n)).ToArray();
 		events.AddComponent<EventDB>();
 
 		GameObject calendar = Obj("Calendar Interface", cam);

@@ -1,0 +1,114 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EventTests : Game
+{
+	/// <summary>The first Friday's party comes on day 6 at 1:00.</summary>
+	void ToFirstParty()
+	{
+		NewGame();
+		player.Wait(31);
+	}
+
+	int Count(string name) { return Host.SceneObjects().Count(g => g.name == name); }
+
+	[Fact]
+	public void J9_PartyPaidByDebitRunsWithMusicGuestsAndTrashThenThePostPartyEvent()
+	{
+		ToFirstParty();
+		Assert.NotNull(player.Find("PartyPopup(Clone)"));
+		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.Equal("150", Text("PartyPopup(Clone)/Option1/Cost"));
+		Assert.Equal("10", Text("PartyPopup(Clone)/Option1/Happiness"));
+		int cost = int.Parse(Text("PartyPopup(Clone)/Option2/Cost"));
+		Assert.Contains(cost, new[] { 250, 350 });
+		float checking = Manager.GetCheckingBalance();
+
+		player.Click("Toggle2");
+		player.Click("Continue");
+		Assert.NotNull(player.Find("PartyPopup(Clone)/Confirm"));
+		player.Click("Debit");
+		Assert.Equal(((int)checking).ToString(), Text("PartyPayment(Clone)/Available"));
+		Assert.Equal(cost.ToString(), Text("PartyPayment(Clone)/Cost"));
+		Assert.Equal(((int)checking - cost).ToString(), Text("PartyPayment(Clone)/Remainder"));
+		int trash = Count("Trash(Clone)");
+		player.Click("Pay");
+
+		Assert.Equal(checking - cost, Manager.GetCheckingBalance());
+		Assert.NotNull(PartyNGUI.Instance());
+		AudioSource music = Camera.main.GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		Assert.Same(AudioManager.Instance().clips[0], music.clip);
+		int guests = EventInterface.Instance().PotentialTenants.Length;
+		Assert.Contains(guests, new[] { 6, 7 });
+		Assert.Equal(guests, Count("Tenant(Clone)"));
+		player.Wait(9);
+		Assert.True(PartyNGUI.Instance() == null);
+		Assert.InRange(Count("Trash(Clone)") - trash, 2, 4);
+		Assert.Equal(0, Count("Tenant(Clone)"));
+		player.Wait(1);
+		Assert.NotNull(player.Find("PostParty(Clone)"));
+		Assert.Equal(guests, Host.SceneObjects().Count(g => g.GetComponent<TenantToggle>()));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ContinueWithNothingChosenShowsTheDeclineLabels()
+	{
+		ToFirstParty();
+		player.Click("Continue");
+		Assert.NotNull(player.Find("PartyPopup(Clone)/Deny"));
+		Assert.Null(player.Find("PartyPopup(Clone)/Choose"));
+		Assert.EndsWith("no", player.Find("PartyPopup(Clone)/Option1/Picture").GetComponent<UISprite>().spriteName);
+		player.Click("Back");
+		Assert.NotNull(player.Find("PartyPopup(Clone)/Choose"));
+		Assert.Null(player.Find("PartyPopup(Clone)/Deny"));
+	}
+
+	[Fact]
+	public void PayingMoreThanTheAccountsHoldChargesTheOverdraftFeeOrRefusesTheCredit()
+	{
+		NewGame();
+		float checking = Manager.GetCheckingBalance();
+		Assert.False(Manager.SubtractFunds(managerInterface.PaymentType.Debit, checking + 1));
+		Assert.Equal(checking - 30, Manager.GetCheckingBalance());
+		player.Frame();
+		Assert.NotNull(player.Find("Overdraft(Clone)"));
+		Assert.True(Calendar.Instnace().IsGamePaused);
+		player.Click("Overdraft(Clone)/OK");
+		Assert.False(Calendar.Instnace().IsGamePaused);
+
+		Assert.True(Manager.SubtractFunds(managerInterface.PaymentType.Credit, -1000));
+		Assert.Equal(1000, Manager.GetCredit());
+		Assert.False(Manager.SubtractFunds(managerInterface.PaymentType.Credit, -1));
+		player.Frame();
+		Assert.NotNull(player.Find("CreditOver(Clone)"));
+	}
+
+	[Fact]
+	public void J10_SocialEventOnTheSecondWednesdayDeclinedOrPaidByCredit()
+	{
+		ToFirstParty();
+		player.Click("Exit");
+		Assert.Null(player.Find("PartyPopup(Clone)"));
+		Assert.False(Calendar.Instnace().IsGamePaused);
+		player.Wait(31);
+		Assert.NotNull(player.Find("SocialPopup(Clone)"));
+		Assert.Equal("50", Text("SocialPopup(Clone)/Option1/Cost"));
+		int cost = int.Parse(Text("SocialPopup(Clone)/Option2/Cost"));
+		Assert.Contains(cost, new[] { 100, 200 });
+
+		player.Click("Toggle1");
+		player.Click("Continue");
+		player.Click("Credit");
+		Assert.Equal("Credit", Text("PartyPayment(Clone)/Account"));
+		Assert.Equal("1000", Text("PartyPayment(Clone)/Available"));
+		player.Click("Pay");
+		Assert.Equal(50, Manager.GetCredit());
+		Assert.Same(AudioManager.Instance().clips[1], Camera.main.GetComponent<AudioSource>().clip);
+		Assert.Equal(2, EventInterface.Instance().PotentialTenants.Length);
+		Assert.NotNull(PartyNGUI.Instance());
+		Assert.Empty(Host.Errors);
+	}
+}
