@@ -65,9 +65,10 @@ public class Player
 		return n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
 	}
 
-	/// <summary>Clicks an object: NGUI gets OnPress(true), OnPress(false) and OnClick, a uGUI button runs its click.</summary>
+	/// <summary>Clicks an object, after a frame (what the player sees has started): NGUI gets OnPress(true), OnPress(false) and OnClick, a uGUI button runs its click.</summary>
 	public bool Click(string path)
 	{
+		Frame();
 		GameObject g = Find(path);
 		if (g == null) return false;
 		UnityEngine.UI.Button b = g.GetComponent<UnityEngine.UI.Button>();
@@ -89,6 +90,16 @@ public class Player
 		Frame(new Touch { position = p, phase = TouchPhase.Began });
 		Frame(new Touch { position = p, phase = TouchPhase.Ended });
 		Frame();
+	}
+
+	/// <summary>A tap on a world object where the screen shows it.</summary>
+	public bool TapOn(string path)
+	{
+		GameObject g = Find(path);
+		if (g == null) return false;
+		Vector3 p = Camera.main.WorldToScreenPoint(g.transform.position);
+		Tap(p.x, p.y);
+		return true;
 	}
 
 	/// <summary>One finger moving from one point to another over a few frames.</summary>

@@ -20,7 +20,11 @@ public static class Program
 			case "click":
 				if (!player.Click(w[1])) Console.WriteLine("no active object " + w[1]);
 				break;
-			case "tap": player.Tap(f(0), f(1)); break;
+			case "tap":
+				float x;
+				if (n.Length == 2 && float.TryParse(n[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)) player.Tap(x, f(1));
+				else if (!player.TapOn(w[1])) Console.WriteLine("no active object " + w[1]);
+				break;
 			case "drag": player.Drag(f(0), f(1), f(2), f(3)); break;
 			case "pinch": player.Pinch(f(0), f(1), f(2), f(3)); break;
 			case "wait": player.Wait(f(0)); break;

@@ -169,6 +169,15 @@ public static class Scene
 			Button<OverdraftExit>(g.transform, "OK");
 			return g;
 		});
+		prefabs["paymentPrompt"] = Prefab(PaymentPrompt);
+		prefabs["buildingPopUp"] = Prefab(BuildMenu);
+		prefabs["remodelApproval"] = Prefab(() => Popup("RemodelApproval", "Remodel this room for 2/3 of the price?"));
+		prefabs["remodelDeny"] = Prefab(() =>
+		{
+			GameObject g = Popup("RemodelDeny", "That room can't be remodeled into this one.");
+			Button<ExitButton>(g.transform, "OK");
+			return g;
+		});
 		prefabs["savingScreen"] = Prefab(() => Popup("Saving", "Saving..."));
 		prefabs["settingsPopup"] = Prefab(Settings);
 		prefabs["calendarPopup"] = Prefab(() =>
@@ -183,6 +192,7 @@ public static class Scene
 	static GameObject Tile(string name, bool rooms)
 	{
 		GameObject t = Obj(name, null, "tile");
+		t.AddComponent<Renderer>().sharedMaterial = Mat(name);
 		BoxCollider c = t.AddComponent<BoxCollider>();
 		c.size = new Vector3(TileSize, 1, TileSize);
 		if (!rooms) return t;
@@ -463,6 +473,49 @@ public static class Scene
 		return g;
 	}
 
+	public static readonly string[][] BuildTabs =
+	{
+		new[] { "0B01", "0B11", "0B21" },
+		new[] { "0U01", "0U02", "0U03", "0U11", "0U12", "0U13", "0U21", "0U22", "0U23", "0U31", "0U32", "0U33" },
+		new[] { "0S01", "0S02", "0S03", "0S11", "0S21", "0S81" },
+		new[] { "T0", "T1", "T2" },
+	};
+
+	/// <summary>The build menu: four tabs, each with its room buttons.</summary>
+	static GameObject BuildMenu()
+	{
+		GameObject g = Obj("BuildMenu");
+		Building building = g.AddComponent<Building>();
+		building.paymentPrompt = P("paymentPrompt");
+		building.tabs = new GameObject[4];
+		foreach (Building.State state in Enum.GetValues(typeof(Building.State)))
+			Button<BuildingTabs>(g.transform, state + "Tab", state.ToString()).currState = state;
+		for (int i = 0; i < 4; i++)
+		{
+			building.tabs[i] = Obj(((Building.State)i).ToString(), g.transform);
+			foreach (string code in BuildTabs[i]) Button<BuildingButton>(building.tabs[i].transform, code).roomCode = code;
+		}
+		return g;
+	}
+
+	static GameObject PaymentPrompt()
+	{
+		GameObject g = Popup("PaymentPrompt", "Buy it?");
+		PaymentPrompt prompt = g.AddComponent<PaymentPrompt>();
+		prompt.tenants = Obj("TenantIcon", g.transform);
+		prompt.socialIcon = Obj("SocialIcon", g.transform);
+		prompt.utilityIcon = Obj("UtilityIcon", g.transform);
+		foreach (GameObject icon in new[] { prompt.tenants, prompt.socialIcon, prompt.utilityIcon }) icon.AddComponent<UISprite>().spriteName = icon.name;
+		prompt.label = Label(g.transform, "Adds", "").GetComponent<ChangeLabel>();
+		foreach (BuildingConfirmButtons.PayingState state in Enum.GetValues(typeof(BuildingConfirmButtons.PayingState)))
+		{
+			Pay pay = Button<Pay>(g.transform, state.ToString());
+			pay.currState = state;
+			pay.gameObject.AddComponent<UIButtonSound>().audioClip = new AudioClip { name = "pay" };
+		}
+		return g;
+	}
+
 	// ---- the level ----
 
 	public static void Build()
@@ -566,6 +619,9 @@ public static class Scene
 
 		buildingInterface building = Obj("Building Interface", cam).AddComponent<buildingInterface>();
 		building.tileSize = TileSize;
+		building.buildingPopUp = P("buildingPopUp");
+		building.remodelApproval = P("remodelApproval");
+		building.remodelDeny = P("remodelDeny");
 		TrashManager trash = Obj("Trash Manager", cam).AddComponent<TrashManager>();
 		trash.trashPrefab = P("trashPrefab").gameObject;
 		trash.trashSound = new AudioClip { name = "trash" };

@@ -46,6 +46,10 @@ public class Building : MonoBehaviour {
 
     public void Toggle(bool setting) {
         if (setting) {
+            if (isPaying) {
+                return;
+            }
+
             isPaying = true;
             managerInterface.Instance().CreateNGUI(ref prompt, paymentPrompt, paymentPrompt.localPosition);
             prompt.GetComponentInChildren<PaymentPrompt>().Init(room);

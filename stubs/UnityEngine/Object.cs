@@ -42,6 +42,7 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
+			if (type == typeof(GameObject)) return Host.SceneObjects().Where(g => g.activeInHierarchy).ToArray();
 			// typed like Unity's, so that `as T[]` works
 			Object[] found = Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 			var typed = (Object[])Array.CreateInstance(type, found.Length);

@@ -111,4 +111,74 @@ public class EventTests : Game
 		Assert.NotNull(PartyNGUI.Instance());
 		Assert.Empty(Host.Errors);
 	}
+
+	/// <summary>Pays the first Friday's low party by debit and waits for the post-party cards.</summary>
+	void ToPostParty()
+	{
+		player.Wait(31 - Calendar.Instnace().CurrentDayInt * 6);
+		player.Click("Toggle1");
+		player.Click("Continue");
+		player.Click("Debit");
+		player.Click("Pay");
+		player.Wait(10);
+	}
+
+	[Fact]
+	public void J11_APickedCardMovesInWithItsDeposit()
+	{
+		NewGame();
+		BuildHouse();
+		ToPostParty();
+		Assert.Equal("3", Text("PostParty(Clone)/SocialTotal"));
+		Assert.Equal("1", Text("PostParty(Clone)/FreeThreeStar"));
+		Assert.Equal(5, Host.SceneObjects().Count(g => g.GetComponent<TenantToggle>()));
+		TenantToggle card = player.Find("TenantCard(Clone)/Select").transform.parent.GetComponent<TenantToggle>();
+		tenant chosen = card.GetTenant();
+		player.Click("TenantCard(Clone)/Select");
+		Assert.True(card.IsSelected());
+		Assert.Equal("0", Text("PostParty(Clone)/FreeThreeStar"));
+		Assert.Null(player.Find("TenantCard(Clone)/Select"));
+		float checking = Manager.GetCheckingBalance();
+
+		player.Click("Move In");
+		Assert.Equal(new[] { chosen }, roster.Instance().tenants);
+		Assert.Equal(checking + 200, Manager.GetCheckingBalance());
+		Assert.Equal(chosen.GetGender == Gender.Male ? 1 : 0, roster.Instance().MaleResidents);
+		Assert.Equal("200", Text("SecurityDeposit(Clone)/Deposit"));
+		Assert.Equal("1", Text("SecurityDeposit(Clone)/Residents"));
+		Assert.Equal(RoomState.Occupied, buildingInterface.Instance().bedroomsOwned[0].CurrentRoomState);
+		Assert.Single(Host.SceneObjects(), g => g.name == "Tenant(Clone)");
+		player.Click("SecurityDeposit(Clone)/OK");
+		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.Equal("1", Text("RoomsBar(Clone)/RoomsRented"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CardsFlipAndSkipMovesNobodyIn()
+	{
+		NewGame();
+		BuildHouse();
+		ToPostParty();
+		player.Click("TenantCard(Clone)/Select");
+		player.Click("TenantCard(Clone)#1");
+		TenantToggle card = player.Find("TenantCard(Clone)#1").GetComponent<TenantToggle>();
+		Assert.True(card.backSide.activeInHierarchy);
+		Assert.False(card.frontSide.activeInHierarchy);
+		Assert.Equal(card.GetTenant().CreditScore.ToString(), card.backSide.transform.Find("CreditScore").GetComponent<UILabel>().text);
+		player.Click("Skip");
+		Assert.Empty(roster.Instance().tenants);
+		Assert.Null(player.Find("PostParty(Clone)"));
+		Assert.Equal(RoomState.NotOccupied, buildingInterface.Instance().bedroomsOwned[0].CurrentRoomState);
+		Assert.False(Calendar.Instnace().IsGamePaused);
+	}
+
+	[Fact]
+	public void WithoutBedroomsNoCardCanBePicked()
+	{
+		NewGame();
+		ToPostParty();
+		Assert.Equal(5, Host.SceneObjects().Count(g => g.GetComponent<TenantToggle>()));
+		Assert.Null(player.Find("TenantCard(Clone)/Select"));
+	}
 }

@@ -22,11 +22,33 @@ public abstract class Game : IDisposable
 	protected Player NewGame(string difficulty = "medium", int seed = 1)
 	{
 		Start(seed);
+		player.Wait(1);
 		player.Click("New Game");
 		player.Click(difficulty);
 		player.Click("Neither");
 		player.Click("Play");
 		return player;
+	}
+
+	/// <summary>In the build menu: picks a room on its tab, taps the slot, and pays when the prompt comes.</summary>
+	protected void Build(string code, string slot, string pay = "Debit")
+	{
+		if (player.Find("BuildMenu(Clone)") == null) player.Click("BuildCorner(Clone)/Corner");
+		int tab = Array.FindIndex(Scene.BuildTabs, t => Array.IndexOf(t, code) >= 0);
+		player.Click(((Building.State)tab) + "Tab");
+		player.Click(code);
+		player.TapOn(slot);
+		for (int i = 0; i < 300 && player.Find("PaymentPrompt(Clone)/" + pay) == null; i++) player.Frame();
+		player.Click("PaymentPrompt(Clone)/" + pay);
+		player.Frame();
+	}
+
+	/// <summary>Builds a three-star bedroom and a social room worth 3, and leaves the build menu.</summary>
+	protected void BuildHouse()
+	{
+		Build("0B21", "StraightTile(Clone)/Room Slot 2");
+		Build("0S03", "StraightTile(Clone)/Room Slot 4");
+		player.Click("BuildCorner(Clone)/Corner");
 	}
 
 	protected string Text(string path) { return player.Find(path).GetComponent<UILabel>().text; }
