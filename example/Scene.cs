@@ -178,6 +178,75 @@ public static class Scene
 			Button<ExitButton>(g.transform, "OK");
 			return g;
 		});
+		prefabs["rentPopup"] = Prefab(() =>
+		{
+			GameObject g = Popup("Rent", "Rent collected");
+			Label(g.transform, "Rent", "");
+			Label(g.transform, "Tenants", "");
+			Label(g.transform, "PayingTenants", "");
+			Button<RentExit>(g.transform, "OK");
+			return g;
+		});
+		prefabs["utilPop"] = Prefab(UtilityBills);
+		prefabs["calculator"] = Prefab(CalculatorPopup);
+		prefabs["loanPop"] = Prefab(() => BillPopup("LoanBill", "Mortgage payment due", true));
+		prefabs["credPop"] = Prefab(() => BillPopup("CreditBill", "Credit card payment due", false));
+		prefabs["missLoan"] = Prefab(() => Notice("MissedLoan", "You missed the mortgage twice. Miss it once more and you lose the house."));
+		prefabs["latefee"] = Prefab(() => Notice("LateFee", "Late! A fee of $30 was added."));
+		prefabs["credIncrease"] = Prefab(() => Notice("CreditUp", "Bills paid on time: your credit score and limit went up."));
+		prefabs["credIncreaseOther"] = Prefab(() => Notice("CreditUpMax", "Bills paid on time: your credit score went up."));
+		prefabs["credDecrease"] = Prefab(() => Notice("CreditDown", "Missed bills: your credit score and limit went down."));
+		prefabs["MainManager"] = Prefab(MainManager);
+		prefabs["utilityRooms"] = Prefab(() => Labels("UtilityRooms", "BathroomsNeeded", "KitchensNeeded", "Bathrooms", "Kitchens", "Laundries", "LaundriesNeeded", "Garages", "GaragesNeeded"));
+		prefabs["happinessBarNGUI"] = Prefab(HappinessBar);
+		prefabs["tenantsBar"] = Prefab(() => Labels("TenantsBar", "Male", "Female"));
+		prefabs["occupiedBedsBar"] = Prefab(() => Obj("OccupiedBedsBar"));
+		prefabs["socialBar"] = Prefab(() => Labels("SocialBar", "TwoStarFree", "ThreeStarFree", "OneStarFree", "SocialTotal"));
+		prefabs["utilityPrefabs"] = Prefab(() => Labels("UtilityTab", "DueDate1", "DueDate2", "DueDate3", "WasteState", "WasteAmount", "CableState",
+			"CableAmount", "WaterState", "DueDate4", "WaterAmount", "GasAmount", "GasState"));
+		prefabs["utilityFooter"] = Prefab(() =>
+		{
+			GameObject g = Obj("UtilityFooter");
+			InfoButton<UtilityPop>(g.transform, "PayBills", P("utilPop"));
+			return g;
+		});
+		prefabs["finTab"] = Prefab(FinanceTab);
+		prefabs["finTabFooter"] = Prefab(() => Labels("FinanceFooter", "CreditScore"));
+		string[] helps = { "CheckingHelp", "SavingsHelp", "CreditHelp", "LoanHelp", "TransferHelp" };
+		foreach (string h in helps)
+			prefabs[h] = Prefab(() => { GameObject g = Obj(h); InfoButton<InfoButton>(g.transform, "Info", Prefab(() => Info(h + "Info", h.Replace("Help", " explained")))); return g; });
+		prefabs["creditDetails"] = Prefab(() => Info("CreditDetails", "Credit card", "Balance", "Interest", "Limit", "MinimumPayment", "DueDate"));
+		prefabs["loanDetails"] = Prefab(() => Info("LoanDetails", "House loan", "Balance", "Interest", "MinimumPayment", "DueDate", "Blank", "MonthsLeft"));
+		foreach (string d in new[] { "creditDetails", "loanDetails" })
+			prefabs[d + "Button"] = Prefab(() =>
+			{
+				GameObject g = Obj(d.Replace("Details", "DetailsButton"));
+				InfoButton<InfoButton>(g.transform, "Details", P(d)).gameObject.AddComponent<TriggerSecondaryLabel>();
+				return g;
+			});
+		prefabs["evictConfirm"] = Prefab(() =>
+		{
+			GameObject g = Popup("EvictConfirm", "Evict them? Their deposits go back:");
+			Label(g.transform, "Deposit", "");
+			Button<EvictConfirm>(g.transform, "Confirm");
+			Button<ExitButton>(g.transform, "Cancel");
+			return g;
+		});
+		prefabs["RosterFooter"] = Prefab(RosterFooter);
+		prefabs["spendingButton"] = Prefab(() =>
+		{
+			GameObject g = Labels("Spending", "House", "Events", "Utilities", "Other", "Total");
+			InfoButton<InfoButton>(g.transform, "OtherDetails", Prefab(() => Info("OtherSpending", "Other spending", "Mortgage", "CreditMinimum", "Overdraft",
+				"DepositsReturned", "Total"))).gameObject.AddComponent<TriggerSecondaryLabel>();
+			return g;
+		});
+		prefabs["incomeButton"] = Prefab(() =>
+		{
+			GameObject g = Labels("Income", "Rent", "Interest", "Deposits", "SalaryAndTrash", "Total");
+			InfoButton<IncomeDetails>(g.transform, "SalaryDetails", Prefab(() => Info("IncomeDetails", "Salary and trash", "Salary", "Trash", "Total")));
+			return g;
+		});
+		prefabs["budgetBar"] = Prefab(() => Labels("BudgetBar", "EndingBalance", "StartingBalance"));
 		prefabs["savingScreen"] = Prefab(() => Popup("Saving", "Saving..."));
 		prefabs["settingsPopup"] = Prefab(Settings);
 		prefabs["calendarPopup"] = Prefab(() =>
@@ -516,6 +585,148 @@ public static class Scene
 		return g;
 	}
 
+	/// <summary>A popup with an OverdraftExit: it keeps the clock paused until closed.</summary>
+	static GameObject Notice(string name, string text)
+	{
+		GameObject g = Popup(name, text);
+		Button<OverdraftExit>(g.transform, "OK");
+		return g;
+	}
+
+	static GameObject UtilityBills()
+	{
+		GameObject g = Popup("UtilityBills", "Utility bills are due");
+		foreach (string l in new[] { "WasteAmount", "WasteState", "CableAmount", "CableState", "WaterAmount", "WaterState", "GasState", "GasAmount" })
+			Label(g.transform, l, "");
+		foreach (string bill in new[] { "Gas", "Water", "Cable", "Waste" })
+		{
+			GameObject box = Obj("Pay" + bill, g.transform);
+			box.AddComponent<UISprite>();
+			box.AddComponent<BoxCollider>();
+			box.AddComponent<UICheckbox>().isChecked = true;
+			Label(box.transform, "Label", bill, false);
+		}
+		Button<UtilityButtons>(g.transform, "Debit").isDebit = true;
+		Button<UtilityButtons>(g.transform, "Credit");
+		Button<UtilityContinue>(g.transform, "Continue");
+		return g;
+	}
+
+	/// <summary>The loan or credit card bill: the balance, the minimum due, transfers from checking or savings, and leaving it.</summary>
+	static GameObject BillPopup(string name, string title, bool loan)
+	{
+		GameObject g = Popup(name, title);
+		Label(g.transform, "Balance", "");
+		Label(g.transform, "MinimumDue", "");
+		TransferButton checking = Button<TransferButton>(g.transform, "FromChecking", "Pay from checking");
+		TransferButton savings = Button<TransferButton>(g.transform, "FromSavings", "Pay from savings");
+		savings.isSavings = true;
+		foreach (TransferButton t in new[] { checking, savings })
+		{
+			t.isLoan = loan;
+			t.calculatorPref = P("calculator");
+		}
+		checking.other = savings;
+		savings.other = checking;
+		Button<BillPopupExit>(g.transform, "Later", "Not now").isLoan = loan;
+		return g;
+	}
+
+	static GameObject CalculatorPopup()
+	{
+		GameObject g = Popup("Calculator", "Transfer");
+		GameObject display = Obj("Display", g.transform);
+		display.AddComponent<Calculator>();
+		foreach (string l in new[] { "From", "To", "FromBalance", "ToBalance" }) Label(g.transform, l, "");
+		for (int i = 0; i <= 9; i++) Button<CalculatorButton>(g.transform, i.ToString()).number = i;
+		Button<ClearButton>(g.transform, "Clear");
+		Button<FinishButton>(g.transform, "Finish");
+		Button<CalcExit>(g.transform, "Exit");
+		return g;
+	}
+
+	/// <summary>A group of labels the code fills in order, under one prefab root.</summary>
+	static GameObject Labels(string name, params string[] labels)
+	{
+		GameObject g = Obj(name);
+		foreach (string l in labels) Label(g.transform, l, "");
+		return g;
+	}
+
+	/// <summary>An info popup with labels the code fills, closed by its ExitButton.</summary>
+	static GameObject Info(string name, string text, params string[] labels)
+	{
+		GameObject g = Popup(name, text);
+		foreach (string l in labels) Label(g.transform, l, "");
+		Button<ExitButton>(g.transform, "Close");
+		return g;
+	}
+
+	static T InfoButton<T>(Transform parent, string name, Transform info) where T : InfoButton
+	{
+		T b = Button<T>(parent, name);
+		b.infoPrefab = info.gameObject;
+		return b;
+	}
+
+	static GameObject MainManager()
+	{
+		GameObject g = Obj("MainManager", null, "MainManager");
+		Obj("ManBack1", g.transform).AddComponent<UISprite>().spriteName = "background";
+		Obj("ManBack2", g.transform).AddComponent<UISprite>().spriteName = "paper";
+		foreach (ManagerTabs.Tab tab in Enum.GetValues(typeof(ManagerTabs.Tab)))
+			Button<ManagerTabs>(g.transform, tab + "Tab", tab.ToString()).currentTab = tab;
+		return g;
+	}
+
+	static GameObject HappinessBar()
+	{
+		GameObject g = Obj("HappinessBar");
+		foreach (string mood in new[] { "Happy", "Mad", "Ok", "Sad" })
+		{
+			GameObject box = Obj(mood, g.transform);
+			box.AddComponent<UISprite>().spriteName = mood;
+			box.AddComponent<UICheckbox>();
+		}
+		return g;
+	}
+
+	static GameObject FinanceTab()
+	{
+		GameObject g = Labels("FinanceTab", "MortgageDue", "Savings", "CreditDue", "Checking", "MortgagePaid", "Loan", "Credit", "CreditMinimum");
+		foreach (string side in new[] { "From", "To" })
+		{
+			GameObject group = Obj(side, g.transform);
+			string[] accounts = side == "From" ? new[] { "Checking", "Savings" } : new[] { "Credit", "Loan", "Checking", "Savings" };
+			foreach (string account in accounts)
+			{
+				GameObject box = Obj(side + account, group.transform, side + "Account");
+				box.AddComponent<UISprite>();
+				box.AddComponent<BoxCollider>();
+				box.AddComponent<UICheckbox>();
+				box.AddComponent<FinanceCheckbox>().placementTopToBot = account == "Credit" ? 0 : account == "Loan" ? 1 : account == "Checking" ? 2 : 3;
+				Label(box.transform, "Label", account, false);
+			}
+		}
+		Button<TransferButton>(g.transform, "Transfer").calculatorPref = P("calculator");
+		return g;
+	}
+
+	static GameObject RosterFooter()
+	{
+		GameObject g = Obj("RosterFooter");
+		GameObject rent = Obj("Rent", g.transform);
+		string[] levels = { "RentLow", "RentMedium", "RentHigh" };
+		for (int i = 0; i < 3; i++)
+		{
+			RentCheckbox box = CheckButton<RentCheckbox>(rent.transform, levels[i]);
+			box.rentLevel = i;
+			box.GetComponent<UICheckbox>().isChecked = true;
+		}
+		InfoButton<EvictButton>(g.transform, "Evict", P("evictConfirm"));
+		return g;
+	}
+
 	// ---- the level ----
 
 	public static void Build()
@@ -598,6 +809,21 @@ public static class Scene
 		manage.TenentPref = P("TenentPref");
 		manage.overdraftPopup = P("overdraftPopup");
 		manage.creditOver = P("creditOver");
+		manage.utilPop = P("utilPop");
+		manage.loanPop = P("loanPop");
+		manage.credPop = P("credPop");
+		manage.missLoan = P("missLoan");
+		manage.latefee = P("latefee");
+		manage.credIncrease = P("credIncrease");
+		manage.credIncreaseOther = P("credIncreaseOther");
+		manage.credDecrease = P("credDecrease");
+		manage.utilitySoundPay = new AudioClip { name = "utilityPay" };
+		foreach (string f in new[] { "MainManager", "utilityRooms", "happinessBarNGUI", "tenantsBar", "occupiedBedsBar", "socialBar", "utilityPrefabs",
+			"utilityFooter", "finTab", "finTabFooter", "RosterFooter", "spendingButton", "incomeButton", "budgetBar" })
+			typeof(managerInterface).GetField(f).SetValue(manage, P(f));
+		manage.helpButtons = new[] { "CheckingHelp", "SavingsHelp", "CreditHelp", "LoanHelp", "TransferHelp" }.Select(P).ToArray();
+		manage.detailButtons = new[] { P("creditDetailsButton"), P("loanDetailsButton") };
+		manage.calcSound = new AudioClip { name = "calculator" };
 		roster rost = manager.AddComponent<roster>();
 		rost._tenantPrefab = P("tenant").gameObject;
 		manager.AddComponent<CreateSpark>();
@@ -609,6 +835,7 @@ public static class Scene
 		eventInterface.socialPopup = P("socialPopup");
 		eventInterface.postPartyPopup = P("postPartyPopup");
 		eventInterface.fireCode = P("fireCode");
+		eventInterface.rentPopup = P("rentPopup");
 		eventInterface.partyPrefabs = PartyNames.Select(n => P(n)).ToArray();
 		eventInterface.socPrefabs = SocialNames.Select(n => P(n)).ToArray();
 		events.AddComponent<EventDB>();

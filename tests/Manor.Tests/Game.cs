@@ -51,6 +51,27 @@ public abstract class Game : IDisposable
 		player.Click("BuildCorner(Clone)/Corner");
 	}
 
+	/// <summary>Sets the fastest game speed in the pause menu, as a player in a hurry does.</summary>
+	protected void Blazing()
+	{
+		player.Click("PauseCorner(Clone)/Corner");
+		player.Click("Faster");
+		player.Wait(0.3f);
+		player.Click("Faster");
+		player.Click("Resume");
+	}
+
+	/// <summary>Lets the game run until the condition holds, declining the parties and social events that come on the way.</summary>
+	protected void RunUntil(Func<bool> done, float seconds = 200)
+	{
+		for (float t = 0; t < seconds && !done(); t += Player.FrameTime)
+		{
+			if (player.Find("PartyPopup(Clone)") != null || player.Find("SocialPopup(Clone)") != null) player.Click("Buttons/Exit");
+			else player.Frame();
+		}
+		Assert.True(done());
+	}
+
 	protected string Text(string path) { return player.Find(path).GetComponent<UILabel>().text; }
 
 	protected managerInterface Manager { get { return managerInterface.Instance(); } }
