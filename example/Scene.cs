@@ -247,6 +247,39 @@ public static class Scene
 			return g;
 		});
 		prefabs["budgetBar"] = Prefab(() => Labels("BudgetBar", "EndingBalance", "StartingBalance"));
+		foreach (string need in new[] { "Bathroom", "Kitchen", "Laundry", "Bills", "Trash", "Garage" }) prefabs[need + "Spark"] = Prefab(() => Spark(need));
+		prefabs["tenantCard"] = Prefab(() =>
+		{
+			GameObject g = Obj("TenantInfo");
+			TenantCard("TenantCard").transform.parent = g.transform;
+			Button<ExitButton>(g.transform, "Close");
+			return g;
+		});
+		prefabs["tenantLeave"] = Prefab(() =>
+		{
+			GameObject g = Popup("TenantLeft", "An unhappy resident moved out.");
+			Button<ExitButton>(g.transform, "OK");
+			return g;
+		});
+		prefabs["winPopup"] = Prefab(() => Popup("Trophy", "The house is paid off!"));
+		prefabs["winGame"] = Prefab(() => { GameObject g = Popup("WinGame", "You win!"); Button<WinResume>(g.transform, "Resume", "Keep playing"); return g; });
+		prefabs["losePopup"] = Prefab(() => Popup("Foreclosure", "The bank took the house."));
+		prefabs["loseGame"] = Prefab(() =>
+		{
+			GameObject g = Popup("LoseGame", "You lose.");
+			PauseButton menu = Button<PauseButton>(g.transform, "Main Menu");
+			menu.backToMenu = true;
+			menu.Lose = true;
+			return g;
+		});
+		foreach (string key in new[] { "Manage", "Pay", "Transfer", "Evict", "Change", "Cal" })
+			prefabs["help" + key] = Prefab(() => HelpPopup("Help" + key, "Help: " + key));
+		prefabs["dragAndZoom"] = Prefab(() => Popup("DragAndZoom", "Drag with one finger to look around, pinch with two to zoom."));
+		for (int i = 1; i <= 36; i++)
+		{
+			int step = i;
+			prefabs["tutorial" + step] = Prefab(() => TutorialPopup(step));
+		}
 		prefabs["savingScreen"] = Prefab(() => Popup("Saving", "Saving..."));
 		prefabs["settingsPopup"] = Prefab(Settings);
 		prefabs["calendarPopup"] = Prefab(() =>
@@ -727,6 +760,30 @@ public static class Scene
 		return g;
 	}
 
+	/// <summary>A spark over a resident: clicking its button lets the clock run again.</summary>
+	static GameObject Spark(string need)
+	{
+		GameObject g = Obj(need + "Spark");
+		GameObject b = Obj("Spark", g.transform);
+		b.AddComponent<UISprite>().spriteName = "spark_" + need.ToLowerInvariant();
+		b.AddComponent<BoxCollider>();
+		b.AddComponent<SparkButton>();
+		return g;
+	}
+
+	/// <summary>The tutorial's popups: the step's name, Next and Back, and an OK that lets the game run on where the player must act.</summary>
+	static readonly int[] TutorialActs = { 3, 9, 16, 19, 21, 22, 25, 26, 30, 33, 35, 36 };
+
+	static GameObject TutorialPopup(int step)
+	{
+		GameObject g = Popup("Tutorial" + step, "Tutorial step " + step);
+		if (step == 2) Button<StartSlideTest>(g.transform, "Try", "Drag and pinch");
+		else if (Array.IndexOf(TutorialActs, step) >= 0) Button<TutorialExit>(g.transform, "OK").unpauseTime = true;
+		else Button<TutorialSpawn>(g.transform, "Next");
+		if (step > 1) Button<TutorialSpawn>(g.transform, "Back").isNext = false;
+		return g;
+	}
+
 	// ---- the level ----
 
 	public static void Build()
@@ -792,14 +849,15 @@ public static class Scene
 		camObj.AddComponent<Camera>();
 		camObj.AddComponent<AudioSource>();
 		mainInterface main = camObj.AddComponent<mainInterface>();
-		camObj.AddComponent<cameraSliding>();
+		camObj.AddComponent<cameraSliding>().dragAndZoom = P("dragAndZoom");
 		AudioManager audio = camObj.AddComponent<AudioManager>();
 		audio.clips = new AudioClip[13];
 		for (int i = 0; i < audio.clips.Length; i++) audio.clips[i] = new AudioClip { name = "clip" + i };
 		HelpPopupDatabase help = camObj.AddComponent<HelpPopupDatabase>();
 		help.helpList = new List<HelpPopups> { new HelpPopups { key = "RecSec", popUp = P("RecSec") } };
+		foreach (string key in new[] { "Manage", "Pay", "Transfer", "Evict", "Change", "Cal" }) help.helpList.Add(new HelpPopups { key = key, popUp = P("help" + key) });
 		Tutorial tutorial = camObj.AddComponent<Tutorial>();
-		tutorial.tutorialPopups = new List<GameObject>();
+		tutorial.tutorialPopups = Enumerable.Range(1, 36).Select(i => P("tutorial" + i).gameObject).ToList();
 		camObj.AddComponent<SaveAndLoadManager>();
 
 		Transform cam = camObj.transform;
@@ -826,7 +884,15 @@ public static class Scene
 		manage.calcSound = new AudioClip { name = "calculator" };
 		roster rost = manager.AddComponent<roster>();
 		rost._tenantPrefab = P("tenant").gameObject;
-		manager.AddComponent<CreateSpark>();
+		rost.tenantCard = P("tenantCard");
+		rost.tenantLeave = P("tenantLeave");
+		CreateSpark spark = manager.AddComponent<CreateSpark>();
+		spark.bathromSpark = P("BathroomSpark");
+		spark.kitchenSpark = P("KitchenSpark");
+		spark.laundrySpark = P("LaundrySpark");
+		spark.billsSpark = P("BillsSpark");
+		spark.trashSpark = P("TrashSpark");
+		spark.garageSpark = P("GarageSpark");
 		manager.AddComponent<AudioSource>();
 
 		GameObject events = Obj("Event Interface", cam);
@@ -869,5 +935,9 @@ public static class Scene
 		main.newGameSettings = P("newGameSettings");
 		main.savingScreen = P("savingScreen");
 		main.settingsPopup = P("settingsPopup");
+		main.winPopup = P("winPopup");
+		main.winGame = P("winGame");
+		main.losePopup = P("losePopup");
+		main.loseGame = P("loseGame");
 	}
 }

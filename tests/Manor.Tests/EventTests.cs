@@ -112,17 +112,6 @@ public class EventTests : Game
 		Assert.Empty(Host.Errors);
 	}
 
-	/// <summary>Pays the first Friday's low party by debit and waits for the post-party cards.</summary>
-	void ToPostParty()
-	{
-		player.Wait(31 - Calendar.Instnace().CurrentDayInt * 6);
-		player.Click("Toggle1");
-		player.Click("Continue");
-		player.Click("Debit");
-		player.Click("Pay");
-		player.Wait(10);
-	}
-
 	[Fact]
 	public void J11_APickedCardMovesInWithItsDeposit()
 	{

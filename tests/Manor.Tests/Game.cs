@@ -61,15 +61,41 @@ public abstract class Game : IDisposable
 		player.Click("Resume");
 	}
 
-	/// <summary>Lets the game run until the condition holds, declining the parties and social events that come on the way.</summary>
+	/// <summary>Lets the game run until the condition holds, clicking sparks and declining the parties and social events that come on the way.</summary>
 	protected void RunUntil(Func<bool> done, float seconds = 200)
 	{
 		for (float t = 0; t < seconds && !done(); t += Player.FrameTime)
 		{
 			if (player.Find("PartyPopup(Clone)") != null || player.Find("SocialPopup(Clone)") != null) player.Click("Buttons/Exit");
+			else if (player.Find("Spark") != null) player.Click("Spark");
 			else player.Frame();
 		}
 		Assert.True(done());
+	}
+
+	/// <summary>Pays the first Friday's low party by debit and waits for the post-party cards.</summary>
+	protected void ToPostParty()
+	{
+		RunUntil(() => player.Find("PartyPopup(Clone)") != null, 60);
+		player.Click("Toggle1");
+		player.Click("Continue");
+		player.Click("Debit");
+		player.Click("Pay");
+		RunUntil(() => player.Find("PostParty(Clone)") != null, 20);
+		player.Frame();
+	}
+
+	/// <summary>A new game with a house (J20) and one resident moved in after the first party (J11).</summary>
+	protected tenant MoveInOne(string difficulty = "medium")
+	{
+		NewGame(difficulty);
+		BuildHouse();
+		ToPostParty();
+		tenant t = player.Find("TenantCard(Clone)/Select").transform.parent.GetComponent<TenantToggle>().GetTenant();
+		player.Click("TenantCard(Clone)/Select");
+		player.Click("Move In");
+		player.Click("SecurityDeposit(Clone)/OK");
+		return t;
 	}
 
 	protected string Text(string path) { return player.Find(path).GetComponent<UILabel>().text; }
