@@ -479,11 +479,9 @@ public static class Scene
 		Button<ToggleParties>(buttons, "Toggle2", "Pick option 2");
 		Button<Continue>(buttons, "Continue");
 		Button<Back>(buttons, "Back");
-		PartyButton debit = Button<PartyButton>(buttons, "Debit");
-		debit.isDebit = true;
-		debit.infoPrefab = P("partyPayment").gameObject;
-		Button<PartyButton>(buttons, "Credit").infoPrefab = P("partyPayment").gameObject;
-		Button<ExitParty>(buttons, "Exit", "Not this week");
+		InfoButton<PartyButton>(buttons, "Debit", P("partyPayment")).isDebit = true;
+		InfoButton<PartyButton>(buttons, "Credit", P("partyPayment"));
+		Button<ExitParty>(buttons, "Exit", "Not this week").tag = "Info";
 		return g;
 	}
 
@@ -495,7 +493,9 @@ public static class Scene
 		Label(g.transform, "Account2", "");
 		Label(g.transform, "Cost", "");
 		Label(g.transform, "Remainder", "");
-		Button<PartyPaymentButon>(g.transform, "Pay").gameObject.AddComponent<UIButtonSound>().audioClip = new AudioClip { name = "pay" };
+		PartyPaymentButon pay = Button<PartyPaymentButon>(g.transform, "Pay");
+		pay.tag = "Info";
+		pay.gameObject.AddComponent<UIButtonSound>().audioClip = new AudioClip { name = "pay" };
 		return g;
 	}
 
@@ -698,6 +698,7 @@ public static class Scene
 	static T InfoButton<T>(Transform parent, string name, Transform info) where T : InfoButton
 	{
 		T b = Button<T>(parent, name);
+		b.tag = "Info";
 		b.infoPrefab = info.gameObject;
 		return b;
 	}
