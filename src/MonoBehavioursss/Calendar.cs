@@ -446,7 +446,7 @@ public class Calendar : MonoBehaviour
 		
 		mCurrentHourInt = DayTimer.InternalTime.Hours;
 		mCurrentDayInt = mCurrentDayInt;
-		mCurrentMonth = mCurrentMonth;
+		mCurrentMonthStartingDay = mCurrentMonth.startingDay;
 	}
 	
 	void NewDayStart()

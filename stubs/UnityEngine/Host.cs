@@ -57,6 +57,12 @@ namespace UnityEngine
 
 		internal static bool IsLevelObject(GameObject g) { return g.fromLevel; }
 
+		/// <summary>A prefab (an asset at the root) by name.</summary>
+		internal static GameObject FindPrefab(string name)
+		{
+			return allObjects.FirstOrDefault(g => g.asset && !g.destroyed && g.transform.parentT == null && g.name == name);
+		}
+
 		/// <summary>Loads a level at the end of the frame, then runs afterLoad; afterStarts runs once its objects have had Start.</summary>
 		internal static void LoadLevelThen(string name, Action afterLoad, Action afterStarts)
 		{

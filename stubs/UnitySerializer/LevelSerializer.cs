@@ -1,6 +1,7 @@
 // Stand-in for UnitySerializer (its LevelSerializer and attributes), written from the game's calls. SerializeLevel writes, for every
-// scene object, the serialized fields of its components: public and [SerializeThis] fields, all fields of [SerializeAll] classes,
-// never [DoNotSerialize], [NonSerialized] or static ones; components of [DoNotSerialize] classes are skipped. Plain objects are
+// scene object, the serialized members of its components: public and [SerializeThis] fields, all fields of [SerializeAll] classes,
+// and public properties that can be read and written, never [DoNotSerialize], [NonSerialized] or static ones; components of
+// [DoNotSerialize] classes are skipped. Plain objects are
 // written field by field by the same rules, scene objects by path, assets by name, and for each object instantiated at the scene's
 // root from a prefab, that prefab. LoadSavedLevel reloads the level at the end of the frame, instantiates those objects again,
 // writes the saved values once the new objects have had Awake and Start, then sends OnDeserialized.
@@ -56,8 +57,8 @@ public static class LevelSerializer
 			{
 				if ((c.GetType().Namespace ?? "").StartsWith("UnityEngine") || c.GetType().IsDefined(typeof(DoNotSerialize), true)) continue;
 				var fields = new JsonObject();
-				foreach (FieldInfo f in SavedFields(c.GetType(), typeof(MonoBehaviour)))
-					fields[f.Name] = Write(f.GetValue(c), f.FieldType, keys, ids);
+				foreach (Member m in SavedMembers(c.GetType(), typeof(MonoBehaviour)))
+					fields[m.Name] = Write(m.Get(c), m.Type, keys, ids);
 				comps.Add(new JsonObject { ["object"] = keys[g], ["type"] = c.GetType().FullName, ["index"] = IndexOf(c), ["fields"] = fields });
 			}
 		}
@@ -76,6 +77,28 @@ public static class LevelSerializer
 				if (f.IsPublic || all || f.IsDefined(typeof(SerializeThis), false)) yield return f;
 			}
 		}
+	}
+
+	/// <summary>A saved field or property.</summary>
+	sealed class Member
+	{
+		public string Name;
+		public Type Type;
+		public Func<object, object> Get;
+		public Action<object, object> Set;
+	}
+
+	static IEnumerable<Member> SavedMembers(Type type, Type stop)
+	{
+		foreach (FieldInfo f in SavedFields(type, stop))
+			yield return new Member { Name = f.Name, Type = f.FieldType, Get = f.GetValue, Set = f.SetValue };
+		for (Type t = type; t != null && t != stop && t != typeof(object) && t != typeof(Component); t = t.BaseType)
+			foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+			{
+				if (p.IsDefined(typeof(DoNotSerialize), false) || p.GetIndexParameters().Length > 0 || p.GetMethod == null || p.SetMethod == null || !p.SetMethod.IsPublic) continue;
+				PropertyInfo q = p;
+				yield return new Member { Name = "." + p.Name, Type = p.PropertyType, Get = o => q.GetValue(o), Set = (o, v) => q.SetValue(o, v) };
+			}
 	}
 
 	static int IndexOf(Component c)
@@ -138,8 +161,8 @@ public static class LevelSerializer
 			obj["$id"] = id;
 		}
 		if (t != declared) obj["$type"] = t.FullName;
-		IEnumerable<FieldInfo> fields = t.IsValueType ? AllFields(t) : SavedFields(t, null);
-		foreach (FieldInfo f in fields) obj[f.Name] = Write(f.GetValue(v), f.FieldType, keys, ids);
+		if (t.IsValueType) foreach (FieldInfo f in AllFields(t)) obj[f.Name] = Write(f.GetValue(v), f.FieldType, keys, ids);
+		else foreach (Member m in SavedMembers(t, null)) obj[m.Name] = Write(m.Get(v), m.Type, keys, ids);
 		return obj;
 	}
 
@@ -155,7 +178,7 @@ public static class LevelSerializer
 		{
 			foreach (JsonNode c in doc["clones"].AsArray())
 			{
-				var prefab = Resources.Load((string)c["prefab"]) as GameObject ?? Resources.FindLoaded<GameObject>(Tail((string)c["prefab"]));
+				var prefab = Resources.Load((string)c["prefab"]) as GameObject ?? Host.FindPrefab(Tail((string)c["prefab"]));
 				if (prefab == null) continue;
 				var ids0 = new Dictionary<int, object>();
 				UnityEngine.Object.Instantiate(prefab, (Vector3)Read(c["position"], typeof(Vector3), null, ids0), (Quaternion)Read(c["rotation"], typeof(Quaternion), null, ids0));
@@ -176,10 +199,11 @@ public static class LevelSerializer
 			if (!objects.TryGetValue((string)entry["object"], out g)) continue;
 			Component c = g.AllComponents().Where(x => x.GetType().FullName == (string)entry["type"]).ElementAtOrDefault((int)entry["index"]);
 			if (c == null) continue;
+			var members = SavedMembers(c.GetType(), typeof(MonoBehaviour)).ToList();
 			foreach (var pair in entry["fields"].AsObject())
 			{
-				FieldInfo f = SavedFields(c.GetType(), typeof(MonoBehaviour)).FirstOrDefault(x => x.Name == pair.Key);
-				if (f != null) f.SetValue(c, Read(pair.Value, f.FieldType, objects, ids));
+				Member m = members.FirstOrDefault(x => x.Name == pair.Key);
+				if (m != null) m.Set(c, Read(pair.Value, m.Type, objects, ids));
 			}
 		}
 		IsDeserializing = false;
@@ -233,9 +257,14 @@ public static class LevelSerializer
 		object v = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
 			? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 		if (o.ContainsKey("$id")) ids[(int)o["$id"]] = v;
-		IEnumerable<FieldInfo> fields = t.IsValueType ? AllFields(t) : SavedFields(t, null);
-		foreach (FieldInfo f in fields)
-			if (o.ContainsKey(f.Name)) f.SetValue(v, Read(o[f.Name], f.FieldType, objects, ids));
+		if (t.IsValueType)
+		{
+			foreach (FieldInfo f in AllFields(t))
+				if (o.ContainsKey(f.Name)) f.SetValue(v, Read(o[f.Name], f.FieldType, objects, ids));
+		}
+		else
+			foreach (Member m in SavedMembers(t, null))
+				if (o.ContainsKey(m.Name)) m.Set(v, Read(o[m.Name], m.Type, objects, ids));
 		return v;
 	}
 

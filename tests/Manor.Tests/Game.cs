@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -61,13 +62,17 @@ public abstract class Game : IDisposable
 		player.Click("Resume");
 	}
 
-	/// <summary>Lets the game run until the condition holds, clicking sparks and declining the parties and social events that come on the way.</summary>
+	/// <summary>Lets the game run until the condition holds, answering what comes on the way as a player in a hurry does: sparks
+	/// clicked, parties and social events declined, bills left for later, notices closed.</summary>
 	protected void RunUntil(Func<bool> done, float seconds = 200)
 	{
+		string[] answers = { "PartyPopup(Clone)/Buttons/Exit", "SocialPopup(Clone)/Buttons/Exit", "Spark", "UtilityBills(Clone)/Continue",
+			"Rent(Clone)/OK", "LoanBill(Clone)/Later", "CreditBill(Clone)/Later", "LateFee(Clone)/OK", "CreditUp(Clone)/OK",
+			"CreditUpMax(Clone)/OK", "CreditDown(Clone)/OK", "MissedLoan(Clone)/OK" };
 		for (float t = 0; t < seconds && !done(); t += Player.FrameTime)
 		{
-			if (player.Find("PartyPopup(Clone)") != null || player.Find("SocialPopup(Clone)") != null) player.Click("Buttons/Exit");
-			else if (player.Find("Spark") != null) player.Click("Spark");
+			string answer = answers.FirstOrDefault(a => player.Find(a) != null);
+			if (answer != null) player.Click(answer);
 			else player.Frame();
 		}
 		Assert.True(done());

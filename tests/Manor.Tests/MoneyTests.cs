@@ -11,8 +11,6 @@ public class MoneyTests : Game
 	{
 		tenant t = MoveInOne();
 		Blazing();
-		RunUntil(() => Shown("UtilityBills(Clone)"));
-		player.Click("UtilityBills(Clone)/Continue");
 		RunUntil(() => Shown("Rent(Clone)"));
 		Assert.True(Calendar.Instnace().IsGamePaused);
 		int rent = t.HasPaidRent() ? (int)(300f / 31 * (22 - 5)) : 0;
@@ -101,14 +99,7 @@ public class MoneyTests : Game
 	{
 		NewGame();
 		Blazing();
-		RunUntil(() => Shown("UtilityBills(Clone)") || Shown("Rent(Clone)") || Shown("LoanBill(Clone)"));
-		while (!Shown("LoanBill(Clone)"))
-		{
-			if (Shown("UtilityBills(Clone)")) player.Click("UtilityBills(Clone)/Continue");
-			else if (Shown("Rent(Clone)")) player.Click("Rent(Clone)/OK");
-			else if (Shown("CreditDown(Clone)")) player.Click("CreditDown(Clone)/OK");
-			RunUntil(() => Shown("UtilityBills(Clone)") || Shown("Rent(Clone)") || Shown("LoanBill(Clone)") || Shown("CreditDown(Clone)"));
-		}
+		RunUntil(() => Shown("LoanBill(Clone)"));
 		Assert.Equal(Month.February, Calendar.Instnace().CurrentMonth.monthValue);
 		Assert.Equal("$20000", Text("LoanBill(Clone)/Balance"));
 		Assert.Equal("$602", Text("LoanBill(Clone)/MinimumDue"));
