@@ -65,20 +65,25 @@ public class Player
 		return n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
 	}
 
-	/// <summary>Clicks an object, after a frame (what the player sees has started): NGUI gets OnPress(true), OnPress(false) and OnClick, a uGUI button runs its click.</summary>
+	/// <summary>Clicks an object, after a frame (what the player sees has started), in the next frame after the Updates, then a frame to show the result:
+	/// NGUI gets OnPress(true), OnPress(false) and OnClick, a uGUI button runs its click.</summary>
 	public bool Click(string path)
 	{
 		Frame();
 		GameObject g = Find(path);
 		if (g == null) return false;
 		UnityEngine.UI.Button b = g.GetComponent<UnityEngine.UI.Button>();
-		if (b) b.Click();
-		else
+		Host.input = () =>
 		{
-			g.SendMessage("OnPress", true);
-			g.SendMessage("OnPress", false);
-			g.SendMessage("OnClick");
-		}
+			if (b) b.Click();
+			else
+			{
+				g.SendMessage("OnPress", true);
+				g.SendMessage("OnPress", false);
+				g.SendMessage("OnClick");
+			}
+		};
+		Frame();
 		Frame();
 		return true;
 	}

@@ -30,6 +30,8 @@ namespace UnityEngine
 		/// <summary>Touches of the next frame.</summary>
 		public static Touch[] touches = new Touch[0];
 		public static bool QuitRequested;
+		/// <summary>Input the host delivers in the next frame, after the Updates (as NGUI's UICamera does in its Update).</summary>
+		public static Action input;
 		public static int FrameCount;
 
 		public static void Seed(int seed) { Random.rng = new System.Random(seed); }
@@ -108,6 +110,12 @@ namespace UnityEngine
 			foreach (string msg in new[] { "FixedUpdate", "Update" })
 				foreach (Component c in allComponents.ToList())
 					if (c is Behaviour b && b.started && b.isOn && !b.IsDead && b.go.activeInHierarchy && b.go.IsInScene) Call(b, msg);
+			if (input != null)
+			{
+				Action a = input;
+				input = null;
+				a();
+			}
 			foreach (Coroutine co in coroutines.ToList())
 			{
 				if (co.done || co.owner.IsDead || !co.owner.go.activeInHierarchy) { coroutines.Remove(co); continue; }
