@@ -170,4 +170,17 @@ public class EventTests : Game
 		Assert.Equal(5, Host.SceneObjects().Count(g => g.GetComponent<TenantToggle>()));
 		Assert.Null(player.Find("TenantCard(Clone)/Select"));
 	}
+
+	[Fact]
+	public void WithNobodyLeftToMoveInThePostPartyEventShowsTheFireCode()
+	{
+		NewGame();
+		EventInterface.Instance().potentialTenants = new tenant[0];
+		EventInterface.Instance().DisplayEventGUI("Post", null);
+		player.Frame();
+		Assert.NotNull(player.Find("FireCode(Clone)"));
+		Assert.Null(player.Find("PostParty(Clone)"));
+		player.Click("FireCode(Clone)/OK");
+		Assert.Null(player.Find("FireCode(Clone)"));
+	}
 }

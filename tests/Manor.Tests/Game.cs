@@ -103,6 +103,16 @@ public abstract class Game : IDisposable
 		return t;
 	}
 
+	/// <summary>Types an amount on the calculator, a key at a time (a key takes a new press after its quarter-second cooldown).</summary>
+	protected void Type(string digits)
+	{
+		foreach (char d in digits)
+		{
+			player.Click(d.ToString());
+			player.Wait(0.3f);
+		}
+	}
+
 	protected string Text(string path) { return player.Find(path).GetComponent<UILabel>().text; }
 
 	protected managerInterface Manager { get { return managerInterface.Instance(); } }

@@ -58,11 +58,11 @@ public class ManagerTests : Game
 		Assert.Equal("Savings", Text("Calculator(Clone)/From"));
 		Assert.Equal("Checking", Text("Calculator(Clone)/To"));
 		Assert.Equal("1000", Text("Calculator(Clone)/FromBalance"));
-		foreach (string digit in new[] { "4", "0" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("40");
 		Assert.Equal("40", Text("Calculator(Clone)/Display"));
 		player.Click("Clear");
 		Assert.Equal("0", Text("Calculator(Clone)/Display"));
-		foreach (string digit in new[] { "5", "0", "0", "0" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("5000");
 		Assert.Equal("1000", Text("Calculator(Clone)/Display"));
 		player.Click("Finish");
 		Assert.Null(player.Find("Calculator(Clone)"));
@@ -93,7 +93,7 @@ public class ManagerTests : Game
 		Manager.SubtractFunds(managerInterface.PaymentType.Credit, -120);
 		player.Wait(0.3f);
 		player.Click("Transfer");
-		foreach (string digit in new[] { "5", "0", "0" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("500");
 		Assert.Equal("120", Text("Calculator(Clone)/Display"));
 	}
 
@@ -107,7 +107,7 @@ public class ManagerTests : Game
 		player.Click("FromChecking");
 		player.Click("ToLoan");
 		player.Click("Transfer");
-		foreach (string digit in new[] { "1", "5", "0", "0", "0" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("15000");
 		player.Click("Finish");
 		Assert.Equal(0, Manager.GetLoan());
 		Assert.NotNull(player.Find("WinGame(Clone)"));

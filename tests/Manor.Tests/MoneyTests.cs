@@ -128,7 +128,7 @@ public class MoneyTests : Game
 		player.Click("LoanBill(Clone)/FromChecking");
 		Assert.Equal("Checking", Text("Calculator(Clone)/From"));
 		Assert.Equal("Loan", Text("Calculator(Clone)/To"));
-		foreach (string digit in new[] { "6", "0", "2" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("602");
 		Assert.Equal("602", Text("Calculator(Clone)/Display"));
 		float checking = Manager.GetCheckingBalance();
 		player.Click("Finish");

@@ -14,7 +14,7 @@ public class SaveTests : Game
 		player.Click("FromSavings");
 		player.Click("ToChecking");
 		player.Click("Transfer");
-		foreach (string digit in new[] { "5", "0", "0" }) { player.Click(digit); player.Wait(0.3f); }
+		Type("500");
 		player.Click("Finish");
 		player.Click("TenantsTab");
 		player.Click("RentHigh");
