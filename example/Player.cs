@@ -115,7 +115,7 @@ public class Player
 		for (int i = 1; i <= steps; i++)
 		{
 			var p = new Vector2(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps);
-			Frame(new Touch { position = p, phase = TouchPhase.Moved, deltaPosition = new Vector2((x2 - x1) / steps, (y2 - y1) / steps) });
+			Frame(new Touch { position = p, phase = TouchPhase.Moved });
 		}
 		Frame(new Touch { position = new Vector2(x2, y2), phase = TouchPhase.Ended });
 		Frame();
