@@ -163,12 +163,17 @@ public class EventTests : Game
 	}
 
 	[Fact]
-	public void WithoutBedroomsNoCardCanBePicked()
+	public void OnlyCardsWhoseBedroomAndSocialNeedsAreMetCanBePicked()
 	{
 		NewGame();
+		Build("0B01", "StraightTile(Clone)/Room Slot 2");
+		player.Click("BuildCorner(Clone)/Corner");
 		ToPostParty();
-		Assert.Equal(5, Host.SceneObjects().Count(g => g.GetComponent<TenantToggle>()));
-		Assert.Null(player.Find("TenantCard(Clone)/Select"));
+		TenantToggle[] cards = Host.SceneObjects().Select(g => g.GetComponent<TenantToggle>()).Where(c => c).ToArray();
+		Assert.Equal(5, cards.Length);
+		Assert.Contains(cards, c => c.GetTenant().BedroomReq == 1 && c.GetTenant().SocialReq == 0);
+		foreach (TenantToggle card in cards)
+			Assert.Equal(card.GetTenant().BedroomReq == 1 && card.GetTenant().SocialReq == 0, card.selectBttn.activeInHierarchy);
 	}
 
 	[Fact]

@@ -130,6 +130,24 @@ public class ModeTests : Game
 	}
 
 	[Fact]
+	public void TrashCanBePickedUpFromTheTutorialsTrashStep()
+	{
+		Start();
+		player.Wait(1);
+		player.Click("New Game");
+		player.Click("Play");
+		TrashManager.Instance().PlaceRandomTrashObject(1);
+		GameObject piece = Host.SceneObjects().First(g => g.name == "Trash(Clone)");
+		Vector3 p = Camera.main.WorldToScreenPoint(piece.transform.position);
+		player.Tap(p.x, p.y);
+		Assert.True(piece != null);
+		for (int step = 2; step <= 22; step++) Tutorial.Instance().Next();
+		player.Tap(p.x, p.y);
+		Assert.True(piece == null);
+		Assert.Equal(23, PlayerPrefs.GetInt("Tutorial"));
+	}
+
+	[Fact]
 	public void PastTheLastTutorialStepEverythingIsEnabled()
 	{
 		Start();
