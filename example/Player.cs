@@ -185,9 +185,4 @@ public class Player
 		}
 		return sb.ToString();
 	}
-
-	public T Get<T>() where T : Component
-	{
-		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
-	}
 }

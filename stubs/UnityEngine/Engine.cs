@@ -230,7 +230,6 @@ namespace UnityEngine
 	{
 		public Material sharedMaterial;
 		[NonSerialized] bool own;
-		public bool enabled = true;
 
 		public Material material
 		{

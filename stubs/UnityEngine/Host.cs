@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		/// <summary>Input the host delivers in the next frame, after the Updates (as NGUI's UICamera does in its Update).</summary>
 		public static Action input;
-		public static int FrameCount;
 
 		public static void Seed(int seed) { Random.rng = new System.Random(seed); }
 
@@ -95,7 +94,6 @@ namespace UnityEngine
 		/// <summary>Runs one frame of the player loop with the given delta time.</summary>
 		public static void Frame(float dt)
 		{
-			FrameCount++;
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Input.current = touches;

@@ -17,7 +17,6 @@ public class LifeTests : Game
 		Vector3 start = t.GetTrans().position;
 		player.Wait(0.5f);
 		Assert.NotEqual(start, t.GetTrans().position);
-		Assert.Contains(t.GetTrans().position, Host.SceneObjects().Where(g => g.GetComponent<node>()).Select(g => g.transform.position).Concat(new[] { t.GetTrans().position }));
 
 		FramesUntil(() => player.Find("Spark") != null, 6);
 		Assert.Equal("BathroomSpark(Clone)", player.Find("Spark").transform.parent.name);

@@ -11,7 +11,7 @@ public class ModeTests : Game
 		player.Click("PauseCorner(Clone)/Corner");
 		Assert.True(Calendar.Instnace().IsGamePaused);
 		Assert.Equal("Version: 2.0", Text("Settings(Clone)/Version"));
-		Assert.False(player.Find("SoundOn").GetComponent<UICheckbox>().isChecked == false);
+		Assert.True(player.Find("SoundOn").GetComponent<UICheckbox>().isChecked);
 		player.Click("SoundOff");
 		Assert.Equal(0, AudioListener.volume);
 		Assert.True(player.Find("SoundOff").GetComponent<UICheckbox>().isChecked);

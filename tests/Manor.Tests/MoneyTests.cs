@@ -106,7 +106,7 @@ public class MoneyTests : Game
 		player.Click("LoanBill(Clone)/Later");
 		Assert.NotNull(player.Find("LateFee(Clone)"));
 		Assert.Equal(20000 + 20000 * 0.0525 / 12 + 30, Manager.GetLoan(), 0.01);
-		Assert.Equal(36 - 1 + 1, Calendar.Instnace().remainingMonths);
+		Assert.Equal(36, Calendar.Instnace().remainingMonths);
 		player.Click("LateFee(Clone)/OK");
 		Assert.False(Calendar.Instnace().IsGamePaused);
 
