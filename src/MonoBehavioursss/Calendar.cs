@@ -455,7 +455,7 @@ public class Calendar : MonoBehaviour
 			return;
 		
 		++mCurrentDayInt;
-		if (mCurrentDay == Weekday.Saturday && mCurrentDayInt < 7)
+		if (mCurrentDay == Weekday.Saturday && mCurrentDayInt <= 7)
 		{
 			main.BeginSaveGameProcess(false);
 		}

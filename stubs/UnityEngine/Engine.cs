@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		internal static string PathOf(Object asset) { return loaded.Where(p => ReferenceEquals(p.Value, asset)).Select(p => p.Key).FirstOrDefault(); }
 
-		internal static T FindLoaded<T>(string name) where T : Object { return loaded.Values.OfType<T>().FirstOrDefault(o => o.name == name); }
+		internal static IEnumerable<Object> Loaded() { return loaded.Values; }
 
 		static Dictionary<string, string> Files()
 		{

@@ -192,7 +192,7 @@ public static class LevelSerializer
 	{
 		Dictionary<string, GameObject> objects = Keys().ToDictionary(p => p.Value, p => p.Key);
 		var ids = new Dictionary<int, object>();
-		var touched = new List<Component>();
+		assets = LoadedAssets();
 		foreach (JsonNode entry in doc["components"].AsArray())
 		{
 			GameObject g;
@@ -208,6 +208,25 @@ public static class LevelSerializer
 		}
 		IsDeserializing = false;
 		Host.Broadcast("OnDeserialized");
+	}
+
+	static List<UnityEngine.Object> assets = new List<UnityEngine.Object>();
+
+	/// <summary>The assets in memory, as Resources.FindObjectsOfTypeAll sees them: those loaded from Resources, the prefabs with
+	/// their components, and every other asset (clip, material, texture) that a component of the scene or of a prefab holds.</summary>
+	static List<UnityEngine.Object> LoadedAssets()
+	{
+		var found = Resources.Loaded().ToList();
+		foreach (GameObject g in Host.allObjects.Where(g => g.asset && !g.destroyed)) { found.Add(g); found.AddRange(g.AllComponents()); }
+		foreach (Component c in Host.allComponents.Where(c => c))
+			for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Fields))
+				{
+					object v = f.GetValue(c);
+					IEnumerable held = v is UnityEngine.Object ? new[] { v } : v as IList;
+					if (held != null) found.AddRange(held.OfType<UnityEngine.Object>().Where(x => x && !(x is GameObject) && !(x is Component)));
+				}
+		return found;
 	}
 
 	static object Read(JsonNode n, Type declared, Dictionary<string, GameObject> objects, Dictionary<int, object> ids)
@@ -245,8 +264,7 @@ public static class LevelSerializer
 		}
 		if (o.ContainsKey("$asset"))
 		{
-			UnityEngine.Object asset = Resources.FindLoaded<UnityEngine.Object>((string)o["$asset"]);
-			return asset != null && declared.IsInstanceOfType(asset) ? asset : null;
+			return assets.FirstOrDefault(x => x.name == (string)o["$asset"] && declared.IsInstanceOfType(x));
 		}
 		if (o.ContainsKey("$oid"))
 		{

@@ -19,7 +19,7 @@ public class SaveTests : Game
 		player.Click("TenantsTab");
 		player.Click("RentHigh");
 		player.Click("ManagerCorner(Clone)/Corner");
-		RunUntil(() => Calendar.Instnace().CurrentDayInt >= 7, 30);
+		RunUntil(() => SaveAndLoadManager.DoSavedGamesExist() && player.Find("Saving(Clone)") == null, 30);
 		player.Click("PauseCorner(Clone)/Corner");
 		float checking = Manager.GetCheckingBalance(), savings = Manager.GetSaved(), loan = Manager.GetLoan();
 		int day = Calendar.Instnace().CurrentDayInt, happiness = t.GetHappiness;
@@ -51,6 +51,9 @@ public class SaveTests : Game
 		Vector3 at = back.GetTrans().position;
 		player.Wait(0.5f);
 		Assert.NotEqual(at, back.GetTrans().position);
+		int trash = Host.SceneObjects().Count(g => g.name == "Trash(Clone)");
+		RunUntil(() => player.Find("SocialPopup(Clone)") != null || player.Find("PartyPopup(Clone)") != null, 60);
+		Assert.True(Host.SceneObjects().Count(g => g.name == "Trash(Clone)") > trash);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -59,9 +62,10 @@ public class SaveTests : Game
 	{
 		NewGame();
 		Blazing();
-		RunUntil(() => Calendar.Instnace().CurrentMonth.monthValue == Month.February && Calendar.Instnace().CurrentDayInt == 3, 200);
+		RunUntil(() => Calendar.Instnace().CurrentDayInt == 6, 200);
 		Assert.False(SaveAndLoadManager.DoSavedGamesExist());
 		RunUntil(() => player.Find("Saving(Clone)") != null, 3);
+		Assert.Equal(7, Calendar.Instnace().CurrentDayInt);
 		RunUntil(() => SaveAndLoadManager.DoSavedGamesExist(), 2);
 		player.Frame();
 		Assert.Null(player.Find("Saving(Clone)"));
