@@ -479,7 +479,7 @@ public class Calendar : MonoBehaviour
 	void ChangeDay()
 	{
 		dayCount++;
-		main.ChangePartyText();
+		main.DecDays();
 		mCurrentDay = MonthEntity.GetNextDay(mCurrentDay);
 		mInterfaceScript.IncHighlight();
 	}
@@ -659,7 +659,7 @@ public class Calendar : MonoBehaviour
 		if (returnVal == -1)
 		{
 			MonthEntity tmp = mCurrentYear[mCurrentMonthInt + 1];
-			returnVal = GetNextEventType(0, tmp, MonthEntity.GetDaysInMonth(mCurrentMonth) - mCurrentDayInt);
+			returnVal = GetNextEventType(0, tmp, MonthEntity.GetDaysInMonth(mCurrentMonth) - mCurrentDayInt - 1);
 		}
 		return returnVal;
 	}

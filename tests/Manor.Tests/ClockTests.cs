@@ -17,6 +17,11 @@ public class ClockTests : Game
 		Assert.InRange(Manager.GetCheckingBalance() - checking, 2000f / 30 / 6 * 12, 2000f / 30 / 6 * 14);
 		Assert.Equal(((int)Manager.GetCheckingBalance()).ToString(), Text("MoneyBar(Clone)/Checking"));
 		Assert.NotEqual(dial.eulerAngles, player.Find("SunDial(Clone)").transform.localRotation.eulerAngles);
+		Blazing();
+		RunUntil(() => Calendar.Instnace().CurrentDayInt == 27 && player.Find("CalendarButton") != null, 120);
+		player.Wait(1);
+		Assert.Equal("1/28", Text("CalendarButton/Date"));
+		Assert.Equal("Social Event in: 4 Days", Text("NextEventBar(Clone)/EventText"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -90,8 +95,12 @@ public class ClockTests : Game
 		Assert.Equal("February", Text("Sheet/Month"));
 		Assert.Equal("1", Text("Sheet/Day1-4"));
 		Assert.Contains("MortgageBillIcon-07 on 6\n", player.Screen());
-		player.Click("PreviousMonth");
+		player.Click("CalendarButton");
+		player.Wait(1);
+		player.Click("CalendarButton");
+		player.Wait(1);
 		Assert.Equal("January", Text("Sheet/Month"));
+		Assert.Contains("Sprite(highlight) highlight on 3\n", player.Screen().Replace("\r", ""));
 
 		player.Click("CalendarButton");
 		player.Wait(1);

@@ -255,6 +255,7 @@ public class calendarInterface : MonoBehaviour
 		
 		ClearGUI();
 		
+		mCalScript.InitGUI();
 		mCalScript.UpdateCalendarGUI();
 	}
 	
