@@ -38,6 +38,15 @@ public class BuildTests : Game
 		player.Click("BuildCorner(Clone)/Corner");
 		Assert.Equal("1", Text("RoomsBar(Clone)/RoomsLeft"));
 		Assert.False(Calendar.Instnace().IsGamePaused);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.Null(player.Find("BuildMenu(Clone)"));
+			player.Wait(0.3f);
+			player.Click("BuildCorner(Clone)/Corner");
+			Assert.NotNull(player.Find("BuildMenu(Clone)/Bedroom/0B01"));
+			player.Wait(0.3f);
+			player.Click("BuildCorner(Clone)/Corner");
+		}
 		Assert.Empty(Host.Errors);
 	}
 
@@ -57,25 +66,44 @@ public class BuildTests : Game
 	public void RemodellingCostsTwoThirdsForAHigherRoomOfTheSameKindAndIsRefusedOtherwise()
 	{
 		NewGame();
-		Build("0U01", "StraightTile(Clone)/Room Slot 1");
+		Build("0U21", "StraightTile(Clone)/Room Slot 1");
 		float checking = Manager.GetCheckingBalance();
-		player.Click("0U03");
-		player.TapOn("StraightTile(Clone)/0U01");
+		player.Click("0U22");
+		player.TapOn("StraightTile(Clone)/0U21");
 		for (int i = 0; i < 300 && player.Find("PaymentPrompt(Clone)") == null; i++) player.Frame();
 		Assert.NotNull(player.Find("RemodelApproval(Clone)"));
 		player.Click("Credit");
 		player.Frame();
-		Assert.Equal(450 * 2 / 3, Manager.GetCredit());
+		Assert.Equal(350 * 2 / 3, Manager.GetCredit());
 		Assert.Equal(checking, Manager.GetCheckingBalance());
-		Assert.NotNull(player.Find("StraightTile(Clone)/0U03"));
-		Assert.Equal(3, Manager.houseBathroom);
+		Assert.NotNull(player.Find("StraightTile(Clone)/0U22"));
+		Assert.Equal(2, Manager.houseLaundry);
 
-		player.Click("BedroomTab");
-		player.Click("0B01");
-		player.TapOn("StraightTile(Clone)/0U03");
-		player.Wait(0.5f);
-		Assert.NotNull(player.Find("RemodelDeny(Clone)"));
-		Assert.Null(player.Find("PaymentPrompt(Clone)"));
+		foreach (string[] refused in new[] { new[] { "0B01", "0U22" }, new[] { "0B21", "0B21" } })
+		{
+			if (refused[1] == "0B21") Build("0B21", "StraightTile(Clone)/Room Slot 2");
+			player.Click("BedroomTab");
+			player.Click(refused[0]);
+			player.TapOn("StraightTile(Clone)/" + refused[1]);
+			player.Wait(0.5f);
+			Assert.NotNull(player.Find("RemodelDeny(Clone)"));
+			Assert.Null(player.Find("PaymentPrompt(Clone)"));
+			player.Click("RemodelDeny(Clone)/OK");
+		}
+	}
+
+	[Fact]
+	public void ARefusedPaymentBuildsNothingAndIsNotBookedAsHouseSpending()
+	{
+		NewGame();
+		Build("0S81", "StraightTile(Clone)/Room Slot 1", "Credit");
+		Build("0B21", "StraightTile(Clone)/Room Slot 2", "Credit");
+		Assert.NotNull(player.Find("StraightTile(Clone)/Room Slot 2"));
+		player.Click("CreditOver(Clone)/OK");
+		player.Click("BuildCorner(Clone)/Corner");
+		player.Click("ManagerCorner(Clone)/Corner");
+		player.Click("BudgetTab");
+		Assert.Equal("700", Text("Spending(Clone)/House"));
 	}
 
 	[Theory]

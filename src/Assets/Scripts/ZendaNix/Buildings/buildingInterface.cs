@@ -115,6 +115,9 @@ public class buildingInterface : MonoBehaviour {
                     builds = buildTrans.GetComponentInChildren<Building>();
                 }
             }
+			else if(buildTrans != null){
+				Destroy(buildTrans.gameObject);
+			}
         }
     }
 	#endregion
@@ -571,7 +574,7 @@ public class buildingInterface : MonoBehaviour {
             return;
         }
         
-        int val = GetSocialRoomValue(check.name);
+        int val = GetRoomValue(check.name);
         
 		bool success = false;
 
@@ -1180,8 +1183,6 @@ public class buildingInterface : MonoBehaviour {
                     cost = cost*2/3;
                 }
                 
-                mainRef.mInterface.AddHousePaid(cost);
-                
                 if (builds.IsDebit()) {
                         didAttemptToPay = mainRef.mInterface.SubtractFunds(managerInterface.PaymentType.Debit, cost);
                     }
@@ -1190,6 +1191,7 @@ public class buildingInterface : MonoBehaviour {
                     }
                     
                     if (didAttemptToPay) {
+						mainRef.mInterface.AddHousePaid(cost);
 						placeRoom(currentBuilding.GetRoomCode());
 						
 						foreach(tenant t in roster.Instance().tenants){
@@ -1222,7 +1224,6 @@ public class buildingInterface : MonoBehaviour {
 				}
 				else{
 					bool didBuy = false;
-					mainRef.mInterface.AddHousePaid(currentBuilding.GetCost());
 					if(builds.IsDebit()){
 						didBuy = mainRef.mInterface.SubtractFunds(managerInterface.PaymentType.Debit, currentBuilding.GetCost());
 					}
@@ -1231,6 +1232,7 @@ public class buildingInterface : MonoBehaviour {
 					}
 					
 					if(didBuy){
+						mainRef.mInterface.AddHousePaid(currentBuilding.GetCost());
 						PreviewRoomClear();
 						placeTile();
 					}
