@@ -566,12 +566,13 @@ public static class Scene
 		return g;
 	}
 
-	/// <summary>A popup closed by a HelpExit that lets the clock run on.</summary>
+	/// <summary>A popup closed by a HelpExit. Only the security deposits' (shown after moving in) lets the clock run on; the others
+	/// open over a screen that paused the game itself, and leave the pause to it.</summary>
 	static GameObject HelpPopup(string name, string text, params string[] labels)
 	{
 		GameObject g = Popup(name, text);
 		foreach (string l in labels) Label(g.transform, l, "");
-		Button<HelpExit>(g.transform, "OK").unpauseTime = true;
+		Button<HelpExit>(g.transform, "OK").unpauseTime = name == "SecurityDeposit";
 		return g;
 	}
 
@@ -773,7 +774,7 @@ public static class Scene
 	}
 
 	/// <summary>The tutorial's popups: the step's name, Next and Back, and an OK that lets the game run on where the player must act.</summary>
-	static readonly int[] TutorialActs = { 3, 9, 16, 19, 21, 22, 25, 26, 30, 33, 35, 36 };
+	static readonly int[] TutorialActs = { 3, 9, 16, 19, 20, 21, 22, 25, 26, 30, 33, 35, 36 };
 
 	static GameObject TutorialPopup(int step)
 	{

@@ -82,11 +82,15 @@ public class ModeTests : Game
 		Assert.Null(player.Find("FinanceTab(Clone)"));
 		player.Click("HelpManage(Clone)/OK");
 		Assert.False(HelpPopupDatabase.Instance().GetOn());
+		Assert.True(Calendar.Instnace().IsGamePaused);
 		player.Click("FinanceTab");
 		Assert.NotNull(player.Find("FinanceTab(Clone)"));
 		Assert.NotNull(player.Find("HelpTransfer(Clone)"));
 		player.Click("HelpTransfer(Clone)/OK");
+		player.Wait(1);
+		Assert.True(Calendar.Instnace().IsGamePaused);
 		player.Click("ManagerCorner(Clone)/Corner");
+		Assert.False(Calendar.Instnace().IsGamePaused);
 		player.Wait(0.5f);
 		player.Click("ManagerCorner(Clone)/Corner");
 		player.Frame();
@@ -126,6 +130,8 @@ public class ModeTests : Game
 		Assert.Null(player.Find("BuildMenu(Clone)/Utility/0U01"));
 		player.Click("Tutorial4(Clone)/Back");
 		Assert.Equal(3, PlayerPrefs.GetInt("Tutorial"));
+		Assert.NotNull(player.Find("Tutorial3(Clone)"));
+		Assert.Null(player.Find("Tutorial5(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -785,9 +785,10 @@ public class Tutorial : MonoBehaviour
 		
 		// Tutorial control is fine.
 		// Set tutorial popup to pref index.
+		index -= 2;
 		Create ();
-		PlayerPrefs.SetInt ("Tutorial", index - 1);
-		index--;
+		PlayerPrefs.SetInt ("Tutorial", index + 1);
+		index++;
 	}
 
 	private void Create ()
