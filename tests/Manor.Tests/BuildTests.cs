@@ -79,12 +79,12 @@ public class BuildTests : Game
 		Assert.NotNull(player.Find("StraightTile(Clone)/0U22"));
 		Assert.Equal(2, Manager.houseLaundry);
 
-		foreach (string[] refused in new[] { new[] { "0B01", "0U22" }, new[] { "0B21", "0B21" } })
+		Build("0B21", "StraightTile(Clone)/Room Slot 2");
+		foreach ((string code, string onto) in new[] { ("0B01", "0U22"), ("0B21", "0B21") })
 		{
-			if (refused[1] == "0B21") Build("0B21", "StraightTile(Clone)/Room Slot 2");
 			player.Click("BedroomTab");
-			player.Click(refused[0]);
-			player.TapOn("StraightTile(Clone)/" + refused[1]);
+			player.Click(code);
+			player.TapOn("StraightTile(Clone)/" + onto);
 			player.Wait(0.5f);
 			Assert.NotNull(player.Find("RemodelDeny(Clone)"));
 			Assert.Null(player.Find("PaymentPrompt(Clone)"));
