@@ -19,7 +19,7 @@ public struct EventTime
 		if (Hours <= 12 && Hours != 0)
 		{
 			hours = (Hours).ToString();
-			amPm = "AM";
+			amPm = Hours == 12 ? "PM" : "AM";
 		}
 		else
 		{

@@ -87,10 +87,13 @@ public class Calendar : MonoBehaviour
 	{
 		public EventTime InternalTime;
 		public float MinutesIncSize;
+		float mMinutesFraction;
 		
 		public bool Increment()
 		{
-			InternalTime.Minutes = InternalTime.Minutes + (int)MinutesIncSize;
+			mMinutesFraction += MinutesIncSize;
+			InternalTime.Minutes = InternalTime.Minutes + (int)mMinutesFraction;
+			mMinutesFraction -= (int)mMinutesFraction;
 			InternalTime.Hours = InternalTime.Hours + InternalTime.Minutes/60;
 			InternalTime.Minutes = InternalTime.Minutes % 60;
 			
@@ -107,6 +110,7 @@ public class Calendar : MonoBehaviour
 		{
 			InternalTime.Hours = 0;
 			InternalTime.Minutes = 0;
+			mMinutesFraction = 0;
 		}
 	}
 		
@@ -500,7 +504,7 @@ public class Calendar : MonoBehaviour
 		MonthEntity tmp = new MonthEntity(
 					nextMonth,
 					GetWeekdayInFuture(mCurrentMonth.startingDay, MonthEntity.GetDaysInMonth(mCurrentMonth)));
-		if (tmp.monthValue == startingMonth)
+		if (tmp.monthValue == Month.January)
 		{
 			mCurrentYearInt++;
 			yearCount = 1;
@@ -562,7 +566,7 @@ public class Calendar : MonoBehaviour
 	
 	public void UpdateCalendarGUI()
     {
-		if (mCurrentMonth.monthValue != GUIMonthStorage.monthValue)
+		if (mCurrentYear[MonthEntity.GetIndexForMonth(GUIMonthStorage.monthValue)] == null)
 		{
 			IncrementGUI();
 		}
@@ -704,6 +708,8 @@ public class Calendar : MonoBehaviour
 							type = 3;
 							break;
 						case BillType.CableNet:
+						case BillType.GasElectric:
+						case BillType.WasteRecycling:
 							type = 4;
 							break;
 						case BillType.HouseLoan:

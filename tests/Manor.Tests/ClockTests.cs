@@ -42,6 +42,20 @@ public class ClockTests : Game
 		Assert.Equal("1/16", Calendar.Instnace().GetUtilDue());
 		Assert.Equal("2/6", Calendar.Instnace().GetMorgDue());
 		Assert.Equal("2/13", Calendar.Instnace().GetCredDue2());
+
+		MonthEntity tuesdayStart = new MonthEntity(Month.May, Weekday.Tuesday);
+		tuesdayStart.InitializeMonthEvents(true);
+		Assert.DoesNotContain(tuesdayStart.days, d => d.HasBillEvent() == BillType.HouseLoan);
+		Assert.Equal(string.Empty, Calendar.Instnace().GetMorgDue2());
+	}
+
+	[Fact]
+	public void ADayLastsSecondsPerDayWhenTheMinuteStepIsFractional()
+	{
+		NewGame();
+		Calendar.Instnace().SetSpeed(25);
+		player.Wait(25.5f);
+		Assert.Equal(1, Calendar.Instnace().CurrentDayInt);
 	}
 
 	[Fact]
@@ -92,6 +106,7 @@ public class ClockTests : Game
 		Assert.Contains("RentIcon-25 on 23\n", screen);
 
 		player.Click("NextMonth");
+		Assert.DoesNotContain("Tried to access calendar on month that does not exist", Host.Log);
 		Assert.Equal("February", Text("Sheet/Month"));
 		Assert.Equal("1", Text("Sheet/Day1-4"));
 		Assert.Contains("MortgageBillIcon-07 on 6\n", player.Screen());
@@ -107,6 +122,13 @@ public class ClockTests : Game
 		Assert.False(Calendar.Instnace().IsGamePaused);
 		Assert.Equal(gameState.gameNone, mainInterface.Instance().currGameState);
 		Assert.NotNull(player.Find("MoneyBar(Clone)"));
+
+		Blazing();
+		RunUntil(() => Calendar.Instnace().CurrentMonthInt == 1 && Calendar.Instnace().CurrentDayInt == 1, 120);
+		player.Click("CalendarButton");
+		player.Wait(1);
+		player.Click("PreviousMonth");
+		Assert.Equal("January", Text("Sheet/Month"));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -129,7 +129,7 @@ public class calendarInterface : MonoBehaviour
 		eventExitT.enabled = true;
 		eventPopupT.enabled = true;
 		eventDateTex.text = displayedMonth + " " + displayDay.ToString() + ", " + displayedYear;
-		eventDisplayTex.text = mCalScript.GetEventData(Month.January, displayDay, this);					// pass the date		
+		eventDisplayTex.text = mCalScript.GetEventData((Month)Enum.Parse(typeof(Month), displayedMonth), displayDay, this);					// pass the date		
 	}
 	
 	void ClosePopup() 
@@ -198,6 +198,8 @@ public class calendarInterface : MonoBehaviour
 	{
 		//! Set the month at the top of the calendar
 		labels[0].ChangeText(name);
+		displayedMonth = name;
+		displayedYear = year;
 		highlightNGUI.gameObject.SetActiveRecursively(false);
 	}
 	
@@ -213,6 +215,7 @@ public class calendarInterface : MonoBehaviour
 		{
 			Destroy(g);
 		}
+		popUpList.Clear();
 	}
 	
 	public void SetCal(Transform cal)

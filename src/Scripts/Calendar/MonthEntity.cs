@@ -397,6 +397,7 @@ public class MonthEntity
 		Weekday day = startingDay;
 		int daysInMonth = GetDaysInMonth(monthValue);
 		int mondayCount = 0;
+		bool isFirstWednesday = isFirstMonth;
 
 		for (int i = 0; i < daysInMonth; ++i)
 		{
@@ -456,7 +457,7 @@ public class MonthEntity
 					break;
 				case Weekday.Wednesday:
 					//is not first month and there is no social event on previous day
-					if (!isFirstMonth)
+					if (!isFirstWednesday)
 					{
 						if (i == 0)
 						{
@@ -471,7 +472,7 @@ public class MonthEntity
 							}
 						}
 					}
-					isFirstMonth = false;
+					isFirstWednesday = false;
 					day = Weekday.Thursday;
 					break;
 				case Weekday.Thursday:
