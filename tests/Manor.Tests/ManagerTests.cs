@@ -180,6 +180,8 @@ public class ManagerTests : Game
 		player.Click("IncomeDetails(Clone)/Close");
 		player.Click("OtherDetails");
 		Assert.Equal("0", Text("OtherSpending(Clone)/Overdraft"));
+		player.Click("SalaryDetails");
+		Assert.Null(player.Find("IncomeDetails(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -629,7 +629,7 @@ public class managerInterface : MonoBehaviour
 		if(RosterFooter)
 		{ 
 			rosterFootTrans = this.transform;
-			CreateNGUI(ref finFooterTrans, RosterFooter, RosterFooter.localPosition);
+			CreateNGUI(ref rosterFootTrans, RosterFooter, RosterFooter.localPosition);
 		}
 		// create slider
 		if(TenentSlider)
@@ -1240,6 +1240,7 @@ public class managerInterface : MonoBehaviour
 			break;
 		case PaymentType.Loan:
 			loan -=amount;
+			hasMoney = true;
 			if(loan<1)
 			{
 				if(subtraction == PaymentType.Savings)
@@ -1383,7 +1384,8 @@ public class managerInterface : MonoBehaviour
 		houseKitchenReq = (int)(rosterRef.tenants.Count * .25f) + mod;
 		houseLaundryReq = (int)(rosterRef.tenants.Count * .25f) + mod;
 		houseGarageReq = (int)(rosterRef.tenants.Count * .25f) + mod;
-		houseHappiness /= rosterRef.tenants.Count;
+		if(rosterRef.tenants.Count > 0)
+			houseHappiness /= rosterRef.tenants.Count;
 	}
 	
 	/**
@@ -1486,7 +1488,7 @@ public class managerInterface : MonoBehaviour
 	public void ResetMonth()
 	{
 		this.CalculateBudget ();
-		float Earning = rentPaid +	creditMinMonthlyPayment		+ totalSalary+totalSecDep;
+		float Earning = rentPaid +	monthlySavingsInterest		+ totalSalary+totalSecDep;
 		float Spending = utilitiesPaid+ housePaid + eventsPaid + otherBills;
 		endingBalance = startingBalance - Spending + Earning;
 
@@ -1540,17 +1542,16 @@ public class managerInterface : MonoBehaviour
 			numberOfTimesMortgageNotPaid++;
 			StartCoroutine(StatStoring.SaveMetrics("Missed Payment", 1, 2));
 			Calendar.Instnace().remainingMonths ++;
-
-		}
-		else
-		{
-			paidBillsCounter++;
 			if(numberOfTimesMortgageNotPaid == 2)
 			{
 				Calendar.Instnace().Pause(this);
 				mainInterface.Instance().KillNGUI();
 				CreateNGUI(ref paymentPopup, missLoan, missLoan.localPosition);
 			}
+		}
+		else
+		{
+			paidBillsCounter++;
 		}
 		if(numberOfTimesMortgageNotPaid >= 3)
 		{

@@ -70,6 +70,8 @@ public class Calculator : MonoBehaviour {
     public void Backspace()
     {
         currentNum = currentNum / 10;
+
+        mInterface.CheckCalculate(currentNum, this, fromAcc, toAcc);
     }
 
     public void ClearCalcNum()

@@ -5,6 +5,8 @@ public class IncomeDetails : InfoButton {
     protected override void DoWork()
     {
         base.DoWork();
+        if (!info)
+            return;
 
         ChangeLabel[] labels = info.GetComponentsInChildren<ChangeLabel>();
 

@@ -9,6 +9,7 @@ public class RentCollectEvent : GameEvent {
 	}
 	
 	public RentCollectEvent(string desc, EventTime time, params EventOption[] options) {
+		mDescription = desc;
 		this.mTime = time;
 
 		mOptions = new List<EventOption>();

@@ -217,12 +217,13 @@ public class tenant {
 	}
 
 	void ChangeTargetNode(){
+		node reachedNode = _targetNode;
 		if(_targetNode != null && _prevNode != null){
 			_targetNode = _targetNode.GetRandomNextNode(_prevNode).GetComponent<node>();
-			_prevNode = _targetNode;
+			_prevNode = reachedNode;
 		}else if (_targetNode != null){
 			_targetNode = _targetNode.GetRandomNextNode().GetComponent<node>();
-			_prevNode = _targetNode;
+			_prevNode = reachedNode;
 		} else {
 			GameObject[] allNodeSObject = GameObject.FindGameObjectsWithTag("node");
 			Vector3 currentLocation = _transform.position;
@@ -277,6 +278,7 @@ public class tenant {
 
 		if(result <= ratio) {
 			rentTimesPaid++;
+			hasPaidRent = true;
 			switch (mainRoster.CurrentRent) {
 			case Rent.low :
 				rentIncome += 250f;
