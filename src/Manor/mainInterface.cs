@@ -167,8 +167,8 @@ public class mainInterface : MonoBehaviour
 		
 		lastAction = Time.time;
 		
-		widthMargin = MARGIN/Screen.width;
-		heightMargin = MARGIN/Screen.height;
+		widthMargin = Screen.width*MARGIN/100;
+		heightMargin = Screen.height*MARGIN/100;
 
 		cam = GetComponent<Camera>();
 
@@ -353,7 +353,7 @@ public class mainInterface : MonoBehaviour
 			roomBar = Transform.Instantiate(roomsAvailibleBar) as Transform;
 			roomBar.parent = root.transform;
 			roomBar.localPosition = roomsAvailibleBar.localPosition;
-			roomBar.localScale = nextEventBar.localScale;
+			roomBar.localScale = roomsAvailibleBar.localScale;
 		}
 
 		// If the money & credit bar countdown bar isn't null, and our instansiated one is null - instansiate and position the bar

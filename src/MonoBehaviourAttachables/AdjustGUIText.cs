@@ -15,7 +15,7 @@ public class AdjustGUIText : MonoBehaviour {
 		ScreenFont4G = ScreenFontOriginal * 2;
 		ScreenFontPad = (int)(ScreenFontOriginal * 2.13f);
 		
-		int TempScreenFont = 0;
+		int TempScreenFont = (int)(ScreenFontOriginal * Screen.width / 480f);
 		
 		if (Screen.width == 480)
 		{

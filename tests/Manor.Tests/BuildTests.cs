@@ -56,6 +56,8 @@ public class BuildTests : Game
 		NewGame();
 		float checking = Manager.GetCheckingBalance();
 		Build("0U01", "StraightTile(Clone)/Room Slot 1", "Cancel");
+		player.Frame();
+		Assert.True(player.Find("StraightTile(Clone)/Room Slot 1").GetComponent<Renderer>().material);
 		Assert.Equal(checking, Manager.GetCheckingBalance());
 		Assert.NotNull(player.Find("StraightTile(Clone)/Room Slot 1"));
 		Assert.Empty(Builder.utilityRoomsOwned);

@@ -144,6 +144,19 @@ public class EventTests : Game
 	}
 
 	[Fact]
+	public void EachGuaranteedTenantIsDrawnForABedroomStillFree()
+	{
+		NewGame(seed: 5);
+		Build("0B21", "StraightTile(Clone)/Room Slot 2");
+		Build("0B01", "StraightTile(Clone)/Room Slot 3");
+		Build("0S03", "StraightTile(Clone)/Room Slot 4");
+		player.Click("BuildCorner(Clone)/Corner");
+		ToPostParty("Toggle2");
+		Assert.Equal(6, EventInterface.Instance().potentialTenants.Length);
+		Assert.Equal(new[] { 1, 3 }, EventInterface.Instance().potentialTenants.Take(2).Select(t => t.BedroomReq));
+	}
+
+	[Fact]
 	public void CardsFlipAndSkipMovesNobodyIn()
 	{
 		NewGame();

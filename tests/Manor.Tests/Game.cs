@@ -78,11 +78,11 @@ public abstract class Game : IDisposable
 		Assert.True(done());
 	}
 
-	/// <summary>Pays the first Friday's low party by debit and waits for the post-party cards.</summary>
-	protected void ToPostParty()
+	/// <summary>Pays the first Friday's low party (or the other one, Toggle2) by debit and waits for the post-party cards.</summary>
+	protected void ToPostParty(string party = "Toggle1")
 	{
 		RunUntil(() => player.Find("PartyPopup(Clone)") != null, 60);
-		player.Click("Toggle1");
+		player.Click(party);
 		player.Click("Continue");
 		player.Click("Debit");
 		player.Click("Pay");

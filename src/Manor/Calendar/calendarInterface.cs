@@ -67,8 +67,8 @@ public class calendarInterface : MonoBehaviour
 	{
 		texturesLoaded = false;
 		displayedMonth = string.Empty;
-		widthMargin = MARGIN/Screen.width;
-		heightMargin = MARGIN/Screen.height;
+		widthMargin = Screen.width*MARGIN/100;
+		heightMargin = Screen.height*MARGIN/100;
 		lastAction = 0.0f;
 		
 		TimeToSlide = 1f;

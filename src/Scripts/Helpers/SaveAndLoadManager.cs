@@ -53,13 +53,13 @@ public class SaveAndLoadManager : MonoBehaviour
 			try
 			{
 				PlayerPrefs.SetString("_PAUSE_GAME_", LevelSerializer.SerializeLevel());			
+				Debug.Log("The game was saved");
 			}
 			catch(System.Exception e)
 			{
 				Debug.LogError("Error saving " + e);
 			}
 
-			Debug.Log("The game was saved");
 		}
 	}
 

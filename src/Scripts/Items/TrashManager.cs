@@ -204,6 +204,7 @@ public class TrashManager : MonoBehaviour
 		foreach(GameObject done in removeList1)
 		{
 			moneyIcons.Remove(done);
+			Destroy(done.GetComponent<Renderer>().material);
 			Destroy(done);
 		}
 	}

@@ -985,8 +985,8 @@ public class Bill
 	private void Awake ()
 	{
 		canPay = false;
-		widthMargin = MARGIN / Screen.width;
-		heightMargin = MARGIN / Screen.height;
+		widthMargin = Screen.width * MARGIN / 100;
+		heightMargin = Screen.height * MARGIN / 100;
 		texturesInit = false;
 		managerScript = managerInterface.Instance ();
 	}
@@ -1060,7 +1060,7 @@ public class BillEvent : GameEvent
 public class BoxControl : MonoBehaviour
 {
 
-	private GameObject mCheck;
+	public GameObject mCheck;
 	// Use this for initialization
 	void Start ()
 	{

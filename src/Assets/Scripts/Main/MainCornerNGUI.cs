@@ -81,6 +81,7 @@ public class MainCornerNGUI : NGUIButton {
                 timer -= Time.deltaTime;
                 if(timer <= 0) {
                     startTimer = false;
+                    timer = .5f;
                     Tutorial.Instance().Next();
                 }
             }

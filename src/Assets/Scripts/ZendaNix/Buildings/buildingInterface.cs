@@ -39,6 +39,7 @@ public class buildingInterface : MonoBehaviour {
 	private GameObject previewRoom;
 	private Material prevRoomMat;
 	private Material newRoomMat;
+	private Material slotRoomMat;
 
 	//Tile placement
 	[SerializeThis] public List<Bedroom> testRooms = new List<Bedroom>();
@@ -508,6 +509,7 @@ public class buildingInterface : MonoBehaviour {
             Material m = Resources.Load("Graphics/Building Interface/Room Stuff/Materials/" + c) as Material;
             newRoomMat.mainTexture = m.mainTexture;
 
+            slotRoomMat = tileLoc.gameObject.GetComponent<Renderer>().material;
             tileLoc.gameObject.GetComponent<Renderer>().material = prevRoomMat;
 
             previewRoom = Instantiate(tileLoc.gameObject, tileLoc.transform.position, tileLoc.transform.rotation) as GameObject;
@@ -543,6 +545,9 @@ public class buildingInterface : MonoBehaviour {
 
     public void PreviewRoomClear()
     {
+        if (tileLoc && prevRoomMat && tileLoc.gameObject.GetComponent<Renderer>().material == prevRoomMat) {
+            tileLoc.gameObject.GetComponent<Renderer>().material = slotRoomMat;
+        }
         Destroy(prevRoomMat);
         Destroy(newRoomMat);
         prevRoomMat = newRoomMat = null;
@@ -623,8 +628,8 @@ public class buildingInterface : MonoBehaviour {
 
     void ResetButtons()
     {
-        for (int i = 0; i < buttonsActive.Count; i++) {
-			Destroy(buttonsActive[i]);
+        for (int i = 0; i < buttonsActive.Count; i = i) {
+			Destroy(buttonsActive[i].gameObject);
 			buttonsActive.Remove(buttonsActive[i]);
 		}
     }
@@ -871,7 +876,7 @@ public class buildingInterface : MonoBehaviour {
 				}
                 int index = 0;
                 foreach(Bedroom c in clonedRooms){
-                    if(c == clonedRooms[index]){
+                    if(c == GetLowestAvailableRoom(clonedRooms)){
                         clonedRooms.Remove(c);
                         break;
                     }
@@ -1132,7 +1137,7 @@ public class buildingInterface : MonoBehaviour {
 
                 zoomT += Time.deltaTime * cameraSpeed;
 
-                mainRef.cam.transform.position = Vector3.Lerp(camLerpPos, camSliding.initFollowPos, zoomT);
+                mainRef.cam.transform.localPosition = Vector3.Lerp(camLerpPos, camSliding.initFollowPos, zoomT);
             }
             else if (zoomT > 0 && zoomT < 1) {
                 zoomT += Time.deltaTime * cameraSpeed;
