@@ -78,7 +78,7 @@ public abstract class Game : IDisposable
 		Assert.True(done());
 	}
 
-	/// <summary>Pays the first Friday's low party (or the other one, Toggle2) by debit and waits for the post-party cards.</summary>
+	/// <summary>Pays the first Friday's low party (Toggle1), or the one named, by debit and waits for the post-party cards.</summary>
 	protected void ToPostParty(string party = "Toggle1")
 	{
 		RunUntil(() => player.Find("PartyPopup(Clone)") != null, 60);
