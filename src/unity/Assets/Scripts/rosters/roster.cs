@@ -326,7 +326,7 @@ public class roster : MonoBehaviour {
 		foreach(tenant t in tenants){
 			float rentCollectedForTenant = t.CollectRent ();
 			
-			if(rentCollectedForTenant <= 0f) {
+			if(!t.HasPaidRent()) {
 				eventInterface.AddLateResident(t);
 				Debug.Log("LateRes: " + t.GetName());
 			}
