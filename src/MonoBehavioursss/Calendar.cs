@@ -236,7 +236,7 @@ public class Calendar : MonoBehaviour
 		mPaused = false;
 	}
 	
-	public static Calendar Instnace()
+	public static Calendar Instance()
 	{
 		return mInst;
 	}

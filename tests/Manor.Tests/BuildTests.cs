@@ -11,7 +11,7 @@ public class BuildTests : Game
 	{
 		NewGame();
 		player.Click("BuildCorner(Clone)/Corner");
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.NotNull(player.Find("BuildMenu(Clone)/Bedroom/0B01"));
 		Assert.Null(player.Find("BuildMenu(Clone)/Social/0S01"));
 		float checking = Manager.GetCheckingBalance();
@@ -37,7 +37,7 @@ public class BuildTests : Game
 		Assert.NotNull(player.Find("BuildMenu(Clone)/Bedroom/0B01"));
 		player.Click("BuildCorner(Clone)/Corner");
 		Assert.Equal("1", Text("RoomsBar(Clone)/RoomsLeft"));
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		for (int i = 0; i < 2; i++)
 		{
 			Assert.Null(player.Find("BuildMenu(Clone)"));

@@ -13,12 +13,12 @@ public class ClockTests : Game
 		player.Wait(13);
 		Assert.Equal("1/3", Text("CalendarButton/Date"));
 		Assert.Equal("Party in: 3 Days", Text("NextEventBar(Clone)/EventText"));
-		Assert.Equal(2, Calendar.Instnace().CurrentDayInt);
+		Assert.Equal(2, Calendar.Instance().CurrentDayInt);
 		Assert.InRange(Manager.GetCheckingBalance() - checking, 2000f / 30 / 6 * 12, 2000f / 30 / 6 * 14);
 		Assert.Equal(((int)Manager.GetCheckingBalance()).ToString(), Text("MoneyBar(Clone)/Checking"));
 		Assert.NotEqual(dial.eulerAngles, player.Find("SunDial(Clone)").transform.localRotation.eulerAngles);
 		Blazing();
-		RunUntil(() => Calendar.Instnace().CurrentDayInt == 27 && player.Find("CalendarButton") != null, 120);
+		RunUntil(() => Calendar.Instance().CurrentDayInt == 27 && player.Find("CalendarButton") != null, 120);
 		player.Wait(1);
 		Assert.Equal("1/28", Text("CalendarButton/Date"));
 		Assert.Equal("Social Event in: 4 Days", Text("NextEventBar(Clone)/EventText"));
@@ -29,7 +29,7 @@ public class ClockTests : Game
 	public void TheFirstMonthHasPartiesFridaysSocialsAfterTheFirstWednesdayAndBillsOnMondaysButNoLoan()
 	{
 		NewGame();
-		Day[] days = Calendar.Instnace().CurrentMonth.days;
+		Day[] days = Calendar.Instance().CurrentMonth.days;
 		int[] parties = Enumerable.Range(0, 31).Where(i => days[i] != null && days[i].HasPartyEvent()).Select(i => i + 1).ToArray();
 		int[] socials = Enumerable.Range(0, 31).Where(i => days[i] != null && days[i].HasSocialEvent()).Select(i => i + 1).ToArray();
 		Assert.Equal(new[] { 6, 13, 20, 27 }, parties);
@@ -38,24 +38,24 @@ public class ClockTests : Game
 		Assert.Equal(BillType.CableNet, days[15].HasBillEvent());
 		Assert.True(days[22].HasRentEvent());
 		Assert.DoesNotContain(days, d => d != null && d.HasBillEvent() == BillType.HouseLoan);
-		Assert.Equal("1/9", Calendar.Instnace().GetCredDue());
-		Assert.Equal("1/16", Calendar.Instnace().GetUtilDue());
-		Assert.Equal("2/6", Calendar.Instnace().GetMorgDue());
-		Assert.Equal("2/13", Calendar.Instnace().GetCredDue2());
+		Assert.Equal("1/9", Calendar.Instance().GetCredDue());
+		Assert.Equal("1/16", Calendar.Instance().GetUtilDue());
+		Assert.Equal("2/6", Calendar.Instance().GetMorgDue());
+		Assert.Equal("2/13", Calendar.Instance().GetCredDue2());
 
 		MonthEntity tuesdayStart = new MonthEntity(Month.May, Weekday.Tuesday);
 		tuesdayStart.InitializeMonthEvents(true);
 		Assert.DoesNotContain(tuesdayStart.days, d => d.HasBillEvent() == BillType.HouseLoan);
-		Assert.Equal(string.Empty, Calendar.Instnace().GetMorgDue2());
+		Assert.Equal(string.Empty, Calendar.Instance().GetMorgDue2());
 	}
 
 	[Fact]
 	public void ADayLastsSecondsPerDayWhenTheMinuteStepIsFractional()
 	{
 		NewGame();
-		Calendar.Instnace().SetSpeed(25);
+		Calendar.Instance().SetSpeed(25);
 		player.Wait(25.5f);
-		Assert.Equal(1, Calendar.Instnace().CurrentDayInt);
+		Assert.Equal(1, Calendar.Instance().CurrentDayInt);
 	}
 
 	[Fact]
@@ -71,7 +71,7 @@ public class ClockTests : Game
 			player.Wait(0.3f);
 			Assert.Equal(name, Text("Speed/SpeedName"));
 		}
-		Assert.Equal(2, Calendar.Instnace().secondsPerDay);
+		Assert.Equal(2, Calendar.Instance().secondsPerDay);
 		string[] slower = { "Fast", "Normal", "Slow", "Turtle", "Turtle" };
 		foreach (string name in slower)
 		{
@@ -79,9 +79,9 @@ public class ClockTests : Game
 			player.Wait(0.3f);
 			Assert.Equal(name, Text("Speed/SpeedName"));
 		}
-		Assert.Equal(12, Calendar.Instnace().secondsPerDay);
+		Assert.Equal(12, Calendar.Instance().secondsPerDay);
 		player.Click("Resume");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Null(player.Find("Settings(Clone)"));
 	}
 
@@ -92,7 +92,7 @@ public class ClockTests : Game
 		player.Wait(13);
 		player.Click("CalendarButton");
 		player.Wait(1);
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Equal(gameState.gameCalendar, mainInterface.Instance().currGameState);
 		string screen = player.Screen();
 		Assert.Contains("Sheet/Month: January", screen);
@@ -119,12 +119,12 @@ public class ClockTests : Game
 
 		player.Click("CalendarButton");
 		player.Wait(1);
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Equal(gameState.gameNone, mainInterface.Instance().currGameState);
 		Assert.NotNull(player.Find("MoneyBar(Clone)"));
 
 		Blazing();
-		RunUntil(() => Calendar.Instnace().CurrentMonthInt == 1 && Calendar.Instnace().CurrentDayInt == 1, 120);
+		RunUntil(() => Calendar.Instance().CurrentMonthInt == 1 && Calendar.Instance().CurrentDayInt == 1, 120);
 		player.Click("CalendarButton");
 		player.Wait(1);
 		player.Click("PreviousMonth");

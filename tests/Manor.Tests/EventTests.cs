@@ -18,7 +18,7 @@ public class EventTests : Game
 	{
 		ToFirstParty();
 		Assert.NotNull(player.Find("PartyPopup(Clone)"));
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Equal("150", Text("PartyPopup(Clone)/Option1/Cost"));
 		Assert.Equal("10", Text("PartyPopup(Clone)/Option1/Happiness"));
 		int cost = int.Parse(Text("PartyPopup(Clone)/Option2/Cost"));
@@ -75,9 +75,9 @@ public class EventTests : Game
 		Assert.Equal(checking - 30, Manager.GetCheckingBalance());
 		player.Frame();
 		Assert.NotNull(player.Find("Overdraft(Clone)"));
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		player.Click("Overdraft(Clone)/OK");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 
 		Assert.True(Manager.SubtractFunds(managerInterface.PaymentType.Credit, -1000));
 		Assert.Equal(1000, Manager.GetCredit());
@@ -92,7 +92,7 @@ public class EventTests : Game
 		ToFirstParty();
 		player.Click("Exit");
 		Assert.Null(player.Find("PartyPopup(Clone)"));
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		player.Wait(31);
 		Assert.NotNull(player.Find("SocialPopup(Clone)"));
 		Assert.Equal("50", Text("SocialPopup(Clone)/Option1/Cost"));
@@ -138,7 +138,7 @@ public class EventTests : Game
 		Assert.Equal(RoomState.Occupied, buildingInterface.Instance().bedroomsOwned[0].CurrentRoomState);
 		Assert.Single(Host.SceneObjects(), g => g.name == "Tenant(Clone)");
 		player.Click("SecurityDeposit(Clone)/OK");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Equal("1", Text("RoomsBar(Clone)/RoomsRented"));
 		Assert.Empty(Host.Errors);
 	}
@@ -172,7 +172,7 @@ public class EventTests : Game
 		Assert.Empty(roster.Instance().tenants);
 		Assert.Null(player.Find("PostParty(Clone)"));
 		Assert.Equal(RoomState.NotOccupied, buildingInterface.Instance().bedroomsOwned[0].CurrentRoomState);
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 	}
 
 	[Fact]

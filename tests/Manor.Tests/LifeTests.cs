@@ -23,9 +23,9 @@ public class LifeTests : Game
 		Assert.Same(t.GetTrans(), player.Find("Spark").transform.parent.parent);
 		Assert.Equal(tenant.LastSpark.Bathroom, t.GetSpark());
 		player.Frame();
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		player.Click("Spark");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 
 		int happiness = t.GetHappiness;
 		RunUntil(() => t.GetHappiness < happiness, 12);

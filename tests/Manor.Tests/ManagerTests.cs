@@ -9,7 +9,7 @@ public class ManagerTests : Game
 	{
 		tenant t = MoveInOne();
 		player.Click("ManagerCorner(Clone)/Corner");
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Equal(gameState.gameManager, mainInterface.Instance().currGameState);
 		Assert.Null(player.Find("MoneyBar(Clone)"));
 		Assert.Equal("1", Text("UtilityRooms(Clone)/BathroomsNeeded"));
@@ -38,7 +38,7 @@ public class ManagerTests : Game
 
 		player.Click("ManagerCorner(Clone)/Corner");
 		player.Frame();
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Null(player.Find("MainManager(Clone)"));
 		Assert.Null(player.Find("Spending(Clone)"));
 		Assert.NotNull(player.Find("MoneyBar(Clone)"));

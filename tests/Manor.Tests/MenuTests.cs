@@ -7,7 +7,7 @@ public class MenuTests : Game
 	public void J2_NewGameShowsTheHudAndRunsTheClock()
 	{
 		NewGame();
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Null(player.Find("Main Menu"));
 		Assert.StartsWith("35", Text("MoneyBar(Clone)/Checking"));
 		Assert.Equal("1000", Text("MoneyBar(Clone)/CreditLeft"));
@@ -45,7 +45,7 @@ public class MenuTests : Game
 		Assert.Null(player.Find("easy/Highlight"));
 		player.Click("Play");
 		Assert.True(PlayerPrefs.HasKey("Tutorial"));
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 	}
 
 	[Fact]

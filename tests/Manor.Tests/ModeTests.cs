@@ -9,7 +9,7 @@ public class ModeTests : Game
 	{
 		NewGame();
 		player.Click("PauseCorner(Clone)/Corner");
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Equal("Version: 2.0", Text("Settings(Clone)/Version"));
 		Assert.True(player.Find("SoundOn").GetComponent<UICheckbox>().isChecked);
 		player.Click("SoundOff");
@@ -20,7 +20,7 @@ public class ModeTests : Game
 		Assert.Equal(1, AudioListener.volume);
 		Assert.False(player.Find("SoundOff").GetComponent<UICheckbox>().isChecked);
 		player.Click("Resume");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.NotNull(player.Find("MoneyBar(Clone)"));
 
 		player.Wait(0.5f);
@@ -29,7 +29,7 @@ public class ModeTests : Game
 		player.Wait(1);
 		Assert.NotNull(player.Find("Main Menu/New Game"));
 		Assert.NotNull(player.Find("Main Menu/Continue").GetComponent<UnityEngine.UI.Button>());
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -59,10 +59,10 @@ public class ModeTests : Game
 		Manager.SubtractFunds(managerInterface.PaymentType.Loan, 20000);
 		player.Wait(1);
 		Assert.NotNull(player.Find("Trophy(Clone)"));
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Contains(Host.Log, l => l.StartsWith("Metric: Game Win"));
 		player.Click("WinGame(Clone)/Resume");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.NotNull(player.Find("MoneyBar(Clone)"));
 	}
 
@@ -82,15 +82,15 @@ public class ModeTests : Game
 		Assert.Null(player.Find("FinanceTab(Clone)"));
 		player.Click("HelpManage(Clone)/OK");
 		Assert.False(HelpPopupDatabase.Instance().GetOn());
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		player.Click("FinanceTab");
 		Assert.NotNull(player.Find("FinanceTab(Clone)"));
 		Assert.NotNull(player.Find("HelpTransfer(Clone)"));
 		player.Click("HelpTransfer(Clone)/OK");
 		player.Wait(1);
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		player.Click("ManagerCorner(Clone)/Corner");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		player.Wait(0.5f);
 		player.Click("ManagerCorner(Clone)/Corner");
 		player.Frame();

@@ -12,13 +12,13 @@ public class MoneyTests : Game
 		tenant t = MoveInOne();
 		Blazing();
 		RunUntil(() => Shown("Rent(Clone)"));
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		int rent = t.HasPaidRent() ? (int)(300f / 31 * (22 - 5)) : 0;
 		Assert.Equal(rent.ToString(), Text("Rent(Clone)/Rent"));
 		Assert.Equal("1", Text("Rent(Clone)/Tenants"));
 		Assert.Equal(t.HasPaidRent() ? "1" : "0", Text("Rent(Clone)/PayingTenants"));
 		player.Click("Rent(Clone)/OK");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		player.Click("ManagerCorner(Clone)/Corner");
 		player.Click("BudgetTab");
 		Assert.Equal(rent.ToString(), Text("Income(Clone)/Rent"));
@@ -69,7 +69,7 @@ public class MoneyTests : Game
 		Assert.Equal(checking - 150, Manager.GetCheckingBalance());
 		Assert.Equal("0", Text("GasAmount"));
 		player.Click("UtilityBills(Clone)/Continue");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 		Assert.Equal(2, Manager.GetNumberOfUnpaidBills());
 		Assert.Contains(Host.Log, l => l.StartsWith("Metric: Missed Payment 3 2"));
 
@@ -100,15 +100,15 @@ public class MoneyTests : Game
 		NewGame();
 		Blazing();
 		RunUntil(() => Shown("LoanBill(Clone)"));
-		Assert.Equal(Month.February, Calendar.Instnace().CurrentMonth.monthValue);
+		Assert.Equal(Month.February, Calendar.Instance().CurrentMonth.monthValue);
 		Assert.Equal("$20000", Text("LoanBill(Clone)/Balance"));
 		Assert.Equal("$602", Text("LoanBill(Clone)/MinimumDue"));
 		player.Click("LoanBill(Clone)/Later");
 		Assert.NotNull(player.Find("LateFee(Clone)"));
 		Assert.Equal(20000 + 20000 * 0.0525 / 12 + 30, Manager.GetLoan(), 0.01);
-		Assert.Equal(36, Calendar.Instnace().remainingMonths);
+		Assert.Equal(36, Calendar.Instance().remainingMonths);
 		player.Click("LateFee(Clone)/OK");
-		Assert.False(Calendar.Instnace().IsGamePaused);
+		Assert.False(Calendar.Instance().IsGamePaused);
 
 		Manager.ResetLoan();
 		Assert.Null(player.Find("LoseGame(Clone)"));
@@ -123,7 +123,7 @@ public class MoneyTests : Game
 	{
 		NewGame();
 		Blazing();
-		Calendar.Instnace().Pause(null);
+		Calendar.Instance().Pause(null);
 		Manager.UpdateBills(BillType.HouseLoan);
 		player.Click("LoanBill(Clone)/FromChecking");
 		Assert.Equal("Checking", Text("Calculator(Clone)/From"));

@@ -22,7 +22,7 @@ public class SaveTests : Game
 		RunUntil(() => SaveAndLoadManager.DoSavedGamesExist() && player.Find("Saving(Clone)") == null, 30);
 		player.Click("PauseCorner(Clone)/Corner");
 		float checking = Manager.GetCheckingBalance(), savings = Manager.GetSaved(), loan = Manager.GetLoan();
-		int day = Calendar.Instnace().CurrentDayInt, happiness = t.GetHappiness;
+		int day = Calendar.Instance().CurrentDayInt, happiness = t.GetHappiness;
 		player.Click("Back to Menu");
 		player.Wait(1);
 		Assert.NotNull(player.Find("Main Menu/Continue"));
@@ -37,7 +37,7 @@ public class SaveTests : Game
 		Assert.Equal(savings, Manager.GetSaved());
 		Assert.Equal(500, savings);
 		Assert.Equal(loan, Manager.GetLoan());
-		Assert.Equal(day, Calendar.Instnace().CurrentDayInt);
+		Assert.Equal(day, Calendar.Instance().CurrentDayInt);
 		Assert.Equal((day + 1).ToString(), Text("CalendarButton/Date").Split('/')[1]);
 		tenant back = Assert.Single(roster.Instance().tenants);
 		Assert.Equal(t.GetName(), back.GetName());
@@ -47,7 +47,7 @@ public class SaveTests : Game
 		Assert.Equal("0S03", player.Find("StraightTile(Clone)/0S03").GetComponent<Renderer>().sharedMaterial.name);
 		Assert.Equal(RoomState.Occupied, Assert.Single(buildingInterface.Instance().bedroomsOwned).CurrentRoomState);
 		Assert.Equal(3, Manager.GetTotalSocial);
-		RunUntil(() => !Calendar.Instnace().IsGamePaused, 1);
+		RunUntil(() => !Calendar.Instance().IsGamePaused, 1);
 		Vector3 at = back.GetTrans().position;
 		player.Wait(0.5f);
 		Assert.NotEqual(at, back.GetTrans().position);
@@ -62,10 +62,10 @@ public class SaveTests : Game
 	{
 		NewGame();
 		Blazing();
-		RunUntil(() => Calendar.Instnace().CurrentDayInt == 6, 200);
+		RunUntil(() => Calendar.Instance().CurrentDayInt == 6, 200);
 		Assert.False(SaveAndLoadManager.DoSavedGamesExist());
 		RunUntil(() => player.Find("Saving(Clone)") != null, 3);
-		Assert.Equal(7, Calendar.Instnace().CurrentDayInt);
+		Assert.Equal(7, Calendar.Instance().CurrentDayInt);
 		RunUntil(() => SaveAndLoadManager.DoSavedGamesExist(), 2);
 		player.Frame();
 		Assert.Null(player.Find("Saving(Clone)"));

@@ -15,7 +15,7 @@ public class StartTests : Game
 		Assert.Contains("label  Main Menu/Continue/Text: Continue", screen);
 		Assert.DoesNotContain("button Main Menu/Continue", screen);
 		Assert.Equal(Color.grey, player.Find("Continue").GetComponent<UnityEngine.UI.Image>().color);
-		Assert.True(Calendar.Instnace().IsGamePaused);
+		Assert.True(Calendar.Instance().IsGamePaused);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -1475,7 +1475,7 @@ public class managerInterface : MonoBehaviour
 			otherFinanceInfo.Add (minLoanPayment+"");
 			otherFinanceInfo.Add (mainRef.calendarScript.GetMorgDue ());
 			otherFinanceInfo.Add ("");
-			otherFinanceInfo.Add (Calendar.Instnace ().remainingMonths + "");
+			otherFinanceInfo.Add (Calendar.Instance ().remainingMonths + "");
 
 		}
 	}
@@ -1541,10 +1541,10 @@ public class managerInterface : MonoBehaviour
 			loan+= 30;
 			numberOfTimesMortgageNotPaid++;
 			StartCoroutine(StatStoring.SaveMetrics("Missed Payment", 1, 2));
-			Calendar.Instnace().remainingMonths ++;
+			Calendar.Instance().remainingMonths ++;
 			if(numberOfTimesMortgageNotPaid == 2)
 			{
-				Calendar.Instnace().Pause(this);
+				Calendar.Instance().Pause(this);
 				mainInterface.Instance().KillNGUI();
 				CreateNGUI(ref paymentPopup, missLoan, missLoan.localPosition);
 			}
@@ -1611,7 +1611,7 @@ public class managerInterface : MonoBehaviour
 				}
 				if(creditScore <= 800)
 				{
-					Calendar.Instnace().Pause(this);
+					Calendar.Instance().Pause(this);
 					Transform pop = this.transform;
 					if(!isMoreAMT)
 					{
@@ -1633,7 +1633,7 @@ public class managerInterface : MonoBehaviour
 				}
 				if(creditScore >= 400)
 				{
-					Calendar.Instnace().Pause(this);
+					Calendar.Instance().Pause(this);
 					Transform pop = this.transform;
 					CreateNGUI(ref pop, credDecrease, credDecrease.localPosition);
 				}
@@ -1879,7 +1879,7 @@ public class managerInterface : MonoBehaviour
 	public void UpdateBills(BillType billType)
 	{
 		Debug.Log("**********************BILL TIME***********");
-		Calendar.Instnace().Pause(this);
+		Calendar.Instance().Pause(this);
 		NGUIButton.canDoWork = true;
 		if(billType == BillType.CableNet || billType == BillType.WasteRecycling || 
 		   billType == BillType.WaterSewer || billType == BillType.GasElectric)
@@ -1906,17 +1906,17 @@ public class managerInterface : MonoBehaviour
 			}
 			else
 			{
-				Calendar.Instnace().Unpause(this);
+				Calendar.Instance().Unpause(this);
 				ResetBills();
 			}
 		}
 		
 		if(billType == BillType.HouseLoan)
 		{
-			Calendar.Instnace().remainingMonths --;
-			if(Calendar.Instnace().remainingMonths < 0)
+			Calendar.Instance().remainingMonths --;
+			if(Calendar.Instance().remainingMonths < 0)
 			{
-				Calendar.Instnace().remainingMonths = 0;
+				Calendar.Instance().remainingMonths = 0;
 			}
 			totalbillspaid+=1;
 			
@@ -1925,7 +1925,7 @@ public class managerInterface : MonoBehaviour
 			
 			if(min <= 0 || loan <= 0)
 			{
-				Calendar.Instnace().Unpause(this);
+				Calendar.Instance().Unpause(this);
 				ResetLoan();
 			}
 			else
@@ -1944,7 +1944,7 @@ public class managerInterface : MonoBehaviour
 			creditMinMonthlyPayment = credit*.025f;
 			if(creditPaid>= (int)creditMinMonthlyPayment)
 			{
-				Calendar.Instnace().Unpause(this);
+				Calendar.Instance().Unpause(this);
 				ResetCredit ();
 			}
 			else

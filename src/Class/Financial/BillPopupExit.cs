@@ -6,7 +6,7 @@ public class BillPopupExit : ExitButton
 
     protected override void DoWork()
     {
-        Calendar.Instnace().Unpause(this);
+        Calendar.Instance().Unpause(this);
         mainInterface.Instance().CreateNGUI();
 
         if(isLoan)

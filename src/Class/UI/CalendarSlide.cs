@@ -129,7 +129,7 @@ public class CalendarSlide : NGUIButton {
         
         if (label)
         {
-            string set = (Calendar.Instnace().CurrentMonthInt + 1).ToString() + "/" + (Calendar.Instnace().CurrentDayInt + 1);
+            string set = (Calendar.Instance().CurrentMonthInt + 1).ToString() + "/" + (Calendar.Instance().CurrentDayInt + 1);
             
             label.ChangeText(set);
 

@@ -530,7 +530,7 @@ public class HelpExit : TutorialExit
 	protected override void Start ()
 	{
 		base.Start ();
-		Calendar.Instnace ().Pause (this);
+		Calendar.Instance ().Pause (this);
 	}
 
 	protected override void DoWork ()
@@ -629,7 +629,7 @@ public class OverdraftExit : ExitButton
 		
 		if (!buildingInterface.Instance ().Active) {
 			on = true;
-			Calendar.Instnace ().Unpause (this);
+			Calendar.Instance ().Unpause (this);
 		}
 		base.DoWork ();
 	}
@@ -639,8 +639,8 @@ public class OverdraftExit : ExitButton
 		
 		base.Update ();
 		// Force a pause in this game, but the unpausing is seperate.
-		if (!Calendar.Instnace ().IsGamePaused && !on) {
-			Calendar.Instnace ().Pause (this);
+		if (!Calendar.Instance ().IsGamePaused && !on) {
+			Calendar.Instance ().Pause (this);
 		}
 	}
 }
@@ -808,10 +808,10 @@ public class TutorialExit : ExitButton
 	protected override void DoWork ()
 	{
 		
-		Calendar.Instnace ().SetSpeed ();
+		Calendar.Instance ().SetSpeed ();
 		if (unpauseTime) {
 			if (newSpeed > 0) {
-				Calendar.Instnace ().SetSpeed (newSpeed);
+				Calendar.Instance ().SetSpeed (newSpeed);
 			}
 			// Extra checks are in place to ensure calendar is playing.
 			if (!transform.tag.Equals ("Help") || (transform.tag.Equals ("Help") && !PlayerPrefs.HasKey ("Tutorial"))) {
@@ -854,7 +854,7 @@ public class WinResume : ExitButton
 	{
 		
 		mainInterface.Instance ().CreateNGUI ();
-		Calendar.Instnace ().Unpause (this);
+		Calendar.Instance ().Unpause (this);
 		
 		
 		base.DoWork ();
@@ -864,8 +864,8 @@ public class WinResume : ExitButton
 	{
 		
 		base.Update ();
-		if (!Calendar.Instnace ().IsGamePaused) {
-			Calendar.Instnace ().Pause (this);
+		if (!Calendar.Instance ().IsGamePaused) {
+			Calendar.Instance ().Pause (this);
 		}
 	}
 }
@@ -898,7 +898,7 @@ public class UtilityContinue : ExitButton
 		if (!managerInterface.Instance ().Active) {
 			managerInterface.Instance ().ResetBills ();
 			mainInterface.Instance ().CreateNGUI ();
-			Calendar.Instnace ().Unpause (this);
+			Calendar.Instance ().Unpause (this);
 		} else {
 			managerInterface.Instance ().ChangeUtilityLabels ();
 		}

@@ -8,7 +8,7 @@ public class SpeedAdjustment : NGUIButton {
 
 
     void Start() {
-        seconds = (int)Calendar.Instnace().secondsPerDay;
+        seconds = (int)Calendar.Instance().secondsPerDay;
         switch(seconds) {
             case 2:
                 currentSpeed = SpeedSettings.Blazing;
@@ -72,8 +72,8 @@ public class SpeedAdjustment : NGUIButton {
         else {
             DecSpeed();
         }
-        Calendar.Instnace().SetSpeed(seconds);
-        Calendar.Instnace().SetOldSec(seconds);
+        Calendar.Instance().SetSpeed(seconds);
+        Calendar.Instance().SetOldSec(seconds);
         ChangeLabel label = transform.parent.GetComponentInChildren<ChangeLabel>();
         label.ChangeText(currentSpeed.ToString());
     }

@@ -293,9 +293,9 @@ public class tenant {
 				break;
 			}
 
-			if(joinedMonth == Calendar.Instnace().CurrentMonth.monthValue && joinedYear == Calendar.Instnace().CurrentYearInt){
-				rentIncome /= MonthEntity.GetDaysInMonth(Calendar.Instnace().CurrentMonth);
-				rentIncome *= Calendar.Instnace().CurrentDayInt - joinedDay;
+			if(joinedMonth == Calendar.Instance().CurrentMonth.monthValue && joinedYear == Calendar.Instance().CurrentYearInt){
+				rentIncome /= MonthEntity.GetDaysInMonth(Calendar.Instance().CurrentMonth);
+				rentIncome *= Calendar.Instance().CurrentDayInt - joinedDay;
 				rentIncome = (int)rentIncome;
 			}
 
