@@ -9,7 +9,7 @@ public class ChangeSprite : MonoBehaviour {
         sprite = this.gameObject.GetComponent<UISprite>();
     }
 
-    public void ChangingTenentSprite(string newName, UIAtlas newAtlas)
+    public void ChangingTenantSprite(string newName, UIAtlas newAtlas)
     {
         sprite.atlas = newAtlas;
         newName = newName.Replace('s', 'r');

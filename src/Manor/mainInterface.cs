@@ -155,7 +155,7 @@ public class mainInterface : MonoBehaviour
 		
 		tileData = GameObject.FindGameObjectWithTag("tilePlacement").GetComponentInChildren<tileDatabase>();
 		tileData.TileSize = bInterface.tileSize;
-		tileData.intitializeTiles();
+		tileData.initializeTiles();
 		
 		nInterface = GetComponentInChildren<nodeInterface>();
 		nInterface.initialize(this);

@@ -641,19 +641,19 @@ public class managerInterface : MonoBehaviour
 		UIDragPanelContents d = MainBack2.AddComponent<UIDragPanelContents>();
 		d.draggablePanel = Slider.GetComponent<UIDraggablePanel>();
 
-		TenentSpawn();
+		TenantSpawn();
 	}
 	/**
 	 * Spawns a new tenant in the roster, run when new tenant is found
 	 */
-	public void TenentSpawn()
+	public void TenantSpawn()
 	{
 		foreach(tenant te in rosterRef.tenants)
 		{
 			Transform temp = this.transform;
 			CreateNGUI(ref temp,Slider, TenentPref, Vector3.zero);
 			TenantToggle tog = temp.GetComponent<TenantToggle>();
-			tog.ChangeTenent(te);
+			tog.ChangeTenant(te);
         }
 		Slider.GetComponent<UIGrid>().Reposition();
 	}
@@ -1016,7 +1016,7 @@ public class managerInterface : MonoBehaviour
 			label.ChangeText (creditScore+"");
 		}
 
-		CreateNUIFinance();
+		CreateNGUIFinance();
 	}
 
 	void UpdateNGUIFinance()
@@ -1047,7 +1047,7 @@ public class managerInterface : MonoBehaviour
 		}
 	}
 
-	void CreateNUIFinance()
+	void CreateNGUIFinance()
 	{
 		// create hbar number buttons
 		for(int i=0; i < 4; i ++)

@@ -52,7 +52,7 @@ public class Calculator : MonoBehaviour {
         ChangeTheAccountLabels();
     }
 	
-	public void Addnumber(int number)
+	public void AddNumber(int number)
     {
         currentNum = (currentNum * 10) + number;
 

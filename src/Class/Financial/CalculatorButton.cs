@@ -8,6 +8,6 @@ public class CalculatorButton : NGUIButton {
     {
         Calculator calc = transform.root.GetComponentInChildren<Calculator>();
 
-        calc.Addnumber(number);
+        calc.AddNumber(number);
     }
 }

@@ -31,7 +31,7 @@ public class ExitButton : NGUIButton {
             {
                 if(i)
                 {
-                    i.SetAvailible(true);
+                    i.SetAvailable(true);
                 }
             }
         }

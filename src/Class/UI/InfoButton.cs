@@ -12,11 +12,11 @@ public class InfoButton : NGUIButton {
 
     private Transform panel;
 
-    protected bool isAvailible = true;
+    protected bool isAvailable = true;
 
-    public void SetAvailible(bool setting)
+    public void SetAvailable(bool setting)
     {
-        isAvailible = setting;
+        isAvailable = setting;
     }
 
     protected virtual void Start()
@@ -41,7 +41,7 @@ public class InfoButton : NGUIButton {
 
     protected override void DoWork()
     {
-        if (infoPrefab && isAvailible)
+        if (infoPrefab && isAvailable)
         {
             info = GameObject.Instantiate(infoPrefab) as GameObject;
             info.transform.parent = panel;
@@ -52,7 +52,7 @@ public class InfoButton : NGUIButton {
             {
                 foreach (InfoButton i in infoList)
                 {
-                    i.SetAvailible(false);
+                    i.SetAvailable(false);
                 }
             }
 

@@ -328,7 +328,7 @@ public class EventInterface : MonoBehaviour
             Transform Toggle = transform;
             manager.CreateNGUI(ref Toggle, Slider, manager.TenentPref, Vector3.zero);
             TenantToggle Com = Toggle.GetComponentInChildren<TenantToggle>();
-            Com.ChangeTenent(Tenant);
+            Com.ChangeTenant(Tenant);
         }
         Slider.GetComponent<UIGrid>().Reposition();
         popup.GetComponent<PostParty>().Init(this);

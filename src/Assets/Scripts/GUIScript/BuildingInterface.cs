@@ -164,7 +164,7 @@ public class TenantToggle : NGUIButton
 	public string garage = "Garage";
 	
 	// Reference to current tenant
-	private tenant currentTenent;
+	private tenant currentTenant;
 	// Reference to current happiness string '[a, b, c, d]'
 	private string happinessStr = "a";
 	// Flag to check if back of coin is turned.
@@ -181,7 +181,7 @@ public class TenantToggle : NGUIButton
 	public tenant GetTenant ()
 	{
 		
-		return currentTenent;
+		return currentTenant;
 	}
 	
 	public bool IsSelected ()
@@ -251,8 +251,8 @@ public class TenantToggle : NGUIButton
 		// Flip stars to match the bedroom requirement.
 		ChangeStars ();
 		List<string> newString = new List<string> ();
-		newString.Add (currentTenent.GetName ());
-		newString.Add (((int)currentTenent.SocialReq).ToString ());
+		newString.Add (currentTenant.GetName ());
+		newString.Add (((int)currentTenant.SocialReq).ToString ());
 		int iter = 0;
 		foreach (ChangeLabel chl in info) {
 			chl.ChangeText (newString [iter].ToString ());
@@ -272,16 +272,16 @@ public class TenantToggle : NGUIButton
 		// Update info
 		ChangeLabel[] info = backSide.GetComponentsInChildren<ChangeLabel> ();
 		List<string> newString = new List<string> ();
-		newString.Add (currentTenent.GetName ());
-		newString.Add (currentTenent.Description);
-		newString.Add (currentTenent.CreditScore.ToString ());
-		if (currentTenent.Employed) {
+		newString.Add (currentTenant.GetName ());
+		newString.Add (currentTenant.Description);
+		newString.Add (currentTenant.CreditScore.ToString ());
+		if (currentTenant.Employed) {
 			newString.Add ("Yes");
 		} else {
 			newString.Add ("No");
 		}
-		newString.Add (((int)(currentTenent.RentReliability * 100)).ToString () + "%");
-		newString.Add (currentTenent.GetRentTimesPaid ().ToString () + "/" + currentTenent.GetRentTimesTotal ().ToString ());
+		newString.Add (((int)(currentTenant.RentReliability * 100)).ToString () + "%");
+		newString.Add (currentTenant.GetRentTimesPaid ().ToString () + "/" + currentTenant.GetRentTimesTotal ().ToString ());
 		int iter = 0;
 		foreach (ChangeLabel chl in info) {
 			chl.ChangeText (newString [iter].ToString ());
@@ -289,9 +289,9 @@ public class TenantToggle : NGUIButton
 		}
 		
 		// Dream room icon is on when player has reached that requirement for tenent.
-		if (currentTenent.BonusRoom.Length > 0) {
-			dreamRoom.spriteName = currentTenent.BonusRoom.Remove (4);
-			if (currentTenent.HasDreamRoom ()) {
+		if (currentTenant.BonusRoom.Length > 0) {
+			dreamRoom.spriteName = currentTenant.BonusRoom.Remove (4);
+			if (currentTenant.HasDreamRoom ()) {
 				dreamRoom.color = Color.green;
 			} else {
 				dreamRoom.color = Color.white;
@@ -305,7 +305,7 @@ public class TenantToggle : NGUIButton
 		// This is smaller, no need to had gameobject members just to hide the backside.
 		if (backStars.Length > 0) {
 			for (int i = 0; i < 3; i++) {
-				if (i > currentTenent.roomValueChosen - 1) {
+				if (i > currentTenant.roomValueChosen - 1) {
 					GameObject currStar = backStars [i];
 					currStar.active = false;
 				}
@@ -313,11 +313,11 @@ public class TenantToggle : NGUIButton
 		}
 	}
 	
-	public void ChangeTenent (tenant newTenent)
+	public void ChangeTenant (tenant newTenant)
 	{
 		
 		// Reset toggle with new tenant.
-		currentTenent = newTenent;
+		currentTenant = newTenant;
 		ChangeFrontSide ();
 		ChangeBackSide ();
 		if (sparkTalk && sparksIcon) {
@@ -330,12 +330,12 @@ public class TenantToggle : NGUIButton
 		
 		// Star sprites may seem to might be switched, but that's how they are on the coins.
 		oneStar.active = true;
-		if (currentTenent.BedroomReq > 1) {
+		if (currentTenant.BedroomReq > 1) {
 			twoStar.active = true;
 		} else {
 			twoStar.active = false;
 		}
-		if (currentTenent.BedroomReq > 2) {
+		if (currentTenant.BedroomReq > 2) {
 			threeStar.active = true;
 		} else {
 			threeStar.active = false;
@@ -349,7 +349,7 @@ public class TenantToggle : NGUIButton
 		
 		// Get Happiness and chekc box to match happiness
 		UICheckbox[] boxes = frontSide.GetComponentsInChildren<UICheckbox> ();
-		int happiness = currentTenent.GetHappiness;
+		int happiness = currentTenant.GetHappiness;
 		
 		// Check the box that the tenant's happiness best fits
 		for (int i = 0; i < 4; i++) {
@@ -384,7 +384,7 @@ public class TenantToggle : NGUIButton
 		ChangeSprite sprit = frontSide.GetComponentInChildren<ChangeSprite> ();
 		
 		// Change Sprites
-		sprit.ChangingTenentSprite (currentTenent.GetId () + happinessStr, currAtlas);
+		sprit.ChangingTenantSprite (currentTenant.GetId () + happinessStr, currAtlas);
 	}
 	
 	// This will make sure that toggle is correct for this active and false, when a flip is made
@@ -396,13 +396,13 @@ public class TenantToggle : NGUIButton
 				deselectBttn.SetActiveRecursively (true);
 				selectBttn.SetActiveRecursively (false);
 				if (post) {
-					post.Choose (currentTenent);
+					post.Choose (currentTenant);
 				}
 			} else {
 				deselectBttn.SetActiveRecursively (false);
 				selectBttn.SetActiveRecursively (true);
 				if (post) {
-					post.ReturnBed (currentTenent);
+					post.ReturnBed (currentTenant);
 				}
 			}
 		}
@@ -418,11 +418,11 @@ public class TenantToggle : NGUIButton
 	{
 		// Spark is insanely easy here.
 		// The spark switch is handled in tenant code, so all we need to do is make the cases fit.
-		switch (currentTenent.GetSpark()) {
+		switch (currentTenant.GetSpark()) {
 		case (tenant.LastSpark.None):
-			if (currentTenent.GetHappiness >= 50) {
+			if (currentTenant.GetHappiness >= 50) {
 				sparkTalk.ChangeText (noneH);
-			} else if (currentTenent.GetHappiness > 25 && currentTenent.GetHappiness < 50) {
+			} else if (currentTenant.GetHappiness > 25 && currentTenant.GetHappiness < 50) {
 				sparkTalk.ChangeText (noneS);
 			} else {
 				sparkTalk.ChangeText (noneM);

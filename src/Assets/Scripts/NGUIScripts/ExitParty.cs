@@ -13,7 +13,7 @@ public class ExitParty : InfoButton
 	}
 
 	protected override void DoWork() {
-		if(isAvailible) {
+		if(isAvailable) {
 			if(!PlayerPrefs.HasKey("Tutorial")) {
 				if(PartyPaymentButon.Instance() &&
 					PartyPaymentButon.Instance() != this) {

@@ -292,7 +292,7 @@ public class buildingInterface : MonoBehaviour {
 		return r;
 	}
 
-	public void InitiailizeRoomTextures(){
+	public void InitializeRoomTextures(){
         foreach(Bedroom room in bedroomsOwned){
             if(room.RoomMaterialName != string.Empty){
 				Material m = Resources.Load("Graphics/Building Interface/Room Stuff/Materials/" + room.RoomMaterialName) as Material;

@@ -83,7 +83,7 @@ public class tileDatabase : MonoBehaviour {
 
 		// Update System values
 		managerInterface.Instance().UpdateHouseValues();
-		buildingInterface.Instance().InitiailizeRoomTextures();
+		buildingInterface.Instance().InitializeRoomTextures();
 		mainInterface.Instance().nInterface.updateNodes();
 
 		foreach(tile t in database){
@@ -113,7 +113,7 @@ public class tileDatabase : MonoBehaviour {
 	void Update () {
 	}
 	
-	public void intitializeTiles() {
+	public void initializeTiles() {
 		foreach(tile t in database){
 			t.Initialize (t.tileType, false);
 		}

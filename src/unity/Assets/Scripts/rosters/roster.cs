@@ -257,7 +257,7 @@ public class roster : MonoBehaviour {
 			if(card == null || card == transform){
 				// Create the card and update its data
 				managerRef.CreateNGUI(ref card, tenantCard, Vector3.zero);
-				card.GetComponentInChildren<TenantToggle>().ChangeTenent(t);
+				card.GetComponentInChildren<TenantToggle>().ChangeTenant(t);
 			}
 		}
 	}
