@@ -11,9 +11,9 @@ public class BuildingTabs : NGUIButton {
     }
 
     protected override void DoWork() {
-        bool biatch = Evaluate();
+        bool canChange = Evaluate();
 
-        if(biatch)
+        if(canChange)
         {
             base.DoWork();
             build.ChangeState(currState);
@@ -25,22 +25,22 @@ public class BuildingTabs : NGUIButton {
 		if(!PlayerPrefs.HasKey("Tutorial"))
 			return true;
 		
-		int len = PlayerPrefs.GetInt("Tutorial");
+		int step = PlayerPrefs.GetInt("Tutorial");
 
-		if(len > 19)
+		if(step > 19)
 			return false;
 		
 		//Tutorial building lockdown.
-		if(len < 1000 && (currState == Building.State.Expand))
+		if(step < 1000 && (currState == Building.State.Expand))
 			return false;
 		
-		if(len < 1000 && (currState == Building.State.Bedroom))
+		if(step < 1000 && (currState == Building.State.Bedroom))
 			return false;
 		
-		if(len < 12 || ((len > 16) && (currState == Building.State.Utility)))
+		if(step < 12 || ((step > 16) && (currState == Building.State.Utility)))
 			return false;
 		
-		if(len < 19 && (currState == Building.State.Social))
+		if(step < 19 && (currState == Building.State.Social))
 			return false;
 		
 		return true;

@@ -12,8 +12,8 @@ public class ChangeLabel : MonoBehaviour {
 
     public void ChangeText(string newText)
     {
-        UILabel lel = this.gameObject.GetComponent<UILabel>();
-        lel.text = newText;
+        UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
+        uiLabel.text = newText;
 
         if (newText == "Off")
             ChangeColor(Color.red);
@@ -23,7 +23,7 @@ public class ChangeLabel : MonoBehaviour {
 
     public void ChangeColor(Color color)
     {
-        UILabel lel = this.gameObject.GetComponent<UILabel>();
-        lel.color = color;
+        UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
+        uiLabel.color = color;
     }
 }

@@ -6,11 +6,11 @@ public class Credits : MainButton
     {
         base.Start();
         
-        UISprite sprites = gameObject.GetComponentInChildren<UISprite>();
-        sprites.color = Color.white;
+        UISprite sprite = gameObject.GetComponentInChildren<UISprite>();
+        sprite.color = Color.white;
 
-        UILabel lel = gameObject.GetComponentInChildren<UILabel>();
-        lel.color = Color.white;
+        UILabel label = gameObject.GetComponentInChildren<UILabel>();
+        label.color = Color.white;
     }
 
    protected override void DoWork()
@@ -36,11 +36,11 @@ public class MainButton : NGUIButton {
 
             if (!isNew)
             {
-                UISprite sprites = gameObject.GetComponentInChildren<UISprite>();
-                sprites.color = Color.grey;
+                UISprite sprite = gameObject.GetComponentInChildren<UISprite>();
+                sprite.color = Color.grey;
 
-                UILabel lel = gameObject.GetComponentInChildren<UILabel>();
-                lel.color = Color.grey;
+                UILabel label = gameObject.GetComponentInChildren<UILabel>();
+                label.color = Color.grey;
                 Destroy(gameObject.GetComponent<UIButton>());
             }
         }

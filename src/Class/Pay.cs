@@ -18,9 +18,9 @@ public class Pay : BuildingConfirmButtons {
         {
 			if(PlayerPrefs.HasKey("Tutorial"))
 			{
-				int len = PlayerPrefs.GetInt("Tutorial");
+				int step = PlayerPrefs.GetInt("Tutorial");
 				
-				if(len == 9 || len == 16 || len == 19)
+				if(step == 9 || step == 16 || step == 19)
 					Tutorial.Instance().Next();
 			}
 			

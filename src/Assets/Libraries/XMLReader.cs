@@ -68,27 +68,27 @@ public class XMLReader : MonoBehaviour {
 			Texture headPic = Resources.Load("Graphics/People/Heads/" + headName ) as Texture; 
 			
 			//tenant
-			string tenName = characterData.ChildNodes[4].InnerText;
-			Texture tenPic = Resources.Load("Graphics/People/StaticPeople/" + tenName ) as Texture; 
+			string pictureName = characterData.ChildNodes[4].InnerText;
+			Texture tenPic = Resources.Load("Graphics/People/StaticPeople/" + pictureName ) as Texture; 
 			
-			int gotVal = int.Parse(preferencesData.ChildNodes[0].InnerText);
-			int ideaMoney = int.Parse(preferencesData.ChildNodes[2].InnerText);
+			int socialReq = int.Parse(preferencesData.ChildNodes[0].InnerText);
+			int bedroomReq = int.Parse(preferencesData.ChildNodes[2].InnerText);
 			
-			int cost = int.Parse(characterData.ChildNodes[1].InnerText);
-			string Name = characterData.ChildNodes[0].InnerText;
-			string Sprite = characterData.ChildNodes[2].InnerText;
-			string Prefab = characterData.ChildNodes[3].InnerText;
-			int stars = int.Parse(badHabitsData.ChildNodes[0].InnerText);
-			string character = badHabitsData.ChildNodes[1].InnerText;
-			bool hasCharacter = false;
+			int happiness = int.Parse(characterData.ChildNodes[1].InnerText);
+			string firstName = characterData.ChildNodes[0].InnerText;
+			string lastName = characterData.ChildNodes[2].InnerText;
+			string description = characterData.ChildNodes[3].InnerText;
+			int creditScore = int.Parse(badHabitsData.ChildNodes[0].InnerText);
+			string employedText = badHabitsData.ChildNodes[1].InnerText;
+			bool employed = false;
 			
 
-			if (character == "yes")
+			if (employedText == "yes")
 			{
-				hasCharacter = true;
+				employed = true;
 			}
 			
-			string bestRoom = preferencesData.ChildNodes[1].InnerText;
+			string dreamRoom = preferencesData.ChildNodes[1].InnerText;
 			
 			Gender theGender = Gender.Male;
 			
@@ -102,7 +102,7 @@ public class XMLReader : MonoBehaviour {
 
 			tenant addMe = new tenant();
 			
-			addMe.Initialize (tenPic, headPic, gotVal, ideaMoney, cost, Name, Sprite, Prefab, stars, hasCharacter, bestRoom, theGender, tenName, id);
+			addMe.Initialize (tenPic, headPic, socialReq, bedroomReq, happiness, firstName, lastName, description, creditScore, employed, dreamRoom, theGender, pictureName, id);
 			
 			tenantRoster.Add (addMe);
 		}

@@ -11,8 +11,8 @@ public class CalendarDisplay : MonoBehaviour {
 
     public void ChangeText(string newText)
     {
-        UILabel lel = this.gameObject.GetComponent<UILabel>();
-        lel.text = newText;
+        UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
+        uiLabel.text = newText;
 
         if (newText == "Off")
             ChangeColor(Color.red);
@@ -22,7 +22,7 @@ public class CalendarDisplay : MonoBehaviour {
 
     public void ChangeColor(Color color)
     {
-        UILabel lel = this.gameObject.GetComponent<UILabel>();
-        lel.color = color;
+        UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
+        uiLabel.color = color;
     }
 }

@@ -115,11 +115,11 @@ public class Calculator : MonoBehaviour {
                 break;
         }
 
-        ChangeLabel[] lebels = transform.parent.GetComponentsInChildren<ChangeLabel>();
-        lebels[1].ChangeText(fromStr);
-        lebels[2].ChangeText(toStr);
-        lebels[3].ChangeText(fromNum.ToString());
-        lebels[4].ChangeText(toNum.ToString());
+        ChangeLabel[] labels = transform.parent.GetComponentsInChildren<ChangeLabel>();
+        labels[1].ChangeText(fromStr);
+        labels[2].ChangeText(toStr);
+        labels[3].ChangeText(fromNum.ToString());
+        labels[4].ChangeText(toNum.ToString());
 
     }
 

@@ -74,18 +74,18 @@ public class TransferButton : NGUIButton
        }
 
        if (calculatorPref && isEnabled && !emptyFirst && !emptySecond) {
-           Transform lel = GameObject.Instantiate(calculatorPref) as Transform;
+           Transform calculator = GameObject.Instantiate(calculatorPref) as Transform;
 
 
-           lel.parent = GameObject.FindGameObjectWithTag("Panel").transform;
-           lel.localScale = calculatorPref.localScale;
-           lel.localPosition = Vector3.back * 250;
+           calculator.parent = GameObject.FindGameObjectWithTag("Panel").transform;
+           calculator.localScale = calculatorPref.localScale;
+           calculator.localPosition = Vector3.back * 250;
 
            isEnabled = false;
 
 		   SetCheckboxes(false);
 
-           Calculator script = lel.GetComponentInChildren<Calculator>();
+           Calculator script = calculator.GetComponentInChildren<Calculator>();
            script.SetOwner(this, accTo, accFrom);
        }
 

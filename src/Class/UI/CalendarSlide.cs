@@ -36,8 +36,8 @@ public class CalendarSlide : NGUIButton {
 
         if (PlayerPrefs.HasKey("Tutorial"))
         {
-            UISprite spri = gameObject.GetComponentInChildren<UISprite>();
-            spri.color = Color.grey;
+            UISprite sprite = gameObject.GetComponentInChildren<UISprite>();
+            sprite.color = Color.grey;
             Destroy(gameObject.GetComponent<UIButton>());
         }
     }
@@ -95,8 +95,8 @@ public class CalendarSlide : NGUIButton {
 
     public void SetColorOn()
     {
-        UISprite spri = gameObject.GetComponentInChildren<UISprite>();
-        spri.color = Color.white;
+        UISprite sprite = gameObject.GetComponentInChildren<UISprite>();
+        sprite.color = Color.white;
     }
 
     protected override void Update()

@@ -381,10 +381,10 @@ public class TenantToggle : NGUIButton
 	{
 		
 		// Get sprites
-		ChangeSprite sprit = frontSide.GetComponentInChildren<ChangeSprite> ();
+		ChangeSprite sprite = frontSide.GetComponentInChildren<ChangeSprite> ();
 		
 		// Change Sprites
-		sprit.ChangingTenantSprite (currentTenant.GetId () + happinessStr, currAtlas);
+		sprite.ChangingTenantSprite (currentTenant.GetId () + happinessStr, currAtlas);
 	}
 	
 	// This will make sure that toggle is correct for this active and false, when a flip is made
@@ -794,9 +794,9 @@ public class Tutorial : MonoBehaviour
 	private void Create ()
 	{
 		
-		GameObject fau = tutorialPopups [index];
+		GameObject popup = tutorialPopups [index];
 		Transform t = transform;
-		managerInterface.Instance ().CreateNGUI (ref t, fau.transform, Vector3.back * 350);
+		managerInterface.Instance ().CreateNGUI (ref t, popup.transform, Vector3.back * 350);
 	}
 }
 

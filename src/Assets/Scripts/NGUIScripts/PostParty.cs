@@ -92,12 +92,12 @@ public class PostParty : MonoBehaviour {
 	public void MoveIn() {
 		if(!isSkipping) {
             int total = 0;
-            int securityD = 0;
+            int securityDeposits = 0;
 			foreach(TenantToggle tog in tenants) {
 				if(tog.IsSelected()) {
                     total++;
 					rosterScript.AddResident(tog.GetTenant());
-                    securityD += rosterScript.SecurityDeposit;
+                    securityDeposits += rosterScript.SecurityDeposit;
                     foreach(tile t in tileDatabase.Instance().GetDatabase()) {
                         foreach(room r in t.Rooms) {
                             if(r != null && r.RoomObject != null && 
@@ -120,7 +120,7 @@ public class PostParty : MonoBehaviour {
             Transform popup = HelpPopupDatabase.Instance().Create("RecSec");
             if(popup != null) {
                 ChangeLabel[] changeLabel = popup.GetComponentsInChildren<ChangeLabel>();
-                changeLabel[0].ChangeText(securityD.ToString());
+                changeLabel[0].ChangeText(securityDeposits.ToString());
                 changeLabel[1].ChangeText(total.ToString());
             }
 		}
@@ -146,20 +146,20 @@ public class PostParty : MonoBehaviour {
 	}
 
 	private void ChangeBedroomLabels() {
-		int von1 = 0;
-		int von2 = 0;
-		int von3 = 0;
+		int freeOneStar = 0;
+		int freeTwoStar = 0;
+		int freeThreeStar = 0;
 		foreach(Bedroom bed in bInter.bedroomsOwned) {
 			if(bed.CurrentRoomState == RoomState.NotOccupied) {
 				switch(bed.StarValue) {
 				case 1:
-					von1 += 1;
+					freeOneStar += 1;
 					break;
 				case 2:
-					von2 += 1;
+					freeTwoStar += 1;
 					break;
 				case 3:
-					von3 += 1;
+					freeThreeStar += 1;
 					break;
 				default:
 					break;
@@ -168,9 +168,9 @@ public class PostParty : MonoBehaviour {
 			
 		}
 		labels[0].ChangeText(manage.GetTotalSocial.ToString());
-		labels[1].ChangeText(von1.ToString());
-		labels[2].ChangeText(von2.ToString());
-		labels[3].ChangeText(von3.ToString());
+		labels[1].ChangeText(freeOneStar.ToString());
+		labels[2].ChangeText(freeTwoStar.ToString());
+		labels[3].ChangeText(freeThreeStar.ToString());
 
 	}
 
