@@ -38,7 +38,7 @@ public class SpriteController : MonoBehaviour {
         animStartIndex = startingIndex;
         numberOfFrames = startingFrames;
 
-        timeBetweenFrames = (1d/(double)fps);
+        timeBetweenFrames = (1d/fps);
         currentIndex = startingIndex; 
 
         size = new Vector2(1.0f / totalColCount, 1.0f / totalRowCount);
@@ -92,10 +92,10 @@ public class SpriteController : MonoBehaviour {
             changeImage = false;
             timeSinceFrameChange = 0;
 
-            int rowNumber = currentIndex % totalColCount;
-            int colNumber = currentIndex / totalColCount;
+            int colNumber = currentIndex % totalColCount;
+            int rowNumber = currentIndex / totalColCount;
 
-            offset = new Vector2(rowNumber * size.x, 1 - size.y - colNumber * size.y - .01f);
+            offset = new Vector2(colNumber * size.x, 1 - size.y - rowNumber * size.y - .01f);
 
             this.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
             this.GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);

@@ -677,10 +677,10 @@ public class managerInterface : MonoBehaviour
 			strs.Add (houseGarage+"");
 			strs.Add (houseGarageReq+"");
 			
-			bool isLowBath = (GetBathroomRatio < 1f)? true : false;
-			bool isLowKit = (GetKitchenRatio < 1f)? true : false;
-			bool isLowLaund = (GetLaundryRatio < 1f)? true : false;
-			bool isLowGar = (GetGarageRatio < 1f)? true : false;
+			bool isLowBath = GetBathroomRatio < 1f;
+			bool isLowKit = GetKitchenRatio < 1f;
+			bool isLowLaund = GetLaundryRatio < 1f;
+			bool isLowGar = GetGarageRatio < 1f;
 			
 			//sets coloring for red or black
 			ChangeLabel[] labels = popup.gameObject.GetComponentsInChildren<ChangeLabel> ();
@@ -729,31 +729,31 @@ public class managerInterface : MonoBehaviour
 		{
 			Transform popup = this.transform;
 			CreateNGUI(ref popup, happinessBarNGUI, happinessBarNGUI.localPosition);
-			UICheckbox[] su = popup.GetComponentsInChildren<UICheckbox>();
+			UICheckbox[] boxes = popup.GetComponentsInChildren<UICheckbox>();
 			
 			for(int q=0; q<4; q++)
 			{
-				su[q].SetEnable(false);
+				boxes[q].SetEnable(false);
 			}
 			
 			if(houseHappiness <= 25)
 			{
-				su[1].isChecked = true;
+				boxes[1].isChecked = true;
 			}
 			
 			if(houseHappiness > 25 && houseHappiness <= 50)
 			{
-				su[3].isChecked = true;
+				boxes[3].isChecked = true;
 			}
 			
 			if(houseHappiness > 50 && houseHappiness <= 75)
 			{
-				su[2].isChecked = true;
+				boxes[2].isChecked = true;
 			}
 			
 			if(houseHappiness > 75)
 			{
-				su[0].isChecked = true;
+				boxes[0].isChecked = true;
 			}
 			strs.Clear ();
 		}
@@ -789,46 +789,46 @@ public class managerInterface : MonoBehaviour
 			{
 				tempReq = (houseSocialPremium + houseSocialRegular)/104;
 			}
-			int social1on = 0;
-			int social2on = 0;
-			int social3on = 0;
-			int social1off = 0;
-			int social2off = 0;
-			int social3off = 0;
+			int beds1Star = 0;
+			int beds2Star = 0;
+			int beds3Star = 0;
+			int free1Star = 0;
+			int free2Star = 0;
+			int free3Star = 0;
 			
 			foreach (Bedroom bed in buildingRef.bedroomsOwned)
 			{
 				switch(bed.StarValue)
 				{
 				case 1:
-					social1on++;
+					beds1Star++;
 					if(bed.CurrentRoomState == RoomState.NotOccupied)
 					{
-						social1off++;
+						free1Star++;
 					}
 					break;
 				case 2:
-					social2on++;
+					beds2Star++;
 					if(bed.CurrentRoomState == RoomState.NotOccupied)
 					{
-						social2off++;
+						free2Star++;
 					}
 					break;
 				case 3:
-					social3on++;
+					beds3Star++;
 					if(bed.CurrentRoomState == RoomState.NotOccupied)
 					{
-						social3off++;
+						free3Star++;
 					}
 					break;
 				}
 			}
 			
-			strs.Add (social2off + "/" + social2on);
+			strs.Add (free2Star + "/" + beds2Star);
 			
-			strs.Add (social3off + "/" + social3on);
+			strs.Add (free3Star + "/" + beds3Star);
 			
-			strs.Add (social1off+ "/" + social1on);
+			strs.Add (free1Star+ "/" + beds1Star);
 			
 			strs.Add(((int)houseSocialRegular + houseSocialPremium) +"");
 			ChangeLabel[] labels = popup.gameObject.GetComponentsInChildren<ChangeLabel> ();
@@ -906,7 +906,7 @@ public class managerInterface : MonoBehaviour
 	{
 		checkBoxes = boxes;
 		float total = 0;
-		bool w = false;
+		bool paid = false;
 		bool sound = false;
 		for(int i=0; i < 4; i++)
 		{
@@ -925,7 +925,7 @@ public class managerInterface : MonoBehaviour
 			if(checking-total>=0)
 			{
 				checking-=total;
-				w = true;
+				paid = true;
 			}
 		}
 		else
@@ -933,11 +933,11 @@ public class managerInterface : MonoBehaviour
 			if(credit+total<=creditLimit)
 			{
 				credit+=total;
-				w = true;
+				paid = true;
 			}
 		}
 
-		if(w)
+		if(paid)
 		{
 			totalUtilitiesPaid += total;
 			for(int i=0; i < 4; i++)
@@ -1012,7 +1012,7 @@ public class managerInterface : MonoBehaviour
 		{
 			finFooterTrans = this.transform;
 			CreateNGUI(ref finFooterTrans, finTabFooter, finTabFooter.localPosition);
-			ChangeLabel label = (ChangeLabel)finFooterTrans.transform.GetComponentInChildren<ChangeLabel>();
+			ChangeLabel label = finFooterTrans.GetComponentInChildren<ChangeLabel>();
 			label.ChangeText (creditScore+"");
 		}
 
@@ -1052,23 +1052,23 @@ public class managerInterface : MonoBehaviour
 		// create hbar number buttons
 		for(int i=0; i < 4; i ++)
 		{
-			Transform NO_UI = (Transform) Instantiate(helpButtons[i]);		//helpbuttons
-			NO_UI.parent = panel;
-			NO_UI.localScale = helpButtons[i].localScale;
-			NO_UI.localPosition = helpButtons[i].localPosition;
+			Transform helpButton = (Transform) Instantiate(helpButtons[i]);		//helpbuttons
+			helpButton.parent = panel;
+			helpButton.localScale = helpButtons[i].localScale;
+			helpButton.localPosition = helpButtons[i].localPosition;
 			if(i < 2)
 			{
-				Transform x = (Transform) Instantiate(detailButtons[i]);	//detailbuttons
-				x.parent = panel;
-				x.localScale = detailButtons[i].localScale;
-				x.localPosition = detailButtons[i].localPosition;
+				Transform detailButton = (Transform) Instantiate(detailButtons[i]);	//detailbuttons
+				detailButton.parent = panel;
+				detailButton.localScale = detailButtons[i].localScale;
+				detailButton.localPosition = detailButtons[i].localPosition;
 			}
 		}
 		
-		Transform tm = (Transform) Instantiate(helpButtons[4]);				//other helpbuttons
-		tm.parent = panel;
-		tm.localScale = helpButtons[4].localScale;
-		tm.localPosition = helpButtons[4].localPosition;
+		Transform otherHelpButton = (Transform) Instantiate(helpButtons[4]);				//other helpbuttons
+		otherHelpButton.parent = panel;
+		otherHelpButton.localScale = helpButtons[4].localScale;
+		otherHelpButton.localPosition = helpButtons[4].localPosition;
 	}
 	
 	/**

@@ -19,22 +19,22 @@ public class nodeInterface : MonoBehaviour
 
 	public void updateNodes()
 	{
-		foreach (tile position1 in mainRef.TileData.GetDatabase())
+		foreach (tile tile1 in mainRef.TileData.GetDatabase())
 		{
-			if(position1.TileObject.name.Contains("Grass"))
+			if(tile1.TileObject.name.Contains("Grass"))
 				continue;
 			
-			Vector3 t = position1.TileObject.transform.position;
+			Vector3 position1 = tile1.TileObject.transform.position;
 		
-			foreach (tile position2 in mainRef.TileData.GetDatabase())
+			foreach (tile tile2 in mainRef.TileData.GetDatabase())
 			{
-				if(position2.TileObject.name.Contains("Grass"))
+				if(tile2.TileObject.name.Contains("Grass"))
 					continue;
 
-				Vector3 u = position2.TileObject.transform.position;
+				Vector3 position2 = tile2.TileObject.transform.position;
 
-				if (t.z + 50 == u.z && t.x == u.x){
-					foreach (Transform child in position1.TileObject.GetComponentsInChildren<Transform>())
+				if (position1.z + mainRef.TileData.TileSize == position2.z && position1.x == position2.x){
+					foreach (Transform child in tile1.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "N0")
 						{
@@ -42,7 +42,7 @@ public class nodeInterface : MonoBehaviour
 						}
 					}
 					
-					foreach (Transform child in position2.TileObject.GetComponentsInChildren<Transform>())
+					foreach (Transform child in tile2.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "S0")
 						{
@@ -51,8 +51,8 @@ public class nodeInterface : MonoBehaviour
 					}
 				}
 				
-				if (t.z - 50 == u.z && t.x == u.x){
-					foreach (Transform child in position1.TileObject.GetComponentsInChildren<Transform>())
+				if (position1.z - mainRef.TileData.TileSize == position2.z && position1.x == position2.x){
+					foreach (Transform child in tile1.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "S0")
 						{
@@ -60,7 +60,7 @@ public class nodeInterface : MonoBehaviour
 						}
 					}
 					
-					foreach (Transform child in position2.TileObject.GetComponentsInChildren<Transform>())
+					foreach (Transform child in tile2.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "N0")
 						{
@@ -69,8 +69,8 @@ public class nodeInterface : MonoBehaviour
 					}
 				}
 
-				if (t.x + 50 == u.x && t.z == u.z){
-					foreach (Transform child in position1.TileObject.GetComponentsInChildren<Transform>())
+				if (position1.x + mainRef.TileData.TileSize == position2.x && position1.z == position2.z){
+					foreach (Transform child in tile1.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "E0")
 						{
@@ -78,7 +78,7 @@ public class nodeInterface : MonoBehaviour
 						}
 					}
 					
-					foreach (Transform child in position2.TileObject.GetComponentsInChildren<Transform>())
+					foreach (Transform child in tile2.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "W0")
 						{
@@ -87,8 +87,8 @@ public class nodeInterface : MonoBehaviour
 					}
 				}
 				
-				if (t.x - 50 == u.x && t.z == u.z){
-					foreach (Transform child in position1.TileObject.GetComponentsInChildren<Transform>())
+				if (position1.x - mainRef.TileData.TileSize == position2.x && position1.z == position2.z){
+					foreach (Transform child in tile1.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "W0")
 						{
@@ -96,7 +96,7 @@ public class nodeInterface : MonoBehaviour
 						}
 					}
 					
-					foreach (Transform child in position2.TileObject.GetComponentsInChildren<Transform>())
+					foreach (Transform child in tile2.TileObject.GetComponentsInChildren<Transform>())
 					{
 						if(child.name == "E0")
 						{

@@ -518,9 +518,9 @@ public class MonthEntity
 		options[0] = option1;
 		options[1] = option2;
 
-		PartyEvent par = new PartyEvent(option1.Name, partyEventTime, options);
+		PartyEvent party = new PartyEvent(option1.Name, partyEventTime, options);
 
-		days[dayIndex].AddEvent(par.GetTime(), par);
+		days[dayIndex].AddEvent(party.GetTime(), party);
 	}
 
 	//Adding all required items in order to social event in a day.
@@ -545,8 +545,8 @@ public class MonthEntity
 		options[0] = option1;
 		options[1] = option2;
 
-		SocialEvent par = new SocialEvent(option1.Name, socialEventTime, options);
+		SocialEvent social = new SocialEvent(option1.Name, socialEventTime, options);
 
-		days[dayIndex].AddEvent(par.GetTime(), par); // uses current day object in calendar
+		days[dayIndex].AddEvent(social.GetTime(), social); // uses current day object in calendar
 	}
 }

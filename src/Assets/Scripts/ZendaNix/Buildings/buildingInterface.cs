@@ -186,11 +186,11 @@ public class buildingInterface : MonoBehaviour {
 
 		switch(roomName[index]){ 
 		case 'B':
-			value = (int)(roomName[2] - '0') + 1;
+			value = roomName[2] - '0' + 1;
 			break;
 		case 'U':
 			//Two driver rooms
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			value = ((value - 1) % 3) + 1;
 			break;
 		case 'S':
@@ -204,15 +204,15 @@ public class buildingInterface : MonoBehaviour {
 		if(roomName.Length < 2){
 			Debug.LogError("Invalid room name!");
 		}
-		int value = (int)(roomName[2] - '0');
+		int value = roomName[2] - '0';
 		
 		switch(value){
 		case 0:
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			break;
 		case 1:
 			//Game Rooms
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			if(value > 6){
 				value = 4;
 			}
@@ -222,12 +222,12 @@ public class buildingInterface : MonoBehaviour {
 			break;
 		case 2:
 			//Bars
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			value = value + 1;
 			break;
 		case 3:
 			//Computer Room
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			break;
 		case 4:
 			//Exercise Room
@@ -235,12 +235,12 @@ public class buildingInterface : MonoBehaviour {
 			break;
 		case 5:
 			//Library Room
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			value = value + 1;
 			break;
 		case 6:
 			//Littering
-			value = (int)(roomName[3] - '0');
+			value = roomName[3] - '0';
 			value = value + 1;
 			break;
 		case 7:
@@ -376,16 +376,16 @@ public class buildingInterface : MonoBehaviour {
 
 
     public void placeRoom(string materialKey){
-        room holdMe = null;
+        room newRoom = null;
         switch(materialKey[1]){
         case 'B':
-            holdMe = CreateNewBedRoom(materialKey);
+            newRoom = CreateNewBedRoom(materialKey);
             break;
         case 'U':
-            holdMe = CreateNewUtilityRoom(materialKey);
+            newRoom = CreateNewUtilityRoom(materialKey);
             break;
         case 'S':
-            holdMe = CreateNewSocialRoom(materialKey);
+            newRoom = CreateNewSocialRoom(materialKey);
             break;
         default:
             Debug.LogError("Invalid room name!");
@@ -393,9 +393,9 @@ public class buildingInterface : MonoBehaviour {
         }
 		//Need to set up room parenting.
 		Material m = Resources.Load("Graphics/Building Interface/Room Stuff/Materials/" + materialKey) as Material;
-		holdMe.RoomMaterial = m;
-		holdMe.RoomObject = tileLoc.gameObject;
-		holdMe.RoomObject.tag = setTileInScript(holdMe);
+		newRoom.RoomMaterial = m;
+		newRoom.RoomObject = tileLoc.gameObject;
+		newRoom.RoomObject.tag = setTileInScript(newRoom);
 		
 		if(isUpgrading){
 			foreach(Bedroom bedroom in bedroomsOwned){
@@ -404,10 +404,10 @@ public class buildingInterface : MonoBehaviour {
 						break;
 					}
 					if(bedroom.currentTen.GetName() != string.Empty){
-						((Bedroom)holdMe).currentTen = bedroom.currentTen;
-						bedroom.currentTen.OwnedBedroom = (Bedroom)holdMe;
-                        bedroom.currentTen.roomValueChosen = ((Bedroom)holdMe).StarValue;
-                        ((Bedroom)holdMe).CurrentRoomState = RoomState.Occupied;
+						((Bedroom)newRoom).currentTen = bedroom.currentTen;
+						bedroom.currentTen.OwnedBedroom = (Bedroom)newRoom;
+                        bedroom.currentTen.roomValueChosen = ((Bedroom)newRoom).StarValue;
+                        ((Bedroom)newRoom).CurrentRoomState = RoomState.Occupied;
 					}
 				}
 			}
@@ -415,7 +415,7 @@ public class buildingInterface : MonoBehaviour {
 
 		tileLoc.name = materialKey;
 		tileLoc.gameObject.GetComponent<Renderer>().material = m;
-		holdMe.RoomPosition = DetermineRoomPosition(holdMe.RoomObject.transform);
+		newRoom.RoomPosition = DetermineRoomPosition(newRoom.RoomObject.transform);
 
 		managerRef.UpdateHouseValues();
     }
@@ -640,18 +640,18 @@ public class buildingInterface : MonoBehaviour {
 		mPos = Input.touches[0].position;
         GUITexture compare = null;
 
-		foreach (GUITexture foo in buttonsActive) {
-			if(mPos.x/Screen.width > foo.transform.position.x - widthMargin){
-				if(mPos.x/Screen.width < foo.transform.position.x + foo.pixelInset.width/Screen.width + widthMargin){
-					if(mPos.y/Screen.height > foo.transform.position.y - heightMargin){
-						if(mPos.y/Screen.height < foo.transform.position.y + foo.pixelInset.height/Screen.height + heightMargin){
+		foreach (GUITexture button in buttonsActive) {
+			if(mPos.x/Screen.width > button.transform.position.x - widthMargin){
+				if(mPos.x/Screen.width < button.transform.position.x + button.pixelInset.width/Screen.width + widthMargin){
+					if(mPos.y/Screen.height > button.transform.position.y - heightMargin){
+						if(mPos.y/Screen.height < button.transform.position.y + button.pixelInset.height/Screen.height + heightMargin){
 							if(compare != null ){
-								if(compare.transform.position.z < foo.transform.position.z){
-									compare = foo;
+								if(compare.transform.position.z < button.transform.position.z){
+									compare = button;
 								}
 							}
 							else{
-								compare  = foo;
+								compare  = button;
 							}
 						}
 					}
@@ -1094,11 +1094,11 @@ public class buildingInterface : MonoBehaviour {
                     firstTileLoc = rayHit.transform;
                 }
                 else if (Physics.Raycast(myCamera.transform.position, tileRay.direction, out rayHit) && fingerJustUp && canSelect) {
-					bool b1 = false;
+					bool isOnLeftSide = false;
 					if(myCamera.WorldToScreenPoint(rayHit.point).x < Screen.width/2.25f)
-						b1 = true;
+						isOnLeftSide = true;
 
-                    if (rayHit.transform == firstTileLoc && canSelect && !b1) {
+                    if (rayHit.transform == firstTileLoc && canSelect && !isOnLeftSide) {
                         
                         tileLoc = rayHit.transform;
 

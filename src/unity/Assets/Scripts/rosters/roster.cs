@@ -265,26 +265,26 @@ public class roster : MonoBehaviour {
 	public tenant GenerateTenant(){
 		bool needs_new = true;
 		int id = 0;
-		tenant edit = new tenant();
+		tenant candidate = new tenant();
 		
 		while(needs_new){
 			needs_new = false;
 			id = UnityEngine.Random.Range(1, 51);
-			edit = xmlScript.GetTenant(id);
+			candidate = xmlScript.GetTenant(id);
 			
 			// Make sure he does not exist already
 			foreach(tenant t in eventRef.PotentialTenants){
-				if(t != null && t.GetName() == edit.GetName()){
+				if(t != null && t.GetName() == candidate.GetName()){
 					needs_new = true;
 				}
 			} foreach(tenant t in tenants){
-				if(edit.GetName() == t.GetName()){
+				if(candidate.GetName() == t.GetName()){
 					needs_new = true;
 				}
 			}
 		}
 		
-		return edit;
+		return candidate;
 	}
 
 	public void GeneratePartyTenants()
@@ -299,8 +299,8 @@ public class roster : MonoBehaviour {
 	public void AddTempTenant(tenant t)
 	{
 		tempTenants.Add(t);
-		GameObject goo = Instantiate<GameObject>(_tenantPrefab);
-		t.PlaceInWorld (goo);
+		GameObject tenantObject = Instantiate<GameObject>(_tenantPrefab);
+		t.PlaceInWorld (tenantObject);
 
 	}
 	
@@ -312,8 +312,8 @@ public class roster : MonoBehaviour {
 		} else{
 			++femaleResidents;
 		}
-		GameObject goo = (GameObject)Instantiate<GameObject>(_tenantPrefab);
-		t.PlaceInWorld (goo);
+		GameObject tenantObject = Instantiate<GameObject>(_tenantPrefab);
+		t.PlaceInWorld (tenantObject);
 
 		managerRef.AddSecDep(securityDeposit);
 		t.setJoined(calendarRef.CurrentYearInt, calendarRef.CurrentMonth.monthValue, calendarRef.CurrentDayInt);

@@ -225,13 +225,13 @@ public class tenant {
 			_targetNode = _targetNode.GetRandomNextNode().GetComponent<node>();
 			_prevNode = reachedNode;
 		} else {
-			GameObject[] allNodeSObject = GameObject.FindGameObjectsWithTag("node");
+			GameObject[] allNodeObjects = GameObject.FindGameObjectsWithTag("node");
 			Vector3 currentLocation = _transform.position;
 			
 			// Already assumes at least 1 nearest node
 			float closestDistance = float.MaxValue;
 			GameObject closestNodeObject = null;
-			foreach(GameObject nearestNodeObject in allNodeSObject){
+			foreach(GameObject nearestNodeObject in allNodeObjects){
 				float dif = (_transform.position - nearestNodeObject.transform.position).sqrMagnitude;
 				if(dif < closestDistance){
 					
@@ -251,9 +251,9 @@ public class tenant {
 		_tenant.GetComponent<Renderer>().material.mainTexture = headPicture;
 		
 		ChangeHappiness(0);
-		GameObject[] allNodeSObject = GameObject.FindGameObjectsWithTag("node");
-		int randomInt = UnityEngine.Random.Range(0, (int)allNodeSObject.Length);
-		GameObject nearestNodeObject = allNodeSObject[randomInt];
+		GameObject[] allNodeObjects = GameObject.FindGameObjectsWithTag("node");
+		int randomInt = UnityEngine.Random.Range(0, allNodeObjects.Length);
+		GameObject nearestNodeObject = allNodeObjects[randomInt];
 		_transform.position = nearestNodeObject.GetComponent<node>().GetPosition; // ResetNeedyToStart
 		_prevNode = nearestNodeObject.GetComponent<node>();
 		_targetNode = _prevNode.GetRandomNextNode(_prevNode).GetComponent<node>();
