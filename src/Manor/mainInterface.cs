@@ -176,7 +176,7 @@ public class mainInterface : MonoBehaviour
 
 		camScript = GetComponent<cameraSliding>();
 
-		if((float)Screen.width/(float)Screen.height == 1.5f)
+		if((float)Screen.width/Screen.height == 1.5f)
 			currPlatform = platform.iPod;
 		else
 			currPlatform = platform.iPad;	

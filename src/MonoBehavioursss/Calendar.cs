@@ -433,7 +433,7 @@ public class Calendar : MonoBehaviour
 			
 			if (DayTimer.InternalTime.Hours >= next.Hours &&
 				DayTimer.InternalTime.Minutes >= next.Minutes &&
-				next.Hours > 0 && next.Hours > 0)
+				next.Hours > 0)
 			{
 				mCurrentEvent.Trigger();
 				
@@ -449,7 +449,6 @@ public class Calendar : MonoBehaviour
 		mTimer += Time.deltaTime;
 		
 		mCurrentHourInt = DayTimer.InternalTime.Hours;
-		mCurrentDayInt = mCurrentDayInt;
 		mCurrentMonthStartingDay = mCurrentMonth.startingDay;
 	}
 	

@@ -116,7 +116,7 @@ public class Day
 	{
 		foreach(GameEvent g in eventList)
 		{
-			if((int)g.GetEventType() == (int)GameEventType.Party)
+			if(g.GetEventType() == GameEventType.Party)
 			{
 				return true;
 			}
@@ -153,7 +153,7 @@ public class Day
 		List<EventOption> returnList = new List<EventOption>();
 		foreach(GameEvent g in eventList)
 		{
-			if((int)g.GetEventType() == (int)GameEventType.Party)
+			if(g.GetEventType() == GameEventType.Party)
 			{
 				PartyEvent p = (PartyEvent)g;
 				returnList = p.GetEventOptions();

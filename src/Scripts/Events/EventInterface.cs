@@ -196,8 +196,7 @@ public class EventInterface : MonoBehaviour
                 mInterface.KillNGUI(true);
                 mainInterface.audioManager.PlayPopupSound();
 			mState = viewStates.SocialEvent;
-			List<SocialOption> socs = new List<SocialOption> ();
-			socs = mCalScript.GetSocialEventsToday();
+			List<SocialOption> socs = mCalScript.GetSocialEventsToday();
                 EventDB.Instance().SetSocialTier(socs); // May cause an error for the tier population
 			option1 = socs [0];
 			option2 = socs [1];
@@ -208,8 +207,7 @@ public class EventInterface : MonoBehaviour
                 mInterface.KillNGUI(true);
                 mainInterface.audioManager.PlayPopupSound();
 			mState = viewStates.PartyEvent;
-			List<EventOption> opts = new List<EventOption>();
-			opts = mCalScript.GetPartyEventsToday();
+			List<EventOption> opts = mCalScript.GetPartyEventsToday();
                 EventDB.Instance().SetPartyTier(opts); // May cause an error for the tier population
 			option1 = opts[0];
 			option2 = opts[1];
@@ -364,7 +362,7 @@ public class EventInterface : MonoBehaviour
 				mCalScript.ForceEventCheck ();
             }
 		}
-		else if ((int)mState == (int)viewStates.SocialEvent && postParty) {
+		else if (mState == viewStates.SocialEvent && postParty) {
 			{
 				if (OneChecked) {
 					currentEvent.AddPostSocial (option1);
@@ -453,7 +451,7 @@ public class EventInterface : MonoBehaviour
         for (int i = 0; i < numberOfTrashSpawnAfterParty; i++)
         {
             trashRef.PlaceRandomTrashObject(1);
-			yield return new WaitForSeconds((float)(8f / numberOfTrashSpawnAfterParty));
+			yield return new WaitForSeconds(8f / numberOfTrashSpawnAfterParty);
         }
     }
 	/// <summary>

@@ -285,7 +285,7 @@ public class TrashManager : MonoBehaviour
 			//placing the trash at the node location
 			GameObject trashHolder =  (GameObject)Instantiate(trashPrefab, pickedNode.GetPosition, availableTrash[randomTrashIndex].TrashRotation);
 			TrashEntity addToTrash = new TrashEntity(availableTrash[randomTrashIndex], trashHolder);
-			addToTrash.TrashNode = pickedNode as TrashNode;
+			addToTrash.TrashNode = pickedNode;
 
 			//This node is now in use
 			addToTrash.TrashNode.IsNodeInUse = true;
