@@ -7,7 +7,7 @@ public class BuildTests : Game
 	static buildingInterface Builder { get { return buildingInterface.Instance(); } }
 
 	[Fact]
-	public void J20_BuildingABedroomChargesItsCostAndPlacesIt()
+	public void BuildingABedroomChargesItsCostAndPlacesIt()
 	{
 		NewGame();
 		player.Click("BuildCorner(Clone)/Corner");
@@ -124,7 +124,7 @@ public class BuildTests : Game
 	}
 
 	[Fact]
-	public void J21_ExpandingOnGrassPlacesATileJoinedToItsNeighbour()
+	public void ExpandingOnGrassPlacesATileJoinedToItsNeighbour()
 	{
 		NewGame();
 		player.Click("BuildCorner(Clone)/Corner");
@@ -164,7 +164,7 @@ public class BuildTests : Game
 	}
 
 	[Fact]
-	public void J24_DraggingSlidesTheViewWithinBoundsAndPinchingZooms()
+	public void DraggingSlidesTheViewWithinBoundsAndPinchingZooms()
 	{
 		NewGame();
 		Transform rig = Camera.main.transform.parent;

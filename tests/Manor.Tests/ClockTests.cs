@@ -5,7 +5,7 @@ using Xunit;
 public class ClockTests : Game
 {
 	[Fact]
-	public void J6_DaysPassWithSalaryDateCountdownAndSundial()
+	public void DaysPassWithSalaryDateCountdownAndSundial()
 	{
 		NewGame();
 		float checking = Manager.GetCheckingBalance();
@@ -59,7 +59,7 @@ public class ClockTests : Game
 	}
 
 	[Fact]
-	public void J7_SpeedStepsAndHoldsAtTheEnds()
+	public void SpeedStepsAndHoldsAtTheEnds()
 	{
 		NewGame();
 		player.Click("PauseCorner(Clone)/Corner");
@@ -86,7 +86,7 @@ public class ClockTests : Game
 	}
 
 	[Fact]
-	public void J8_CalendarShowsTheMonthTodayAndEventsAndResumesWhenClosed()
+	public void CalendarShowsTheMonthTodayAndEventsAndResumesWhenClosed()
 	{
 		NewGame();
 		player.Wait(13);

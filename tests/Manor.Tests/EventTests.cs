@@ -14,7 +14,7 @@ public class EventTests : Game
 	int Count(string name) { return Host.SceneObjects().Count(g => g.name == name); }
 
 	[Fact]
-	public void J9_PartyPaidByDebitRunsWithMusicGuestsAndTrashThenThePostPartyEvent()
+	public void PartyPaidByDebitRunsWithMusicGuestsAndTrashThenThePostPartyEvent()
 	{
 		ToFirstParty();
 		Assert.NotNull(player.Find("PartyPopup(Clone)"));
@@ -87,7 +87,7 @@ public class EventTests : Game
 	}
 
 	[Fact]
-	public void J10_SocialEventOnTheSecondWednesdayDeclinedOrPaidByCredit()
+	public void SocialEventOnTheSecondWednesdayDeclinedOrPaidByCredit()
 	{
 		ToFirstParty();
 		player.Click("Exit");
@@ -113,7 +113,7 @@ public class EventTests : Game
 	}
 
 	[Fact]
-	public void J11_APickedCardMovesInWithItsDeposit()
+	public void APickedCardMovesInWithItsDeposit()
 	{
 		NewGame();
 		BuildHouse();

@@ -90,7 +90,7 @@ public abstract class Game : IDisposable
 		player.Frame();
 	}
 
-	/// <summary>A new game with a house (J20) and one resident moved in after the first party (J11).</summary>
+	/// <summary>A new game with a house and one resident moved in after the first party.</summary>
 	protected tenant MoveInOne(string difficulty = "medium")
 	{
 		NewGame(difficulty);

@@ -11,7 +11,7 @@ public class LifeTests : Game
 	}
 
 	[Fact]
-	public void J22_AResidentWalksSparksLosesHappinessAndShowsItsCard()
+	public void AResidentWalksSparksLosesHappinessAndShowsItsCard()
 	{
 		tenant t = MoveInOne();
 		Vector3 start = t.GetTrans().position;
@@ -81,7 +81,7 @@ public class LifeTests : Game
 	}
 
 	[Fact]
-	public void J23_TrashAppearsOnFreeNodesAndIsPickedUpForMoney()
+	public void TrashAppearsOnFreeNodesAndIsPickedUpForMoney()
 	{
 		NewGame();
 		int Trash() { return Host.SceneObjects().Count(g => g.name == "Trash(Clone)"); }

@@ -5,7 +5,7 @@ using Xunit;
 public class ManagerTests : Game
 {
 	[Fact]
-	public void J18_TheManagerScreenShowsTheHouseAndClosesBackToTheRunningGame()
+	public void TheManagerScreenShowsTheHouseAndClosesBackToTheRunningGame()
 	{
 		tenant t = MoveInOne();
 		player.Click("ManagerCorner(Clone)/Corner");
@@ -47,7 +47,7 @@ public class ManagerTests : Game
 	}
 
 	[Fact]
-	public void J17_TransferMovesMoneyBetweenTheChosenAccounts()
+	public void TransferMovesMoneyBetweenTheChosenAccounts()
 	{
 		NewGame();
 		player.Click("ManagerCorner(Clone)/Corner");
@@ -115,7 +115,7 @@ public class ManagerTests : Game
 	}
 
 	[Fact]
-	public void J19_EvictingReturnsTheDepositAndFreesTheBed()
+	public void EvictingReturnsTheDepositAndFreesTheBed()
 	{
 		tenant t = MoveInOne();
 		player.Click("ManagerCorner(Clone)/Corner");
@@ -149,7 +149,7 @@ public class ManagerTests : Game
 	}
 
 	[Fact]
-	public void J29_InfoButtonsOpenDetailsOneAtATime()
+	public void InfoButtonsOpenDetailsOneAtATime()
 	{
 		NewGame();
 		player.Click("ManagerCorner(Clone)/Corner");

@@ -4,7 +4,7 @@ using Xunit;
 public class MenuTests : Game
 {
 	[Fact]
-	public void J2_NewGameShowsTheHudAndRunsTheClock()
+	public void NewGameShowsTheHudAndRunsTheClock()
 	{
 		NewGame();
 		Assert.False(Calendar.Instance().IsGamePaused);
@@ -71,7 +71,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void J4_CreditsOpenAndCloseAndOpenAgain()
+	public void CreditsOpenAndCloseAndOpenAgain()
 	{
 		Start();
 		player.Click("Credits");
@@ -83,7 +83,7 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void J5_QuitQuitsOnWindowsAndIsHiddenElsewhere()
+	public void QuitQuitsOnWindowsAndIsHiddenElsewhere()
 	{
 		Start();
 		Assert.Null(player.Find("Main Menu/Quit"));

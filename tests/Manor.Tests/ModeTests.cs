@@ -5,7 +5,7 @@ using Xunit;
 public class ModeTests : Game
 {
 	[Fact]
-	public void J25_ThePauseMenuTogglesSoundResumesAndGoesBackToTheMenu()
+	public void ThePauseMenuTogglesSoundResumesAndGoesBackToTheMenu()
 	{
 		NewGame();
 		player.Click("PauseCorner(Clone)/Corner");
@@ -34,7 +34,7 @@ public class ModeTests : Game
 	}
 
 	[Fact]
-	public void J26_LosingDeletesTheSaveAndWinningPausesUntilResume()
+	public void LosingDeletesTheSaveAndWinningPausesUntilResume()
 	{
 		NewGame();
 		player.Close();
@@ -67,7 +67,7 @@ public class ModeTests : Game
 	}
 
 	[Fact]
-	public void J27_HelpPopupsShowOnceAndHoldOtherButtons()
+	public void HelpPopupsShowOnceAndHoldOtherButtons()
 	{
 		Start();
 		player.Wait(1);
@@ -99,7 +99,7 @@ public class ModeTests : Game
 	}
 
 	[Fact]
-	public void J28_TheTutorialStepsAndLocksControlsUntilTheirStep()
+	public void TheTutorialStepsAndLocksControlsUntilTheirStep()
 	{
 		Start();
 		player.Wait(1);
@@ -171,7 +171,7 @@ public class ModeTests : Game
 	}
 
 	[Fact]
-	public void J30_TheScreenScalesTheUiAndTheGuiSizes()
+	public void TheScreenScalesTheUiAndTheGuiSizes()
 	{
 		Start();
 		Assert.Equal(Vector3.one, player.Find("UI Root").transform.localScale);

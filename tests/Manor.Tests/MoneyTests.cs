@@ -7,7 +7,7 @@ public class MoneyTests : Game
 	bool Shown(string name) { return player.Find(name) != null; }
 
 	[Fact]
-	public void J12_RentIsCollectedProRataInTheMonthTheTenantJoined()
+	public void RentIsCollectedProRataInTheMonthTheTenantJoined()
 	{
 		tenant t = MoveInOne();
 		Blazing();
@@ -26,7 +26,7 @@ public class MoneyTests : Game
 	}
 
 	[Fact]
-	public void J13_TheRentLevelChosenOnTheTenantsTabIsCharged()
+	public void TheRentLevelChosenOnTheTenantsTabIsCharged()
 	{
 		MoveInOne();
 		player.Click("ManagerCorner(Clone)/Corner");
@@ -53,7 +53,7 @@ public class MoneyTests : Game
 	}
 
 	[Fact]
-	public void J14_UtilityBillsPaidByDebitAndUnpaidOnesTurnedOff()
+	public void UtilityBillsPaidByDebitAndUnpaidOnesTurnedOff()
 	{
 		NewGame();
 		Blazing();
@@ -95,7 +95,7 @@ public class MoneyTests : Game
 	}
 
 	[Fact]
-	public void J15_AnUnpaidMortgageAddsALateFeeAndTheThirdMissLoses()
+	public void AnUnpaidMortgageAddsALateFeeAndTheThirdMissLoses()
 	{
 		NewGame();
 		Blazing();
@@ -140,7 +140,7 @@ public class MoneyTests : Game
 	}
 
 	[Fact]
-	public void J16_AnUnpaidCreditCardMinimumAddsInterestAndALateFee()
+	public void AnUnpaidCreditCardMinimumAddsInterestAndALateFee()
 	{
 		NewGame();
 		Blazing();

@@ -6,7 +6,7 @@ using Xunit;
 public class SaveTests : Game
 {
 	[Fact]
-	public void J3_BackToMenuSavesAndContinueInANewRunRestoresTheGame()
+	public void BackToMenuSavesAndContinueInANewRunRestoresTheGame()
 	{
 		tenant t = MoveInOne();
 		player.Click("ManagerCorner(Clone)/Corner");

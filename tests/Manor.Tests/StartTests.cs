@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests : Game
 {
 	[Fact]
-	public void J1_StartShowsTheMainMenuWithContinueGreyedAndTheClockPaused()
+	public void StartShowsTheMainMenuWithContinueGreyedAndTheClockPaused()
 	{
 		Start();
 		string screen = player.Screen();
