@@ -206,7 +206,7 @@ public class mainInterface : MonoBehaviour
 		}
 	}
 	
-	public void DectivateMainMenuGUI()
+	public void DeactivateMainMenuGUI()
 	{
 		//! Event for teh main menu, deactivate & prevent OnEvents from firing
 		mainMenuNGUI.SetActive(false);
@@ -260,7 +260,7 @@ public class mainInterface : MonoBehaviour
 			Transform settings = transform;
 			mInterface.CreateNGUI(ref settings, newGameSettings, Vector3.zero);
 
-			DectivateMainMenuGUI();
+			DeactivateMainMenuGUI();
 		}
 	}
 	

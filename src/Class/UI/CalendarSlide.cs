@@ -105,9 +105,9 @@ public class CalendarSlide : NGUIButton {
 
         if(PlayerPrefs.HasKey("Tutorial"))
         {
-            int i = PlayerPrefs.GetInt("Tutorial");
+            int step = PlayerPrefs.GetInt("Tutorial");
             
-            if(i == 36)
+            if(step == 36)
             {
                 TweenColor col = gameObject.GetComponent<TweenColor>();
 

@@ -131,17 +131,17 @@ public class TrashManager : MonoBehaviour
 			//Handle removing trash when picked up
 			if (trashEntities.Count > 0)
 			{
-				bool toogle =false;
+				bool isTouched =false;
 
 				//Finding the screen touch position
 				Vector2 touchPos = Vector2.zero;
-				toogle = Input.touches.Length != 0;
-				if(toogle)
+				isTouched = Input.touches.Length != 0;
+				if(isTouched)
 					//Converting raw pixel touch position to screen touch location
 					touchPos = Input.touches[0].position;
 				
 				//If the screen is touched this frame
-				if(toogle)
+				if(isTouched)
 				{
 					//List of all trash entites to be removed
 					List<TrashEntity> removeList = new List<TrashEntity>();
@@ -184,24 +184,24 @@ public class TrashManager : MonoBehaviour
 			}
 		}
 
-		List<GameObject> removeList1 = new List<GameObject>();
+		List<GameObject> fadedIcons = new List<GameObject>();
 		float speed = -5.0f * Time.deltaTime;
 		foreach(GameObject money in moneyIcons)
 		{
 			//Move the object
 			money.transform.Translate(speed, 0, speed);
 			//Slowly fade out the object
-			Color set = money.GetComponent<Renderer>().material.color;
-			set.a -= Time.deltaTime;
-			money.GetComponent<Renderer>().material.color = set;
+			Color color = money.GetComponent<Renderer>().material.color;
+			color.a -= Time.deltaTime;
+			money.GetComponent<Renderer>().material.color = color;
 
-			if(set.a <= 0)
+			if(color.a <= 0)
 			{
-				removeList1.Add (money);
+				fadedIcons.Add (money);
 			}
 		}
 
-		foreach(GameObject done in removeList1)
+		foreach(GameObject done in fadedIcons)
 		{
 			moneyIcons.Remove(done);
 			Destroy(done.GetComponent<Renderer>().material);

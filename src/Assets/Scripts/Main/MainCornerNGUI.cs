@@ -25,17 +25,17 @@ public class MainCornerNGUI : NGUIButton {
     protected override void DoWork() {
         bool canExe = true;
         if(PlayerPrefs.HasKey("Tutorial")) {
-            int val = PlayerPrefs.GetInt("Tutorial");
+            int step = PlayerPrefs.GetInt("Tutorial");
             if(state == gameState.gameManager &&
-                val != 33 && val != 35) {
+                step != 33 && step != 35) {
                 canExe = false;
             }
             if(state == gameState.gameTiles) {
-                if(val < 3 || val > 20) {
+                if(step < 3 || step > 20) {
                     canExe = false;
                 }
             }
-            if(state == gameState.gameTime && val < 1000) {
+            if(state == gameState.gameTime && step < 1000) {
                 canExe = false;
             }
         }
@@ -47,21 +47,21 @@ public class MainCornerNGUI : NGUIButton {
     protected override void Update() {
         base.Update();
         if(PlayerPrefs.HasKey("Tutorial")) {
-            int tutValue = PlayerPrefs.GetInt("Tutorial");
-            if(tutValue == 3 && state == gameState.gameTiles) {
+            int step = PlayerPrefs.GetInt("Tutorial");
+            if(step == 3 && state == gameState.gameTiles) {
                 TweenColor colors = gameObject.GetComponent<TweenColor>();
                 if(!colors) {
                     Tweens(colors);
                 }
             }
             if(state == gameState.gameManager) {
-                if(tutValue == 33) {
+                if(step == 33) {
                     TweenColor colors = gameObject.GetComponent<TweenColor>();
                     if(!colors) {
                         Tweens(colors);
                     }
                 }
-                else if(tutValue == 34 || tutValue == 35) {
+                else if(step == 34 || step == 35) {
                     TweenColor colors = gameObject.GetComponent<TweenColor>();
                     if(colors) {
                         Destroy(colors);

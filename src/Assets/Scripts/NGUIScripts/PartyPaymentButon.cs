@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PartyPaymentButon : ExitParty
 {
-	private managerInterface manag;
+	private managerInterface manager;
 	private PrePartyPopup popUp;
 	public bool isDebit;
 	private static PartyPaymentButon mInst;
@@ -19,19 +19,19 @@ public class PartyPaymentButon : ExitParty
 			mInst = this;
 		}
 		base.Start();
-		manag = eInter.transform.parent.GetComponentInChildren<managerInterface>();
+		manager = eInter.transform.parent.GetComponentInChildren<managerInterface>();
 		popUp = PrePartyPopup.Instance();
         sounds = gameObject.GetComponent<UIButtonSound>();
 	}
 
 	protected override void DoWork() {
-		int val = popUp.GetCurrentOpt().Cost;
+		int cost = popUp.GetCurrentOpt().Cost;
 		managerInterface.PaymentType type = managerInterface.PaymentType.Debit;
 		if(!isDebit) {
-			val = -val;
+			cost = -cost;
 			type = managerInterface.PaymentType.Credit;
 		}
-		if(!manag.SubtractFunds(type, val)) {
+		if(!manager.SubtractFunds(type, cost)) {
 			eInter.IsParty(false, false);
 
 		}

@@ -80,7 +80,7 @@ public class PostParty : MonoBehaviour {
 	}
 
 	public void Choose(tenant t) {
-		t.roomValueChosen = bInter.canHasBedroom(t.BedroomReq, t);
+		t.roomValueChosen = bInter.reserveBedroom(t.BedroomReq, t);
 		Deactivate(false);
 	}
 

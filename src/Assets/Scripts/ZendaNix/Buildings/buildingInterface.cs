@@ -945,7 +945,7 @@ public class buildingInterface : MonoBehaviour {
 		return hasRoom;
 	}
 
-	public int canHasBedroom(int starValue, tenant t){
+	public int reserveBedroom(int starValue, tenant t){
 		bool hasRoom = false;
 		int smallestValue = 3;
 		int collectionCount = 0;

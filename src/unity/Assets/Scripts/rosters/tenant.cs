@@ -117,9 +117,9 @@ public class tenant {
 		xmlId = xmlid;
 		
 		// 400 - 700 credit score  --> 0.5 - 1.00 rent reliability
-		float val = Mathf.Clamp(creditScore, 400, 700) - 400;
-		float val2 = val / 300f;
-		rentReliability = (employed?.5f:.25f) + .5f*val2;
+		float creditAbove400 = Mathf.Clamp(creditScore, 400, 700) - 400;
+		float creditRatio = creditAbove400 / 300f;
+		rentReliability = (employed?.5f:.25f) + .5f*creditRatio;
 		rentReliability = Mathf.Clamp(rentReliability, .5f, 1f);
 
 		
