@@ -314,8 +314,8 @@ public class mainInterface : MonoBehaviour
 		case gameState.gameTime:
 			r.SetIgnore(pause);
 			KillNGUI();
-			Transform temp2 = transform;
-			mInterface.CreateNGUI(ref temp2, settingsPopup, Vector3.zero);
+			Transform settings = transform;
+			mInterface.CreateNGUI(ref settings, settingsPopup, Vector3.zero);
 			break;
 		}
 	}

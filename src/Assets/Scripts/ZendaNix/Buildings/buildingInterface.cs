@@ -781,13 +781,13 @@ public class buildingInterface : MonoBehaviour {
     public void placeTile()
     {
         tileLocation -= Vector3.up * 2;
-        tile m = mainRef.TileData.FindTileAtLocation(tileLocation);
-        if (m != null) {
-            m.DestroyTileObject();
+        tile t = mainRef.TileData.FindTileAtLocation(tileLocation);
+        if (t != null) {
+            t.DestroyTileObject();
             currTile.DestroyTileObject();
-            m.Initialize(currTile.tileType, true);
-            m.TileObject = Instantiate(m.TileObject, tileLocation, Quaternion.identity) as GameObject;
-			m.InitializeTrashNodes();
+            t.Initialize(currTile.tileType, true);
+            t.TileObject = Instantiate(t.TileObject, tileLocation, Quaternion.identity) as GameObject;
+			t.InitializeTrashNodes();
 
             managerRef.mainRef.nInterface.updateNodes();
         }
@@ -795,16 +795,16 @@ public class buildingInterface : MonoBehaviour {
     }
 
 	public void PlaceTileAfterLoad(tileTypes type, Vector3 location){
-        tile m = mainRef.TileData.FindTileAtLocation(location);
-        if (m != null) {
-            m.DestroyTileObject();
-            GameObject replaceMe = mainRef.TileData.FindTileInWorld(m.Location);
+        tile t = mainRef.TileData.FindTileAtLocation(location);
+        if (t != null) {
+            t.DestroyTileObject();
+            GameObject replaceMe = mainRef.TileData.FindTileInWorld(t.Location);
             if(replaceMe != null){
                 Destroy(replaceMe);
             }
-            m.Initialize(type, true);
-            m.TileObject = Instantiate(m.TileObject, location, Quaternion.identity) as GameObject;
-			m.InitializeTrashNodes();
+            t.Initialize(type, true);
+            t.TileObject = Instantiate(t.TileObject, location, Quaternion.identity) as GameObject;
+			t.InitializeTrashNodes();
         }
         zoomT = 0;
     }
@@ -812,12 +812,12 @@ public class buildingInterface : MonoBehaviour {
     public void revertTile()
     {
         tileLocation -= Vector3.up * 2;
-        tile m = mainRef.TileData.FindTileAtLocation(tileLocation);
-        if (m != null) {
-            m.DestroyTileObject();
+        tile t = mainRef.TileData.FindTileAtLocation(tileLocation);
+        if (t != null) {
+            t.DestroyTileObject();
             currTile.DestroyTileObject();
-            m.Initialize(m.tileType, true);
-            m.TileObject = Instantiate(m.TileObject, tileLocation, Quaternion.identity) as GameObject;
+            t.Initialize(t.tileType, true);
+            t.TileObject = Instantiate(t.TileObject, tileLocation, Quaternion.identity) as GameObject;
         }
         zoomT = 0;
     }
